@@ -1,0 +1,178 @@
+using System;
+using System.ComponentModel;
+using System.ServiceProcess;
+using System.Data.OleDb;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading;
+
+using ObbeRa.Common;
+using ObbeRa.Threading;
+
+namespace ObbeRa.AutomationServer
+{
+    /// <summary>
+    /// Windows service that hosts one dispatcher; only the most recently constructed instance is
+    /// reachable through Instance.
+    /// </summary>
+    public class AutomationService : ServiceBase
+    {
+        #region Private Variables
+        private IContainer components = null;
+        private System.ServiceProcess.ServiceController serviceController1;
+
+        internal IDispatcher m_objDispatcher;
+        private static AutomationService s_objInstance;
+        #endregion
+
+        #region Dispose
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        #endregion
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.serviceController1 = new System.ServiceProcess.ServiceController();
+
+            // 
+            // serviceController1
+            // 
+            this.serviceController1.ServiceName = "ObbeRa Automation Server";
+            this.ServiceName = "ObbeRaAutomationServer";
+        }
+
+        #endregion
+
+        #region Constructor
+        public AutomationService()
+        {
+            InitializeComponent();
+            // Stored so the worker thread can stop the service when start-up fails.
+            s_objInstance = this;
+        }
+        #endregion
+
+        #region Property: Instance
+        internal static AutomationService Instance
+        {
+            get
+            {
+                return s_objInstance;
+            }
+        }
+        #endregion
+
+        #region Service Control Methods
+        protected override void OnStart(string[] args)
+        {
+            try
+            {
+                // Loading and starting run on their own thread so OnStart returns promptly to the
+                // service control manager.
+                CreateThread oThread = new CreateThread(this);
+                oThread.Start();
+            }
+            catch (Exception oEx)
+            {
+                // Only failures creating or starting the thread land here; failures inside the
+                // thread are handled by CreateThread.Do.
+                Dispatcher.HandleException(oEx);
+            }
+        }
+
+        protected override void OnStop()
+        {
+            try
+            {
+                // Null when start-up has not reached dispatcher creation, or the service was
+                // already stopped.
+                if (m_objDispatcher != null)
+                {
+                    m_objDispatcher.OnStop();
+                }
+            }
+            catch (Exception oEx)
+            {
+                Dispatcher.HandleException(oEx);
+            }
+
+            // Cleared even if OnStop threw, so a later stop does not call into the same dispatcher
+            // again.
+            m_objDispatcher = null;
+        }
+        #endregion
+
+        internal void StartRemoting()
+        {
+        }
+
+        #region Class: CreateThread
+        internal class CreateThread : ObbeRa.Threading.Thread
+        {
+            private AutomationService m_objDispatch;
+
+            internal CreateThread(AutomationService objDispatch)
+            {
+                m_objDispatch = objDispatch;
+            }
+
+            #region RunOnce property
+            public override bool RunOnce 
+            {
+                get
+                {
+                    return true;
+                }
+            }
+            #endregion
+
+            public override void Do()
+            {
+                try
+                {
+                    bool blnOK = true;
+
+                    Dispatcher objDispatcher = new Dispatcher(new ObbeRa.Common.EventLog(m_objDispatch.EventLog));
+                    // Published before Load so OnStop can reach the dispatcher even while loading
+                    // is still in progress.
+                    m_objDispatch.m_objDispatcher = objDispatcher;
+                    
+                    if (blnOK)
+                    {
+                        objDispatcher.Load();
+                        m_objDispatch.m_objDispatcher.OnStart();
+
+                        m_objDispatch.StartRemoting();
+                        // Returning here is the only path that keeps the service running.
+                        return;
+                    }
+                }
+                catch (Exception oEx)
+                {
+                    Dispatcher.HandleException(oEx);
+                }
+
+                // Reached when loading or starting threw; the service stops itself instead of
+                // running without a dispatcher.
+                AutomationService.Instance.Stop();
+            }
+        }
+        #endregion
+    }
+}

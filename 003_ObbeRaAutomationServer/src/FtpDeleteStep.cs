@@ -1,0 +1,17 @@
+using System.Xml;
+
+namespace ObbeRa.AutomationServer
+{
+    /// <summary>
+    /// Same delete rules, applied to the configured FTP folder instead of a local Source.
+    /// </summary>
+    internal class FtpDeleteStep : DeleteStep
+    {
+        internal FtpDeleteStep(XmlNode xmlStep)
+            : base(xmlStep)
+        {
+            FtpServer objServer = null;
+            m_aPickupLocations = FtpPickupStep.CreateFileSpecs(xmlStep, ref objServer);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+
+namespace ObbeRa.WinForms
+{
+	/// <summary>
+	/// ComboBox Helper static class.
+	/// </summary>
+	public class ComboBoxHelper : ControlHelper
+	{
+	}
+}
