@@ -58,7 +58,7 @@ namespace ObbeRa.AutomationConsole
         private static Container[] s_aContainers = new Container[] {
      new Container(Resources.Tree_Schedules,    "Schedules",        "Schedule",     "schedule",     "New Schedule", 0)
     ,new Container(Resources.Tree_Jobs,         "Jobs",             "Job",          "job",          "New Job",      2)
-    ,new Container(Resources.Tree_Monitors,     "Monitors",         "Monitor",      "monitor",      ".\\$private\\Queue Name", 3)
+    ,new Container(Resources.Tree_Monitors,     "Monitors",         "Monitor",      "monitor",      "New Monitor",  3)
     ,new Container(Resources.Tree_Configuration,"",                 "",             "",             "",             8)
     ,new Container(Resources.Tree_Databases,    "Databases",        "Database",     "databases",    "New Database", 5)
     ,new Container(Resources.Tree_SMTPServers,  "EmailServers",     "EmailServer",  "mailservers",  "New Email Server", 4)
@@ -68,10 +68,6 @@ namespace ObbeRa.AutomationConsole
 
         public DispatchDocument(TreeView winTreeView)
         {
-            // Instance always points at the most recently constructed document. Clipboard.Paste
-            // reaches the document only through it.
-            s_objInstance = this;
-
             m_winTreeView = winTreeView;
 
             this.Filter = Resources.Document_FileFilter;
@@ -400,6 +396,7 @@ namespace ObbeRa.AutomationConsole
             XmlNode xmlMonitor = m_objMonitors.CreateChildNode();
 
             cXmlElement.SetAttribute(xmlMonitor, "active", "1");
+            cXmlElement.SetChildText(xmlMonitor, "QueueName", ".\\private$\\Queue Name");
 
             m_winTreeView.SelectedNode = CreateMonitor(xmlMonitor);
 
@@ -443,7 +440,7 @@ namespace ObbeRa.AutomationConsole
         public void DeleteJob()
         {
             // The job is captured before deletion because deleting changes the selection.
-            Job objJob = m_winTreeView.SelectedNode as Job;
+            Job objJob = m_objCurrentNode as Job;
 
             // Delete the job from the main document...
             DeleteSelectedNode();
@@ -693,10 +690,10 @@ namespace ObbeRa.AutomationConsole
 
                     if (xmlParent != null)
                     {
-                        XmlNode newXmlNode = xmlNode.PreviousSibling;
+                        XmlNode newXmlNode = xmlNode.SelectSingleNode("preceding-sibling::Step[1]");
 
-                        // A first XML child has no previous sibling, so the XML is left unchanged
-                        // in that case.
+                        // The first step has no previous step, so the XML is left unchanged in
+                        // that case.
                         if (newXmlNode != null)
                         {
                             xmlParent.RemoveChild(xmlNode);
@@ -730,10 +727,10 @@ namespace ObbeRa.AutomationConsole
 
                     if (xmlParent != null)
                     {
-                        XmlNode newXmlNode = xmlNode.NextSibling;
+                        XmlNode newXmlNode = xmlNode.SelectSingleNode("following-sibling::Step[1]");
 
-                        // A last XML child has no next sibling, so the XML is left unchanged in
-                        // that case.
+                        // The last step has no next step, so the XML is left unchanged in that
+                        // case.
                         if (newXmlNode != null)
                         {
                             xmlParent.RemoveChild(xmlNode);
@@ -824,6 +821,10 @@ namespace ObbeRa.AutomationConsole
 
         public void FillTree()
         {
+            // Instance points at the document shown in the tree, set when it becomes current, so a
+            // cancelled open leaves it on the open document. Clipboard.Paste reaches it only so.
+            s_objInstance = this;
+
             m_winTreeView.BeginUpdate();
 
             try

@@ -602,6 +602,9 @@ namespace ObbeRa.AutomationConsole
         {
             if (m_objDocument != null)
             {
+                if (m_winCurrentEditor != null)
+                    m_winCurrentEditor.RetrieveData();
+
                 if (m_objDocument.SaveFileAs())
                 {
                     m_winStatus.Text = m_objDocument.FileName;
@@ -865,10 +868,7 @@ namespace ObbeRa.AutomationConsole
         private
         void m_btnSave_Click(object sender, EventArgs e)
         {
-            if (m_objDocument != null)
-            {
-                m_objDocument.SaveFile();
-            }
+            m_menuItemFileSave_Click(sender, e);
         }
 
         private
