@@ -255,7 +255,7 @@ namespace ObbeRa.WinForms
 		public virtual bool  MoveUp()  { return false; }
 		public virtual bool  MoveDown()  { return false; }
 
-        public virtual string  GetString( string strColumnName )  { return DataObject.GetString( this, strColumnName ); }
+        public virtual string  GetString( string strColumnName )  { return Common.DataObject.GetString( this, strColumnName ); }
         public virtual IEnumerable  Columns  { get { return null; } }
         public virtual IDataObjectSource  GetSubObject( string idSubObject )  { return null; }
         public virtual DataSourceList GetSubList( string idSubList )  { return null; }
