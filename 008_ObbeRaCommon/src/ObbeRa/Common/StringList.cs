@@ -45,16 +45,21 @@ namespace ObbeRa.Common
 		}
 
 		/// <summary>
-		/// Splits text on the separator; null text gives an empty list, bRemoveEmpty drops empty items.
+		/// Splits text on the separator; null text gives an empty list, bTrim trims every item
+		/// and drops the empty ones (Style.StringToFont reads " bold" from "Arial, 8pt, style=bold").
 		/// </summary>
-		public static List<string>  ParseString( string strText, string strSeparator, bool bRemoveEmpty )
+		public static List<string>  ParseString( string strText, string strSeparator, bool bTrim )
 		{
 			List<string>  aItems = new List<string>();
 			if ( strText == null )
 				return aItems;
 
-			StringSplitOptions  eOptions = bRemoveEmpty ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None;
-			aItems.AddRange( strText.Split( new string[] { strSeparator }, eOptions ) );
+			foreach ( string strItem in strText.Split( new string[] { strSeparator }, StringSplitOptions.None ) )
+			{
+				string  strValue = bTrim ? strItem.Trim() : strItem;
+				if ( !bTrim || strValue != "" )
+					aItems.Add( strValue );
+			}
 			return aItems;
 		}
 		#endregion
