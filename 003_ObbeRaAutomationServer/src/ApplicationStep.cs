@@ -42,7 +42,7 @@ namespace ObbeRa.AutomationServer
 				foreach(FunctionParam objParam in objParams)
 				{
 					string strArg = "";
-					if(objParam.ValueType == "Input")
+					if(objParam.ValueType == "input")
 					{
 						// The Input parameter writes the current content to a temp file and passes
 						// its path; PostProcess deletes it.

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Diagnostics;
 using ObbeRa.Common;
 using ObbeRa.Common.Xml; 
+using EventLog = System.Diagnostics.EventLog;
 
 namespace ObbeRa.AutomationServer
 {

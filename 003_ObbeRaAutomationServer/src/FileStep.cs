@@ -101,8 +101,8 @@ namespace ObbeRa.AutomationServer
                     }
                 }
 
-                // Both trims below depend on the order produced by the first location's
-                // ModificationDateComparer.
+                // Both trims below rely on the first location's ModificationDateComparer giving
+                // oldest first.
                 if (m_iOlder > 0 || m_iKeepNewest > 0)
                 {
                     FileSpec objInclude0 = PickupLocations[0];
@@ -110,11 +110,10 @@ namespace ObbeRa.AutomationServer
 
                     if (m_iKeepNewest > 0)
                     {
-                        // Removes the first min(KeepNewest, count) entries so they are never
-                        // returned. For example, KeepNewest 3 with 10 files leaves 7.
+                        // Removes the last (newest) min(KeepNewest, count) entries so they are
+                        // never returned. For example, KeepNewest 3 with 10 files leaves 7.
                         int iToKeep = Math.Min(m_iKeepNewest, aFiles.Count);
-                        for (int i = iToKeep; i > 0; i--)
-                            aFiles.RemoveAt(i - 1);
+                        aFiles.RemoveRange(aFiles.Count - iToKeep, iToKeep);
                     }
 
                     if (m_iOlder > 0)

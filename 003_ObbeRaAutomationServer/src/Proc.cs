@@ -899,8 +899,8 @@ namespace ObbeRa.AutomationServer
 			m_idErrorJob = cXmlElement.GetAttribute(xmlJob, "errorjob").ToUpper();
 			m_bTransaction = cXmlElement.GetChildTextBool(xmlJob, "Transaction");
 			m_bLogNoWork = cXmlElement.GetAttributeBool(xmlJob, "nowork");
-			m_strEventLogName = cXmlElement.GetAttribute(xmlJob, "eventlogname");
-			m_strEventSource = cXmlElement.GetAttribute(xmlJob, "eventlogsource");
+			m_strEventLogName = cXmlElement.GetChildText(xmlJob, "eventlogname");
+			m_strEventSource = cXmlElement.GetChildText(xmlJob, "eventlogsource");
 			// Timeout is clamped to the range 0..30; JobRunner multiplies it by 60, so 30 gives
 			// 1800.
 			m_iTimeout = Math.Max(0, Math.Min(30, cXmlElement.GetChildTextInt(xmlJob, "Timeout")));
@@ -1324,9 +1324,9 @@ namespace ObbeRa.AutomationServer
 			{
 				// Print out detailed information about long running threads 
 				// before their anihilation!
-				int nActive = m_aThirdTierTasks.WaitListCount;
+				int nActive = m_aThirdTierTasks.Count;
 				int 
-					nWaiting = m_aThirdTierTasks.Count;
+					nWaiting = m_aThirdTierTasks.WaitListCount;
 
 				System.Text.StringBuilder sb = new System.Text.StringBuilder();
 				sb.AppendLine("~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~");
@@ -1363,7 +1363,7 @@ namespace ObbeRa.AutomationServer
 				m_aThirdTierTasks.AbortAll();
 			
 				WriteEventError("{0} third tier tasks ({1} in wait list) could not be stopped normally and were aborted. \r\n\r\n{2}", 
-					nWaiting + nActive, nActive, sb.ToString());
+					nWaiting + nActive, nWaiting, sb.ToString());
 			}
 			(m_bRunning as ObbeRa.Threading.ThreadVar<bool>).Value = false;
 		}
