@@ -190,9 +190,9 @@ namespace ObbeRa.Threading
 				: base( 1 )
 		{
 			m_strSourcePath = strSourcePath;
-			// The trailing backslash lets each file name be appended straight onto the destination
-			// path.
-			m_strDestPath = ObbeRa.Common.cString.EnsureLastChar( strDestPath, @"\" );
+			// The trailing directory separator lets each file name be appended straight onto the
+			// destination path.
+			m_strDestPath = ObbeRa.Common.cString.EnsureLastChar( strDestPath, System.IO.Path.DirectorySeparatorChar.ToString() );
 			m_bFolder = bFolder;
 		}
 
