@@ -136,7 +136,10 @@ namespace ObbeRa.WinForms
 			m_aChildren.Add( objChild );
 			objChild.Level = Level + 1;
 		}
-		public IList  TreeChildren  { get { return m_aChildren; } }
+		/// <summary>
+		/// A leaf gives an empty list, so a tree walk can go through it.
+		/// </summary>
+		public IList  TreeChildren  { get { return m_aChildren ?? (IList)new IExplorable[ 0 ]; } }
 
 		/// <summary>
 		/// All children.

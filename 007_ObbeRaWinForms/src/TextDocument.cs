@@ -58,6 +58,7 @@ namespace ObbeRa.WinForms
 			if ( m_objData.Modified )
 			{
 				DiskFile.ToFile( Data, FileName );
+				m_objData.Modified = false;
 			}
 
 			return true;
