@@ -611,7 +611,7 @@ namespace ObbeRa.AutomationConsole
                     break;
 
                 case "email":
-                    cXmlElement.SetChildText(xmlStep, "disposition", "body");
+                    cXmlElement.SetChildText(xmlStep, "attachment", "0");
                     break;
             }
 

@@ -104,6 +104,9 @@ namespace ObbeRa.AutomationConsole
         {
             if (Function != "" && WebService != null)
             {
+                // The server reads the SOAP version and namespace from the step, not the WSDL.
+                SetChildText("Version", SoapVersion);
+                SetChildText("TargetNameSpace", TargetNameSpace);
                 // Function holds the method key used to pick from the service's Methods
                 // collection.
                 WebServiceMethod objMethod = m_objWebService.Methods[Function];
