@@ -51,7 +51,7 @@ namespace ObbeRa.Draw
 	/// </summary>
 	public class Button : Draw.Object
 	{
-		protected Image m_imgButton;
+		protected System.Drawing.Image m_imgButton;
 		private bool m_bTextLess = false;
 		private string m_strText = "";
 		private Style m_objStyle = Style.Default;
@@ -59,7 +59,7 @@ namespace ObbeRa.Draw
 		private Border3DStyle m_eBorderStyle = Border3DStyle.Flat;
 		private bool m_bAutoSize = false;
 
-		public Button(Control winControl, Image imgButton, string strText) :
+		public Button(Control winControl, System.Drawing.Image imgButton, string strText) :
 			base(winControl)
 		{
 			m_imgButton = imgButton;
@@ -67,7 +67,7 @@ namespace ObbeRa.Draw
 			Clickable = true;
 		}
 
-		public Button(Control winControl, Image imgButton) :
+		public Button(Control winControl, System.Drawing.Image imgButton) :
 			base(winControl)
 		{
 			m_imgButton = imgButton;
@@ -85,7 +85,7 @@ namespace ObbeRa.Draw
 		/// Only this constructor marks the button text-less and sizes it to the image, so imgButton
 		/// must not be null here.
 		/// </summary>
-		public Button(Draw.Object objParent, Image imgButton) :
+		public Button(Draw.Object objParent, System.Drawing.Image imgButton) :
 			base(objParent)
 		{
 			m_imgButton = imgButton;

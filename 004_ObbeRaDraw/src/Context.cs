@@ -161,6 +161,7 @@ namespace ObbeRa.Draw
 			m_objHiliteStyle = m_objStyle;
 			m_objHoverStyle = m_objStyle;
 			m_objGraphics = g;
+			m_rgnClip = g.Clip;
 		}
 
 		public Context(Style objStyle)
@@ -246,10 +247,14 @@ namespace ObbeRa.Draw
 				{
 					Rectangle rClient = m_winParent.ClientRectangle;
 					ScrollableControl scrollable = m_winParent as ScrollableControl;
+					// Children are culled in logical coordinates, so a scrolled canvas shows the
+					// client area moved by the scroll offset.
+					if( scrollable != null )
+						rClient.Offset(-scrollable.AutoScrollPosition.X, -scrollable.AutoScrollPosition.Y);
 					
 					m_rgnClip = new Region(rClient);
-					// Setting the canvas also resets the clip to the client area and the extents
-					// to the display's top-left.
+					// Setting the canvas also resets the clip to the visible client area and the
+					// extents to the display's top-left.
 					DisplayRectangle = value.DisplayRectangle;
 				}
 			}

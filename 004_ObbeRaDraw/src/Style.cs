@@ -783,7 +783,9 @@ namespace ObbeRa.Draw
 
             if (arrValues.Count > 2)
             {
-                strStyle = arrValues[2];
+                // The style list has commas of its own ("style=Bold, Italic"), so it is all that
+                // follows the size.
+                strStyle = String.Join(",", arrValues.GetRange(2, arrValues.Count - 2).ToArray());
             }
 
             FontStyle fsStyle = FontStyle.Regular;
