@@ -17,11 +17,17 @@ namespace ObbeRa.Examples.Threading
 		class Counter : Thread
 		{
 			public int  m_iPasses;
+			public volatile bool  m_bLeft;
 			private readonly int  m_iWork;
 			private readonly bool  m_bOnce;
 			public Counter( bool bOnce, int iWork )  { m_bOnce = bOnce;  m_iWork = iWork;  SleepTime = 10; }
 			public override bool  RunOnce  { get { return m_bOnce; } }
-			public override void  Do()  { m_iPasses++;  System.Threading.Thread.Sleep( m_iWork ); }
+			public override void  Do()
+			{
+				m_iPasses++;
+				try { System.Threading.Thread.Sleep( m_iWork ); }
+				finally { m_bLeft = true; }
+			}
 		}
 
 		/// <summary>Keeps the highest number of its kind running at once.</summary>
@@ -110,7 +116,7 @@ namespace ObbeRa.Examples.Threading
 			System.Threading.Thread.Sleep( 100 );
 			objAbortPool.AbortAll();
 			System.Threading.Thread.Sleep( 200 );
-			Console.WriteLine( "TaskPool: AbortAll ended a 60 s task: {0}", objStuck.m_iPasses == 1 );
+			Console.WriteLine( "TaskPool: AbortAll ended a 60 s task after {0} ms: {1}", 300, objStuck.m_bLeft );
 
 			// Throttled pool: at most 2 at once, all queued tasks finish.
 			ThrottledThreadPool  objThrottled = new ThrottledThreadPool( 2, true );
