@@ -295,7 +295,7 @@ namespace ObbeRa.DrawControls
                 {
                     // A hidden throwaway control is created only to read its window theme handle
                     // and is disposed straight after. The cached handle outlives that window.
-                    using (ComboBox winComboBox = new ComboBox())
+                    using (System.Windows.Forms.ComboBox winComboBox = new System.Windows.Forms.ComboBox())
                     {
                         s_hThemeComboBox = ControlPaint.GetWindowTheme(winComboBox.Handle);
                     }
@@ -310,7 +310,7 @@ namespace ObbeRa.DrawControls
             {
                 if (s_hThemeTextBox == 0)
                 {
-                    using (TextBox winTextBox = new TextBox())
+                    using (System.Windows.Forms.TextBox winTextBox = new System.Windows.Forms.TextBox())
                     {
                         s_hThemeTextBox = ControlPaint.GetWindowTheme(winTextBox.Handle);
                     }
@@ -340,7 +340,7 @@ namespace ObbeRa.DrawControls
             {
                 if (s_hThemePushButton == 0)
                 {
-                    using (Button winButton = new Button())
+                    using (System.Windows.Forms.Button winButton = new System.Windows.Forms.Button())
                     {
                         s_hThemePushButton = ControlPaint.GetWindowTheme(winButton.Handle);
                     }
@@ -357,7 +357,7 @@ namespace ObbeRa.DrawControls
                 {
                     // Any ScrollBar subclass would do; a vertical one is used to get the scrollbar
                     // theme.
-                    using (ScrollBar winScrollBar = new VScrollBar())
+                    using (System.Windows.Forms.ScrollBar winScrollBar = new VScrollBar())
                     {
                         s_hThemeScrollBar = ControlPaint.GetWindowTheme(winScrollBar.Handle);
                     }

@@ -42,7 +42,7 @@ namespace ObbeRa.DrawControls
             base.BorderStyle = Border3DStyle.Raised;
         }
 
-        public override Button AddButton(string strText)
+        public override ObbeRa.Draw.Button AddButton(string strText)
         {
             HeaderButton objButton = new HeaderButton(Canvas, strText);
             // Only the first button keeps First set and only the newest keeps Last, so the

@@ -225,11 +225,11 @@ namespace ObbeRa.DrawControls
             objContext.Graphics.FillRectangle(m_objHeaderBrush, r);
             if (m_iCurrentCell == objColumn.Index)
             {
-                ControlPaint.DrawBorder3D(objContext.Graphics, (int)objColumn.Start, y, (int)objColumn.ActualWidth, iHeight, Border3DStyle.Sunken);
+                System.Windows.Forms.ControlPaint.DrawBorder3D(objContext.Graphics, (int)objColumn.Start, y, (int)objColumn.ActualWidth, iHeight, Border3DStyle.Sunken);
             }
             else
             {
-                ControlPaint.DrawBorder3D(objContext.Graphics, (int)objColumn.Start, y, (int)objColumn.ActualWidth, iHeight);
+                System.Windows.Forms.ControlPaint.DrawBorder3D(objContext.Graphics, (int)objColumn.Start, y, (int)objColumn.ActualWidth, iHeight);
             }
 
             // Insets the caption by fOffset on both sides, then gives back fOffset-1 on the right;

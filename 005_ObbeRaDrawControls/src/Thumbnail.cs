@@ -87,10 +87,10 @@ namespace ObbeRa.DrawControls
                 Size tScaledSize = ScaleDimensions(iMaxWidth, iMaxHeight, objImage.RawImage.Width, objImage.RawImage.Height, false);
                 RawImage   = objImage.RawImage.GetThumbnailImage(tScaledSize.Width, tScaledSize.Height, null, IntPtr.Zero);
                 m_strPath  = strPath;
-                m_strFileName = Path.GetFileName(strPath);
+                m_strFileName = System.IO.Path.GetFileName(strPath);
                 // DocPath always ends with a directory separator so a file name can be appended
                 // directly.
-                m_strFolder = cString.EnsureEndsWith(Path.GetDirectoryName(strPath), Path.DirectorySeparatorChar);
+                m_strFolder = cString.EnsureEndsWith(System.IO.Path.GetDirectoryName(strPath), System.IO.Path.DirectorySeparatorChar);
             }
             catch
             { 

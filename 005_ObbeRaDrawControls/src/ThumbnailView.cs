@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using ObbeRa.Draw;
 using ObbeRa.Common;
+using ObbeRa.WinForms;
 
 namespace ObbeRa.DrawControls {
     /// <summary>
