@@ -36,9 +36,12 @@ namespace ObbeRa.Tests.AutomationConsole
 		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "obbera-console-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_strFile;
 		private readonly MainScreen m_winScreen;
+		private readonly string[] m_aRegistry = { "Last Document Opened", "Last Document Path" };
+		private readonly string[] m_aRegistryWas;
 
 		public ConsoleTests()
 		{
+			m_aRegistryWas = m_aRegistry.Select(UIHelper.GetRegistryValue).ToArray();
 			Directory.CreateDirectory(m_strDir);
 			m_strFile = Path.Combine(m_strDir, "Automation.config");
 			File.WriteAllText(m_strFile, CONFIG.Replace('\'', '"'));
@@ -50,6 +53,8 @@ namespace ObbeRa.Tests.AutomationConsole
 		public void Dispose()
 		{
 			m_winScreen.Dispose();
+			for (int i = 0; i < m_aRegistry.Length; i++)
+				UIHelper.SetRegistryValue(m_aRegistry[i], m_aRegistryWas[i]);
 			Directory.Delete(m_strDir, true);
 		}
 
