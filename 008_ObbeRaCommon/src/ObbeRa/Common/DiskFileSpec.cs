@@ -19,7 +19,7 @@ namespace ObbeRa.Common
 
 		public override FileSpec CreateSingleFileSpec(string strName)
 		{
-			return new DiskFileSpec(m_strFolder + LastSegment(strName));
+			return new DiskFileSpec(SingleFilePath(strName));
 		}
 
 		private string SearchPattern

@@ -50,9 +50,17 @@ namespace ObbeRa.Common
 		}
 
 		/// <summary>
-		/// The same location with the file name taken from the last segment of strName.
+		/// The file strName in this location: a path below this folder keeps its sub-folders,
+		/// anything else is taken by its last segment (e.g. a marker for a file elsewhere).
 		/// </summary>
 		public abstract FileSpec CreateSingleFileSpec(string strName);
+
+		protected string SingleFilePath(string strName)
+		{
+			if (m_strFolder != "" && strName.StartsWith(m_strFolder, StringComparison.Ordinal))
+				return strName;
+			return m_strFolder + LastSegment(strName);
+		}
 
 		protected static string LastSegment(string strName)
 		{

@@ -38,7 +38,7 @@ namespace ObbeRa.Common
 
 		public override FileSpec CreateSingleFileSpec(string strName)
 		{
-			FtpFileSpec objSpec = new FtpFileSpec(m_strFolder + LastSegment(strName));
+			FtpFileSpec objSpec = new FtpFileSpec(SingleFilePath(strName));
 			objSpec.UserName = UserName;
 			objSpec.Password = Password;
 			return objSpec;
