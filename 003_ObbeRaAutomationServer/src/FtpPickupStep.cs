@@ -26,7 +26,7 @@ namespace ObbeRa.AutomationServer
         }
         /// <summary>
         /// Builds one location "&lt;server&gt;/&lt;Folder&gt;/" carrying the server's credentials.
-        /// Returns null when Server is not a configured FTP server id.
+        /// Returns no location when Server is not a configured FTP server id, so the step finds no work.
         /// </summary>
         internal static List<FileSpec> CreateFileSpecs(XmlNode xmlStep, ref FtpServer objServer)
         {
@@ -36,7 +36,7 @@ namespace ObbeRa.AutomationServer
             string strFolder = cXmlElement.GetChildText(xmlStep, "Folder");
 
             if (!Dispatcher.Instance.FtpServers.ContainsKey(strServer))
-                return null;
+                return aResults;
 
             objServer = Dispatcher.Instance.FtpServers[strServer];
             string strIncoming = objServer.Server;

@@ -91,6 +91,7 @@ namespace ObbeRa.AutomationServer
 			if(oResponse.StatusCode != HttpStatusCode.OK) 
 			{
 				string strMsg = string.Format("GET failed. Received HTTP {0} error code for URL: {1}",oResponse.StatusCode,strUrl);
+				oResponse.Close();
 				throw new ApplicationException(strMsg);
 			}
 

@@ -52,6 +52,10 @@ namespace ObbeRa.AutomationServer
             if (strFileName.EndsWith(PickupStep.kSemaphoreExtension, StringComparison.OrdinalIgnoreCase))
                 return false;
 
+            // Files on an FTP server have no attributes to test.
+            if (!(PickupLocations[0] is DiskFileSpec))
+                return true;
+
             FileAttributes chk = File.GetAttributes(strFileName);
             if (Flag.Test((int) chk, (int) System.IO.FileAttributes.System))
                 return false;
@@ -146,7 +150,7 @@ namespace ObbeRa.AutomationServer
                 try
                 {
                     // The file is already gone: it counts as a miss and is dropped from the list.
-                    if (!File.Exists(strFile))
+                    if (!m_objStep.PickupLocations[0].CreateSingleFileSpec(strFile).FileExists())
                     {
                         m_iBadHits++;
                         return true;

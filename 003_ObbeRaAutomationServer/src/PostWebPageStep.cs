@@ -43,6 +43,7 @@ namespace ObbeRa.AutomationServer
 			if(objResponse.StatusCode != HttpStatusCode.OK)
 			{
 				string strMessage = string.Format("POST failed. Received HTTP {0} error code for URL: {1}", objResponse.StatusCode, URL);
+				objResponse.Close();
 				throw new ApplicationException(strMessage);
 			}
 			try
@@ -77,9 +78,9 @@ namespace ObbeRa.AutomationServer
                 objRequest.ContentType = "text/xml";
                 object objContent = objContext.Content;
                 // Byte content is sent as it is; anything else is sent as UTF-8 text of its
-                // ToString().
+                // string content (XML as its markup).
                 if (objContent is byte[]) return objContent as byte[];
-                else return Encoding.UTF8.GetBytes(objContext.Content.ToString());
+                else return Encoding.UTF8.GetBytes(objContext.StringContent);
             }
 		}
 	}

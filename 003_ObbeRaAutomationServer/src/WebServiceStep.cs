@@ -42,7 +42,7 @@ namespace ObbeRa.AutomationServer
 			if(m_strVersion == "11")
 			{
 				objRequest.ContentType = "text/xml; charset=utf-8";
-				objRequest.Headers.Add("SOAPAction", m_strTargetNameSpace + "/" + m_strMethod);
+				objRequest.Headers.Add("SOAPAction", cString.EnsureEndsWith(m_strTargetNameSpace, "/") + m_strMethod);
 			}
 			else
 			{
@@ -62,6 +62,7 @@ namespace ObbeRa.AutomationServer
 				if(objResponse.StatusCode != HttpStatusCode.OK)
 				{
 					string strMsg = string.Format("POST failed. Received HTTP {0} error code for URL: {1}", objResponse.StatusCode, URL);
+					objResponse.Close();
 					throw new ApplicationException(strMsg);
 				}
 
@@ -80,6 +81,7 @@ namespace ObbeRa.AutomationServer
 						}
 					}
 				}
+				objResponse.Close();
 			}
 			catch(Exception ex)
 			{

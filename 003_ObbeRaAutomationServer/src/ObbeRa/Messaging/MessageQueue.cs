@@ -40,6 +40,21 @@ namespace ObbeRa.Messaging
 		{
 		}
 
+		/// <summary>
+		/// Mono's System.Messaging does not implement the CanRead checks; there they count as true.
+		/// </summary>
+		private static bool CanRead( Func<bool> objCheck )
+		{
+			try
+			{
+				return objCheck();
+			}
+			catch ( NotImplementedException )
+			{
+				return true;
+			}
+		}
+
 		public override void Do(  )
 		{
 			// Each pass resets to fast polling; the slower intervals below apply only until the
@@ -48,7 +63,7 @@ namespace ObbeRa.Messaging
 
 			try
 			{
-				if ( m_objQueue.CanRead )
+				if ( CanRead( () => m_objQueue.CanRead ) )
 				{
 					// Peek blocks until a message arrives or throws IOTimeout, which is handled
 					// below as an idle queue.
@@ -60,7 +75,7 @@ namespace ObbeRa.Messaging
 							try
 							{
 								XmlMessageFormatter formatter = new XmlMessageFormatter( new Type[] { typeof( string ) } );
-								if ( formatter.CanRead( mesg ) == false )
+								if ( CanRead( () => formatter.CanRead( mesg ) ) == false )
 								{
 									// A message that cannot be read as a string has already been
 									// received, so it is dropped.
@@ -102,7 +117,8 @@ namespace ObbeRa.Messaging
 			}
 			catch ( Exception ex )
 			{
-				if ( ex is MessageQueueException && (ex as MessageQueueException).MessageQueueErrorCode == MessageQueueErrorCode.IOTimeout )
+				// Mono reports an empty queue as Generic "No Message Available" rather than IOTimeout.
+				if ( ex is MessageQueueException && ((ex as MessageQueueException).MessageQueueErrorCode == MessageQueueErrorCode.IOTimeout || ex.Message == "No Message Available") )
 				{
 					// A timeout means the queue is empty, so it backs off to five seconds without
 					// reporting an error.
