@@ -64,8 +64,9 @@ namespace ObbeRa.AutomationConsole
 
 		/// <summary>
 		/// Refills the list, leaving out the item whose id is idExclude (a job is not its own error
-		/// job); bAddBlank puts an empty choice first; without bKeepSelection nothing is selected
-		/// afterwards, so the caller selects what its object holds.
+		/// job); bAddBlank puts an empty choice first. Without bKeepSelection the selection is kept
+		/// only when idExclude is that of the last fill (the same job again); for another object
+		/// nothing is selected, so the caller selects what that object holds.
 		/// </summary>
 		public static void FillList(ComboBox winList, IEnumerable aItems, string idExclude, bool bAddBlank, bool bKeepSelection)
 		{
@@ -93,10 +94,11 @@ namespace ObbeRa.AutomationConsole
 			{
 				winList.EndUpdate();
 			}
-			if (bKeepSelection && idSelected != "")
+			if ((bKeepSelection || (idExclude != null && idExclude == winList.Tag as string)) && idSelected != "")
 			{
 				SelectItem(winList, idSelected);
 			}
+			winList.Tag = idExclude;
 		}
 
 		public static void FillChoiceList(ComboBox winList, ChoiceList aChoices, bool bAddBlank)

@@ -20,7 +20,7 @@ namespace ObbeRa.Tests.AutomationConsole
 		private const string JOB2 = "0C1E0000-0000-0000-0000-000000000002";
 		private const string CONFIG = "<ObbeRaAutomation>"
 			+ "<Schedules><Schedule name='S1' id='0C1E0000-0000-0000-0000-0000000000A1' sun='1' mon='1' tue='1' wed='1' thu='1' fri='1' sat='1' interval='60' start='0' maxthreads='8' active='1' job='" + JOB1 + "'><Description>sd</Description></Schedule></Schedules>"
-			+ "<Jobs><Job name='J1' id='" + JOB1 + "'>"
+			+ "<Jobs><Job name='J1' id='" + JOB1 + "' errorjob='" + JOB2 + "'>"
 			+ "<Step action='drop' name='Drop'><Destination>/tmp/out</Destination><IfExists>overwrite</IfExists></Step>"
 			+ "<Step action='msmq' name='Queue'><QueueName>.\\private$\\q</QueueName></Step>"
 			+ "<Step action='translate' name='Xslt'><ContentSource>enter</ContentSource><Content>x</Content></Step>"
@@ -322,6 +322,8 @@ namespace ObbeRa.Tests.AutomationConsole
 			XmlDocument xmlSaved = Saved();
 			foreach (var c in aCases)
 				Assert.Equal(c.Now, xmlSaved.SelectSingleNode(c.XPath).InnerText);
+			// The renamed job keeps its error job through the refilled job lists.
+			Assert.Equal(JOB2, xmlSaved.SelectSingleNode("//Job[1]/@errorjob").Value);
 			using (ObbeRa.Security.Crypto objCrypto = new ObbeRa.Security.Crypto(new byte[32], new byte[16]))
 			{
 				Assert.Equal("secret", objCrypto.Decrypt(xmlSaved.SelectSingleNode("//mailserver_password").InnerText));
