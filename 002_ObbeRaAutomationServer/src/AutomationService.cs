@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.ServiceProcess;
 using System.Data.OleDb;
 using System.Runtime.Remoting;
@@ -20,7 +21,6 @@ namespace ObbeRa.AutomationServer
     {
         #region Private Variables
         private IContainer components = null;
-        private System.ServiceProcess.ServiceController serviceController1;
 
         internal IDispatcher m_objDispatcher;
         private static AutomationService s_objInstance;
@@ -48,12 +48,6 @@ namespace ObbeRa.AutomationServer
         /// </summary>
         private void InitializeComponent()
         {
-            this.serviceController1 = new System.ServiceProcess.ServiceController();
-
-            // 
-            // serviceController1
-            // 
-            this.serviceController1.ServiceName = "ObbeRa Automation Server";
             this.ServiceName = "ObbeRaAutomationServer";
         }
 
@@ -118,9 +112,22 @@ namespace ObbeRa.AutomationServer
         }
         #endregion
 
+        #region Method: StartRemoting()
+        /// <summary>
+        /// Publishes AutomationServerDispatch on a TCP channel at the address and port set in the
+        /// appSettings RemotingAddress and RemotingPort of the exe's .config.
+        /// </summary>
         internal void StartRemoting()
         {
+            System.Collections.IDictionary aProps = new System.Collections.Hashtable();
+            aProps["bindTo"] = ConfigurationManager.AppSettings["RemotingAddress"];
+            aProps["port"] = ConfigurationManager.AppSettings["RemotingPort"];
+
+            ChannelServices.RegisterChannel(new TcpChannel(aProps, null, null), false);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(AutomationServerDispatch),
+                "AutomationServerDispatch", WellKnownObjectMode.SingleCall);
         }
+        #endregion
 
         #region Class: CreateThread
         internal class CreateThread : ObbeRa.Threading.Thread

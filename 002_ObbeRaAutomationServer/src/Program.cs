@@ -22,6 +22,12 @@ namespace ObbeRa.AutomationServer
             // Blocks until the service control manager stops every service in the array, so
             // nothing after this call runs while the service is alive.
             ServiceBase.Run(ServicesToRun);
+            // Mono's message queue provider keeps its connection threads (foreground) after the
+            // service stopped; a background thread ends the process once mono-service has
+            // removed its lock file, which it does when this method returns.
+            System.Threading.Thread objExit = new System.Threading.Thread(() => { System.Threading.Thread.Sleep(2000); System.Environment.Exit(0); });
+            objExit.IsBackground = true;
+            objExit.Start();
         }
     }
 }
