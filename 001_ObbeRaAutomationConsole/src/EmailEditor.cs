@@ -5,7 +5,8 @@ namespace ObbeRa.AutomationConsole
 {
 	/// <summary>
 	/// Editor for an e-mail step: sender, recipients, subject, mail server, whether the input is
-	/// attached, and the body.
+	/// attached, and the body. The multiple e-mail editor shows the e-mail XPath in place of the
+	/// attachment.
 	/// </summary>
 	public class EmailEditor : BaseEditor
 	{
@@ -18,7 +19,10 @@ namespace ObbeRa.AutomationConsole
 		private TextField m_winSubject;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.ComboBox m_winEmailServer;
-		protected System.Windows.Forms.CheckBox m_winAttachment;
+		private System.Windows.Forms.CheckBox m_winAttachment;
+		private System.Windows.Forms.Label m_lblEmailXPath;
+		private System.Windows.Forms.TextBox m_winEmailXPath;
+		private bool m_bMultiple = false;
 		private System.Windows.Forms.Label label4;
 		private ContentPicker m_winBody;
 
@@ -27,6 +31,22 @@ namespace ObbeRa.AutomationConsole
 			InitializeComponent();
 
 			Text = Properties.Resources.StepName_email;
+		}
+
+		/// <summary>
+		/// Set by the multiple e-mail editor: one e-mail for each node that email_xpath matches,
+		/// with no attachment.
+		/// </summary>
+		protected bool Multiple
+		{
+			get { return m_bMultiple; }
+			set
+			{
+				m_bMultiple = value;
+				m_winAttachment.Visible = !value;
+				m_lblEmailXPath.Visible = value;
+				m_winEmailXPath.Visible = value;
+			}
 		}
 
 		public override DispatchObject Data
@@ -42,7 +62,10 @@ namespace ObbeRa.AutomationConsole
 				m_winSubject.SetData("subject", value);
 
 				UIHelper.SelectItem(m_winEmailServer, value.GetChildText("mailserver"));
-				m_winAttachment.Checked = value.GetChildTextBool("attachment");
+				if (m_bMultiple)
+					m_winEmailXPath.Text = value.GetChildText("email_xpath");
+				else
+					m_winAttachment.Checked = value.GetChildTextBool("attachment");
 				m_winBody.Data = value;
 			}
 		}
@@ -54,7 +77,10 @@ namespace ObbeRa.AutomationConsole
 			m_winSubject.RetrieveData("subject", m_objData);
 
 			m_objData.SetChildText("mailserver", UIHelper.GetSelectedId(m_winEmailServer));
-			m_objData.SetChildText("attachment", m_winAttachment.Checked ? "1" : "0");
+			if (m_bMultiple)
+				m_objData.SetChildText("email_xpath", m_winEmailXPath.Text.Trim());
+			else
+				m_objData.SetChildText("attachment", m_winAttachment.Checked ? "1" : "0");
 			m_winBody.RetrieveData(m_objData);
 		}
 
@@ -78,6 +104,8 @@ namespace ObbeRa.AutomationConsole
 			this.label3 = new System.Windows.Forms.Label();
 			this.m_winEmailServer = new System.Windows.Forms.ComboBox();
 			this.m_winAttachment = new System.Windows.Forms.CheckBox();
+			this.m_lblEmailXPath = new System.Windows.Forms.Label();
+			this.m_winEmailXPath = new System.Windows.Forms.TextBox();
 			this.label4 = new System.Windows.Forms.Label();
 			this.m_winBody = new ObbeRa.AutomationConsole.ContentPicker();
 			this.SuspendLayout();
@@ -166,6 +194,27 @@ namespace ObbeRa.AutomationConsole
 			this.m_winAttachment.Text = "Attach the input to the email";
 			this.m_winAttachment.UseVisualStyleBackColor = true;
 			// 
+			// m_lblEmailXPath
+			// 
+			this.m_lblEmailXPath.AutoSize = true;
+			this.m_lblEmailXPath.Location = new System.Drawing.Point(15, 252);
+			this.m_lblEmailXPath.Name = "m_lblEmailXPath";
+			this.m_lblEmailXPath.Size = new System.Drawing.Size(190, 13);
+			this.m_lblEmailXPath.TabIndex = 8;
+			this.m_lblEmailXPath.Text = "One email for each node of the XPath";
+			this.m_lblEmailXPath.Visible = false;
+			// 
+			// m_winEmailXPath
+			// 
+			this.m_winEmailXPath.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+						| System.Windows.Forms.AnchorStyles.Right)));
+			this.m_winEmailXPath.Location = new System.Drawing.Point(215, 248);
+			this.m_winEmailXPath.MaxLength = 512;
+			this.m_winEmailXPath.Name = "m_winEmailXPath";
+			this.m_winEmailXPath.Size = new System.Drawing.Size(222, 20);
+			this.m_winEmailXPath.TabIndex = 8;
+			this.m_winEmailXPath.Visible = false;
+			// 
 			// label4
 			// 
 			this.label4.AutoSize = true;
@@ -195,6 +244,8 @@ namespace ObbeRa.AutomationConsole
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.m_winBody);
 			this.Controls.Add(this.label4);
+			this.Controls.Add(this.m_winEmailXPath);
+			this.Controls.Add(this.m_lblEmailXPath);
 			this.Controls.Add(this.m_winAttachment);
 			this.Controls.Add(this.m_winEmailServer);
 			this.Controls.Add(this.label3);

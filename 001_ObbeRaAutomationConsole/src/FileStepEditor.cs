@@ -7,14 +7,17 @@ namespace ObbeRa.AutomationConsole
 {
 	/// <summary>
 	/// Base of the pickup and delete editors: the file selection every file step reads (Source,
-	/// Filter, Exclude, KeepNewest, Older, OlderUnits). In FTP mode Source and Filter give way to
-	/// an FTP server and a remote folder (Server, Folder).
+	/// Filter, Exclude, KeepNewest, Older, OlderUnits), then either the pickup settings
+	/// (SemaphorePath, Delete) or the delete attributes (SubFolders, DeleteFolders). In FTP mode
+	/// Source and Filter give way to an FTP server and a remote folder (Server, Folder). All rows
+	/// are in this one layout, since the screen's font scaling is applied to it as a whole.
 	/// </summary>
 	public class FileStepEditor : BaseEditor
 	{
 		#region Members
 		private System.ComponentModel.IContainer components = null;
 		private bool m_bFtp = false;
+		private bool m_bPickup = true;
 		#endregion
 
 		#region UI Members
@@ -31,6 +34,11 @@ namespace ObbeRa.AutomationConsole
 		private System.Windows.Forms.Label label5;
 		private System.Windows.Forms.NumericUpDown m_winOlder;
 		private System.Windows.Forms.ComboBox m_winOlderUnits;
+		private System.Windows.Forms.Label m_lblSemaphorePath;
+		private System.Windows.Forms.TextBox m_winSemaphorePath;
+		private System.Windows.Forms.CheckBox m_winDelete;
+		private System.Windows.Forms.CheckBox m_winSubFolders;
+		private System.Windows.Forms.CheckBox m_winDeleteFolders;
 		#endregion
 
 		public FileStepEditor()
@@ -64,6 +72,24 @@ namespace ObbeRa.AutomationConsole
 			}
 		}
 
+		/// <summary>
+		/// Set to false by the delete editors: shows the subfolder options instead of the pickup
+		/// settings.
+		/// </summary>
+		protected bool Pickup
+		{
+			get { return m_bPickup; }
+			set
+			{
+				m_bPickup = value;
+				m_lblSemaphorePath.Visible = value;
+				m_winSemaphorePath.Visible = value;
+				m_winDelete.Visible = value;
+				m_winSubFolders.Visible = !value;
+				m_winDeleteFolders.Visible = !value;
+			}
+		}
+
 		public override DispatchObject Data
 		{
 			set
@@ -86,6 +112,18 @@ namespace ObbeRa.AutomationConsole
 				m_winOlder.Value = Math.Max(0, Math.Min(m_winOlder.Maximum, value.GetChildTextInt("Older")));
 				string strUnits = value.GetChildText("OlderUnits");
 				UIHelper.SelectItem(m_winOlderUnits, strUnits == "" ? "0" : strUnits);
+
+				if (m_bPickup)
+				{
+					m_winSemaphorePath.Text = value.GetChildText("SemaphorePath");
+					m_winDelete.Checked = value.GetChildTextBool("Delete");
+				}
+				else
+				{
+					// DeleteStep reads these two as attributes of the step, not as child elements.
+					m_winSubFolders.Checked = value.GetAttributeBool("SubFolders");
+					m_winDeleteFolders.Checked = value.GetAttributeBool("DeleteFolders");
+				}
 			}
 		}
 
@@ -105,6 +143,17 @@ namespace ObbeRa.AutomationConsole
 			m_objData.SetChildText("KeepNewest", (int)m_winKeepNewest.Value);
 			m_objData.SetChildText("Older", (int)m_winOlder.Value);
 			m_objData.SetChildText("OlderUnits", UIHelper.GetSelectedId(m_winOlderUnits));
+
+			if (m_bPickup)
+			{
+				m_objData.SetChildText("SemaphorePath", m_winSemaphorePath.Text.Trim());
+				m_objData.SetChildText("Delete", m_winDelete.Checked ? "1" : "0");
+			}
+			else
+			{
+				m_objData.SetAttribute("SubFolders", m_winSubFolders.Checked);
+				m_objData.SetAttribute("DeleteFolders", m_winDeleteFolders.Checked);
+			}
 		}
 		#endregion
 
@@ -133,6 +182,11 @@ namespace ObbeRa.AutomationConsole
 			this.label5 = new System.Windows.Forms.Label();
 			this.m_winOlder = new System.Windows.Forms.NumericUpDown();
 			this.m_winOlderUnits = new System.Windows.Forms.ComboBox();
+			this.m_lblSemaphorePath = new System.Windows.Forms.Label();
+			this.m_winSemaphorePath = new System.Windows.Forms.TextBox();
+			this.m_winDelete = new System.Windows.Forms.CheckBox();
+			this.m_winSubFolders = new System.Windows.Forms.CheckBox();
+			this.m_winDeleteFolders = new System.Windows.Forms.CheckBox();
 			((System.ComponentModel.ISupportInitialize)(this.m_winKeepNewest)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_winOlder)).BeginInit();
 			this.SuspendLayout();
@@ -258,10 +312,66 @@ namespace ObbeRa.AutomationConsole
 			this.m_winOlderUnits.Size = new System.Drawing.Size(120, 21);
 			this.m_winOlderUnits.TabIndex = 10;
 			// 
+			// m_lblSemaphorePath
+			// 
+			this.m_lblSemaphorePath.Location = new System.Drawing.Point(15, 231);
+			this.m_lblSemaphorePath.Name = "m_lblSemaphorePath";
+			this.m_lblSemaphorePath.Size = new System.Drawing.Size(400, 19);
+			this.m_lblSemaphorePath.TabIndex = 11;
+			this.m_lblSemaphorePath.Text = "Semaphore Folder (blank = the source folder)";
+			this.m_lblSemaphorePath.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+			// 
+			// m_winSemaphorePath
+			// 
+			this.m_winSemaphorePath.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+						| System.Windows.Forms.AnchorStyles.Right)));
+			this.m_winSemaphorePath.Location = new System.Drawing.Point(18, 252);
+			this.m_winSemaphorePath.MaxLength = 512;
+			this.m_winSemaphorePath.Name = "m_winSemaphorePath";
+			this.m_winSemaphorePath.Size = new System.Drawing.Size(418, 20);
+			this.m_winSemaphorePath.TabIndex = 12;
+			// 
+			// m_winDelete
+			// 
+			this.m_winDelete.AutoSize = true;
+			this.m_winDelete.Location = new System.Drawing.Point(20, 284);
+			this.m_winDelete.Name = "m_winDelete";
+			this.m_winDelete.Size = new System.Drawing.Size(200, 17);
+			this.m_winDelete.TabIndex = 13;
+			this.m_winDelete.Text = "Delete the files once they are processed";
+			this.m_winDelete.UseVisualStyleBackColor = true;
+			// 
+			// m_winSubFolders
+			// 
+			this.m_winSubFolders.AutoSize = true;
+			this.m_winSubFolders.Location = new System.Drawing.Point(20, 240);
+			this.m_winSubFolders.Name = "m_winSubFolders";
+			this.m_winSubFolders.Size = new System.Drawing.Size(200, 17);
+			this.m_winSubFolders.TabIndex = 14;
+			this.m_winSubFolders.Text = "Also delete matching files in subfolders";
+			this.m_winSubFolders.UseVisualStyleBackColor = true;
+			this.m_winSubFolders.Visible = false;
+			// 
+			// m_winDeleteFolders
+			// 
+			this.m_winDeleteFolders.AutoSize = true;
+			this.m_winDeleteFolders.Location = new System.Drawing.Point(20, 265);
+			this.m_winDeleteFolders.Name = "m_winDeleteFolders";
+			this.m_winDeleteFolders.Size = new System.Drawing.Size(200, 17);
+			this.m_winDeleteFolders.TabIndex = 15;
+			this.m_winDeleteFolders.Text = "Delete the subfolders";
+			this.m_winDeleteFolders.UseVisualStyleBackColor = true;
+			this.m_winDeleteFolders.Visible = false;
+			// 
 			// FileStepEditor
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.Controls.Add(this.m_winDeleteFolders);
+			this.Controls.Add(this.m_winSubFolders);
+			this.Controls.Add(this.m_winDelete);
+			this.Controls.Add(this.m_winSemaphorePath);
+			this.Controls.Add(this.m_lblSemaphorePath);
 			this.Controls.Add(this.m_winOlderUnits);
 			this.Controls.Add(this.m_winOlder);
 			this.Controls.Add(this.label5);

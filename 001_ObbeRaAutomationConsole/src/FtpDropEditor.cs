@@ -17,17 +17,28 @@ namespace ObbeRa.AutomationConsole
 
 		public FtpDropEditor()
 		{
-			// The destination path row gives way to the server row, and everything below it moves
-			// down by one row to make room for the folder.
-			Controls["m_winDestination"].Visible = false;
-			Controls["label1"].Visible = false;
+			InitializeComponent();
+
+			// The server and folder rows take the place of the destination path, which the FTP
+			// location replaces, and the rows below move down by one row. They are placed from
+			// DropEditor's rows, which are already scaled to the screen's font.
+			Control lblDestination = Controls["label1"];
+			Control winDestination = Controls["m_winDestination"];
+			int iTop = Controls["label3"].Top;
+			int iRow = iTop - lblDestination.Top;
 			foreach (Control winControl in Controls)
 			{
-				if (winControl.Top >= 125)
-					winControl.Top += 48;
+				if (winControl.Top >= iTop)
+					winControl.Top += iRow;
 			}
-
-			InitializeComponent();
+			label1.Bounds = lblDestination.Bounds;
+			m_winServer.SetBounds(winDestination.Left, winDestination.Top, winDestination.Width, 0, BoundsSpecified.X | BoundsSpecified.Y | BoundsSpecified.Width);
+			label2.Bounds = lblDestination.Bounds;
+			label2.Top += iRow;
+			m_winFolder.Bounds = winDestination.Bounds;
+			m_winFolder.Top += iRow;
+			lblDestination.Visible = false;
+			winDestination.Visible = false;
 
 			Text = Properties.Resources.StepName_ftpdrop;
 		}
