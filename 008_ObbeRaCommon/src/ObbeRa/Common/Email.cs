@@ -96,7 +96,7 @@ namespace ObbeRa.Common
 			m_objMessage.IsBodyHtml = IsBodyHtml;
 			// UTF-8 makes the body go base64 or quoted-printable, in lines SMTP accepts; in 7bit a
 			// long line (an exception report is one) is refused.
-			m_objMessage.BodyEncoding = Encoding.UTF8;
+			m_objMessage.BodyEncoding = new UTF8Encoding(false);
 
 			// A retry sends the attachments from their start again.
 			foreach (Attachment objAttachment in m_objMessage.Attachments)
