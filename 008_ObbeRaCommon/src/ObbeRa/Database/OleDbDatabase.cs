@@ -14,6 +14,10 @@ namespace ObbeRa.Database
 
 		protected override DbConnection CreateConnection(string strConnection)
 		{
+			// Mono's OleDb throws from its constructors and again from the finalizer of the
+			// half-built connection, which ends the process, so no connection is built there.
+			if (System.Type.GetType("Mono.Runtime") != null)
+				throw new System.NotSupportedException("OleDb is not implemented on Mono.");
 			return new OleDbConnection(strConnection);
 		}
 
