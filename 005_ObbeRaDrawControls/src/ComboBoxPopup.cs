@@ -23,6 +23,9 @@ namespace ObbeRa.DrawControls
 		{
 			// The most recently constructed popup is remembered as the instance.
 			s_winInstance = this;
+			// The shared popup lives as long as the application; it is disposed while the
+			// application ends, before Mono's finalizers would do it off the UI thread.
+			Application.ApplicationExit += delegate { Dispose(); };
 
 			Margin = Padding.Empty;
 			Padding = Padding.Empty;
@@ -38,7 +41,8 @@ namespace ObbeRa.DrawControls
 
 			m_winHost = new ToolStripControlHost(m_winDrawPane);
 			m_winHost.Padding = Padding.Empty;
-			m_winHost.Padding = Padding.Empty;
+			m_winHost.Margin = Padding.Empty;
+			m_winHost.AutoSize = false;
 
 			Items.Add(m_winHost);
 
@@ -71,6 +75,8 @@ namespace ObbeRa.DrawControls
 		void m_winGrid_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			m_winParent.SelectedIndex = m_winGrid.SelectedIndex;
+			// a pick ends the drop-down
+			Close();
 		}
 
 		void m_winDrawPane_LostFocus(object sender, EventArgs e)
@@ -149,6 +155,9 @@ namespace ObbeRa.DrawControls
 			// is off.
 			m_winDrawPane.Size = new System.Drawing.Size(rPopup.Width,rPopup.Height);
 			m_winDrawPane.Bounds = new Rectangle(0,0,rPopup.Width,rPopup.Height);
+			// The host item is not auto-sized (Mono sizes it 0x0 and centres the pane on it), so
+			// it takes the pane's size here.
+			m_winHost.Size = m_winDrawPane.Size;
 			this.Size = m_winDrawPane.Size;
 
 			base.Show(m_winParent.Canvas, new Point(rPopup.Left, rPopup.Top));
@@ -156,6 +165,10 @@ namespace ObbeRa.DrawControls
 
 		public static void HideAll()
 		{
+			if (s_winInstance != null && s_winInstance.Visible)
+			{
+				s_winInstance.Close();
+			}
 		}
 	}
 }

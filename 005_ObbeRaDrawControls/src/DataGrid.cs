@@ -134,6 +134,15 @@ namespace ObbeRa.DrawControls
 			get { return m_bShowColumnHeader ? GetRowHeight(0) : 0; }
 		}
 
+		/// <summary>
+		/// The grid may be taller than what shows of it (a scroll pane keeps its height); the
+		/// parent's height is the view.
+		/// </summary>
+		private int ViewHeight
+		{
+			get { return (Parent != null) ? Math.Min(Height, Parent.Height) : Height; }
+		}
+
 		private int RowHeaderWidth
 		{
 			get { return m_bShowRowHeader ? GetRowHeight(0) : 0; }
@@ -426,7 +435,7 @@ namespace ObbeRa.DrawControls
 		public bool ScrollTo(bool bVertical, int iPosition)
 		{
 			int iRowHt = GetRowHeight(0);
-			int nPageRows = GetPageExtent(bVertical, Height) / iRowHt;
+			int nPageRows = GetPageExtent(bVertical, ViewHeight) / iRowHt;
 			int iNew = Math.Max(0, Math.Min(iPosition / iRowHt, NumRows - nPageRows));
 			if (iNew != m_iScrollRow)
 			{
@@ -450,12 +459,12 @@ namespace ObbeRa.DrawControls
 
 		public bool PageUp(bool bVertical)
 		{
-			return ScrollUp(bVertical, GetPageExtent(bVertical, Height));
+			return ScrollUp(bVertical, GetPageExtent(bVertical, ViewHeight));
 		}
 
 		public bool PageDown(bool bVertical)
 		{
-			return ScrollDown(bVertical, GetPageExtent(bVertical, Height));
+			return ScrollDown(bVertical, GetPageExtent(bVertical, ViewHeight));
 		}
 		#endregion
 	}

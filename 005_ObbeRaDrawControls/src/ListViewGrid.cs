@@ -167,17 +167,16 @@ namespace ObbeRa.DrawControls
                 // without subtracting the header.
                 if (m_iCurrentRow == iRowIdx)
                 {
-                    Rectangle r = this.Canvas.ClientRectangle;
                     // The highlight is inset by one pixel at the top and bottom so the grid lines
                     // above and below stay visible.
-                    RectangleF rHilite = new RectangleF(r.Left, iTop + 1, this.Canvas.ClientRectangle.Width, iRowHt - 2);
+                    RectangleF rHilite = new RectangleF(Left, iTop + 1, Width, iRowHt - 2);
                     objContext.Graphics.FillRectangle(m_objStyle.HiliteBrush, rHilite);
                 }
                 DrawRow(objContext, iBaseRow, iNumColumns, iRowIdx, iTop, iRowHt, objDataSource);
                 iTop += iRowHt;
                 if (m_objLinePen != null)
                 {
-                    objContext.Graphics.DrawLine(m_objLinePen, this.Canvas.ClientRectangle.Left, iTop - 1, this.Canvas.ClientRectangle.Right, iTop - 1);
+                    objContext.Graphics.DrawLine(m_objLinePen, Left, iTop - 1, Right, iTop - 1);
                 }
                 iRowIdx++;
             }
@@ -186,13 +185,13 @@ namespace ObbeRa.DrawControls
             if (m_objLinePen != null)
             {
                 int y2 = iTop;
-                int x  = this.Canvas.ClientRectangle.Left;
+                int x  = Left;
                 // Separators are drawn only between columns, so the last column gets no right-hand
                 // line.
                 for (int iColumn = 0; iColumn < iNumColumns - 1; iColumn++)
                 {
                     CellColumn objColumn = Columns[iColumn] as CellColumn;
-                    x += objColumn.Width;
+                    x += objColumn.ActualWidth;
                     objContext.Graphics.DrawLine(m_objLinePen, x, base.Top, x, y2);
                 }
             }
@@ -365,7 +364,9 @@ namespace ObbeRa.DrawControls
 
         public override void OnResize()
         {
-            Bounds = new Rectangle(Canvas.ClientRectangle.Left, this.Top, Canvas.ClientRectangle.Width, Height);
+            // The grid takes the list view's place and width; its height follows the rows.
+            Rectangle rParent = (Parent != null) ? Parent.Bounds : Canvas.ClientRectangle;
+            Bounds = new Rectangle(rParent.Left, rParent.Top, rParent.Width, Height);
             Columns.SetColumnWidths(Bounds);
         }
 
@@ -414,7 +415,7 @@ namespace ObbeRa.DrawControls
         {
             IDataObjectSource objDataSource = objCell.Data as IDataObjectSource;
             bool bChecked             = Common.Utility.ToBool(DataName != "" ? objDataSource.GetString(DataName) : "");
-            Rectangle rCheckBox = new Rectangle(Start, y, Width, iHeight);
+            Rectangle rCheckBox = new Rectangle(Start, y, ActualWidth, iHeight);
             s_objPainter.Draw(objContext.Graphics, rCheckBox, ControlPainter.State.Normal, bChecked);
         }
     }

@@ -105,7 +105,9 @@ namespace ObbeRa.DrawControls
 			base.DrawChildren(objContext);
 
 				// Draw portion of border that tabs overhang
-			objContext.Graphics.DrawLine(BorderPen, Left, m_winTabBar.Bottom, Right - Corner - 2, m_winTabBar.Bottom);
+			// A border width of 0 gives no pen, and no line.
+			if (BorderPen != null)
+				objContext.Graphics.DrawLine(BorderPen, Left, m_winTabBar.Bottom, Right - Corner - 2, m_winTabBar.Bottom);
 
 				// Draw selected tab last so it's on top
 			m_winTabBar.CurrentTab.Draw(objContext);

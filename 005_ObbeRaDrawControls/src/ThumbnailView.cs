@@ -350,14 +350,16 @@ namespace ObbeRa.DrawControls {
                 else if(objData is Draw.Object) {
                     objItem = objData as Draw.Object;
                 }
+                // Items made here are drawn once and not kept, so they get no parent (a parent
+                // would keep each one as a child and draw it again).
                 else if(objData is System.Drawing.Image) {
-                    objItem = new Draw.Image(this, objData as System.Drawing.Image);
+                    objItem = new Draw.Image(Canvas, objData as System.Drawing.Image);
                 }
                 else if(objData is string) {
-                    objItem = new Draw.Image(this, objData.ToString());
+                    objItem = new Draw.Image((Draw.Object)null, objData.ToString());
                 }
                 else if(objData is IPath) {
-                    objItem = new Draw.Image(this, (objData as IPath).FullPath);
+                    objItem = new Draw.Image((Draw.Object)null, (objData as IPath).FullPath);
                 }
 
                 if (objItem != null) {
