@@ -124,7 +124,7 @@ namespace ObbeRa.Tests.AutomationConsole
 			{
 				objTimer.Tick += delegate
 				{
-					foreach (Form winForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !aSeen.Contains(f)).ToList())
+					foreach (Form winForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired && !aSeen.Contains(f)).ToList())
 					{
 						aSeen.Add(winForm);
 						IEnumerable<string> aStrings = winForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
