@@ -12,8 +12,10 @@ namespace ObbeRa.Tests.AutomationConsole
 {
 	/// <summary>
 	/// Drives the console as a user does: a shown MainScreen, its menu and toolbar handlers, the
-	/// tree and the editors, with modal dialogs answered by a timer.
+	/// tree and the editors, with modal dialogs answered by a timer. The console keeps its screen
+	/// and document in statics, so every console test class joins one collection (run in turn).
 	/// </summary>
+	[Collection("AutomationConsole")]
 	public class ConsoleTests : IDisposable
 	{
 		private const string JOB1 = "0C1E0000-0000-0000-0000-000000000001";
