@@ -848,6 +848,13 @@ namespace ObbeRa.AutomationServer
 				return ms;
 			}
 
+			if (objContent is System.IO.Stream)
+			{
+				// A copy from the start (e.g. of a converted image), so the content stays readable.
+				(objContent as System.IO.Stream).Position = 0;
+				return Utility.StreamToStream(objContent as System.IO.Stream);
+			}
+
 			return Utility.StringToStream(objContent.ToString());
 		}
 		#endregion

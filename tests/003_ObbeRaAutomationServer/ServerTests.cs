@@ -318,13 +318,15 @@ namespace ObbeRa.Tests.AutomationServer
 			using (Bitmap objImage = new Bitmap(4, 3))
 				objImage.Save(Path.Combine(Dir("in"), "i.png"), ImageFormat.Png);
 			string[][] aJobs = {
-				new[] { "*.csv", "csv", "xml" }, new[] { "*.csv", "csv", "xlsxml" }, new[] { "*.tab", "tab", "xlsx" }, new[] { "*.htm", "htm", "xml" },
-				new[] { "*.png", "img", "jpg" }, new[] { "*.png", "img", "gif" }, new[] { "*.png", "img", "bmp" }, new[] { "*.png", "img", "tif" } };
+				new[] { "*.csv", "csv", "xml" }, new[] { "*.csv", "csv", "xlsxml" }, new[] { "*.tab", "tab", "xlsx" }, new[] { "*.htm", "htm", "xml" }, new[] { "*.png", "img", "jpg" } };
 			string strJobs = "";
 			for (int i = 0; i < aJobs.Length; i++)
 				strJobs += Job(i, "<Step action=\"pickup\"><Source>" + Dir("in") + "</Source><Filter>" + aJobs[i][0] + "</Filter></Step>"
 					+ "<Step action=\"convertfile\"><from>" + aJobs[i][1] + "</from><to>" + aJobs[i][2] + "</to></Step>"
-					+ Drop("out", "<UseInputFileName>1</UseInputFileName><Extension>" + aJobs[i][1] + "." + aJobs[i][2] + "</Extension>"));
+					+ Drop("out", "<UseInputFileName>1</UseInputFileName><Extension>" + aJobs[i][1] + "." + aJobs[i][2] + "</Extension>")
+					// the image job goes on from each converted image to the next format
+					+ (aJobs[i][1] != "img" ? "" : string.Concat(new[] { "tif", "bmp", "gif" }.Select(strTo => "<Step action=\"convertfile\"><from>img</from><to>" + strTo + "</to></Step>"
+						+ Drop("out", "<UseInputFileName>1</UseInputFileName><Extension>img." + strTo + "</Extension>")))));
 			XmlDocument xmlConfig = Config(strJobs);
 			for (int i = 0; i < aJobs.Length; i++)
 				Assert.Equal("", Run(xmlConfig, i).Messages);

@@ -164,6 +164,9 @@ namespace ObbeRa.Common
 		{
 			if (objData is Stream)
 			{
+				// Stream content is written whole each time it is dropped.
+				if ((objData as Stream).CanSeek)
+					(objData as Stream).Position = 0;
 				(objData as Stream).CopyTo(objTarget);
 				return;
 			}
