@@ -11,14 +11,9 @@ namespace ObbeRa.AutomationConsole{
 
 		public TextField(){
 			InitializeComponent();
-		}
-
-		#region Events
-		protected override void OnLoad(System.EventArgs e){
-			base.OnLoad(e);
+			// Built here, not when the control loads: an editor sets its data before it is shown.
 			UpdateTypeList();
 		}
-		#endregion
 
 		public bool Multiline{
 			set{

@@ -28,7 +28,7 @@ namespace ObbeRa.Tests.AutomationConsole
 			m_aRegistryWas = m_aRegistry.Select(UIHelper.GetRegistryValue).ToArray();
 			Directory.CreateDirectory(m_strDir);
 			m_strFile = Path.Combine(m_strDir, "Automation.config");
-			File.WriteAllText(m_strFile, "<ObbeRaAutomation><Schedules/><Jobs/><Monitors/><Globals><Global id=\"A\">1</Global></Globals></ObbeRaAutomation>");
+			File.WriteAllText(m_strFile, "<ObbeRaAutomation><Schedules/><Jobs><Job name=\"Mail\" id=\"0C1E0000-0000-0000-0000-0000000000F1\"><Step action=\"email\"><sender type=\"global\">A</sender></Step></Job></Jobs><Monitors/><Globals><Global id=\"A\">1</Global></Globals></ObbeRaAutomation>");
 			m_winScreen = new MainScreen();
 			m_winScreen.Show();
 			Application.DoEvents();
@@ -230,6 +230,7 @@ namespace ObbeRa.Tests.AutomationConsole
 		[Fact]
 		public void GlobalsAreAddedEditedAndDeleted()
 		{
+
 			TreeNode objGlobals = Node("Configuration/Global Variables");
 			const string EDITOR = "m_winGlobalsEditor";
 			object winEditor = Field(m_winScreen, EDITOR);
@@ -240,6 +241,10 @@ namespace ObbeRa.Tests.AutomationConsole
 			// Only looking does not change the document.
 			Select(Node("Jobs"));
 			Assert.False(Document.Modified);
+
+			// A field that names a global keeps that type through the editor's first showing.
+			Select(Node("Jobs/Mail").Nodes[0]);
+			Assert.Equal("A", UIHelper.GetSelectedId(Get<ComboBox>("m_winEmailEditor", "m_winSender.m_winGlobal")));
 
 			Select(objGlobals);
 			Get<TextBox>(EDITOR, "m_winName").Text = "B";
@@ -255,6 +260,7 @@ namespace ObbeRa.Tests.AutomationConsole
 			Select(Node("Jobs"));
 
 			XmlDocument xmlSaved = Save();
+			Assert.Equal("global", ((XmlElement)xmlSaved.SelectSingleNode("//sender")).GetAttribute("type"));
 			Assert.Equal("A2=one", string.Join(",", xmlSaved.SelectNodes("//Globals/Global").Cast<XmlElement>().Select(x => x.GetAttribute("id") + "=" + x.InnerText)));
 		}
 
