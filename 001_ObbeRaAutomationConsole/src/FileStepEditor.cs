@@ -69,6 +69,7 @@ namespace ObbeRa.AutomationConsole
 				m_winFolder.Visible = value;
 				m_lblSource.Text = value ? "FTP Server" : "Source Folder";
 				m_lblFilter.Text = value ? "Remote Folder" : "Include Files (e.g. *.xml;*.txt)";
+				m_lblSemaphorePath.Text = value ? "Semaphore Folder (a local folder)" : "Semaphore Folder (blank = the source folder)";
 			}
 		}
 
