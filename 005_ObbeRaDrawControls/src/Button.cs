@@ -82,9 +82,10 @@ namespace ObbeRa.DrawControls
 
 		public override void OnMouseUp(Control winCanvas, MouseEventArgs e)
 		{
-			base.OnMouseUp (winCanvas, e);
+			// The base raises OnClick, which a disabled button must not do.
 			if(Enabled)
 			{
+				base.OnMouseUp (winCanvas, e);
 				m_eState = ControlPainter.State.Normal;
 				Invalidate();
 			}

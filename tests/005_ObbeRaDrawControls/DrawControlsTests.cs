@@ -110,6 +110,9 @@ namespace ObbeRa.Tests.DrawControls
 				Assert.Equal( 1, nClicks );
 				objHost.m_winPane.Click( 200, 200 );			// beside it
 				Assert.Equal( 1, nClicks );
+				winButton.Enabled = false;
+				objHost.m_winPane.Click( 20, 20 );
+				Assert.Equal( 1, nClicks );
 			}
 		}
 
