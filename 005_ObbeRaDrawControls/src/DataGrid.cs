@@ -215,9 +215,8 @@ namespace ObbeRa.DrawControls
 
 		public override void GetCell(MouseEventArgs e, ref int iRow, ref int iColumn)
 		{
-			MouseEventArgs tr = TranslateEventArgs(e);
-			iRow = GetCellRow(tr);
-			iColumn = GetCellColumnSlow(tr);
+			iRow = GetCellRow(e);
+			iColumn = GetCellColumnSlow(e);
 		}
 		#endregion
 

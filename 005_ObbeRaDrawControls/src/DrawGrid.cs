@@ -229,12 +229,13 @@ namespace ObbeRa.DrawControls
       }
     }
 
+    /// <summary>
+    /// The pane already hands objects scrolled (logical) coordinates, so e is used as it is.
+    /// </summary>
     public virtual void GetCell( MouseEventArgs e, ref int iRow, ref int iColumn )
     {
-      MouseEventArgs tr = TranslateEventArgs( e );
-
-      iRow = GetCellRow( tr );
-      iColumn = GetCellColumn( tr );
+      iRow = GetCellRow( e );
+      iColumn = GetCellColumn( e );
     }
 
     /// <summary>
@@ -284,10 +285,8 @@ namespace ObbeRa.DrawControls
 
     protected void GetCellSlow( MouseEventArgs e, ref int iRow, ref int iColumn )
     {
-      MouseEventArgs tr = TranslateEventArgs( e );
-
-      iRow = GetCellRowSlow( tr );
-      iColumn = GetCellColumnSlow( tr );
+      iRow = GetCellRowSlow( e );
+      iColumn = GetCellColumnSlow( e );
     }
 
     public Rectangle GetCellRect( Cell objCell )

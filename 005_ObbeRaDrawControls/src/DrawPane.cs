@@ -382,9 +382,9 @@ namespace ObbeRa.DrawControls
 					}
 				}
 			}
-			// The handler gets the untranslated client coordinates.
+			// The handler gets the same scrolled (logical) coordinates as the objects.
 			if (m_objMouseHandler != null)
-				m_objMouseHandler.OnMouseMove(e);
+				m_objMouseHandler.OnMouseMove(TranslateEventArgs(e));
 		}
 
 		protected virtual bool OnMouseEnterObject(ObbeRa.Draw.Object objDraw, MouseEventArgs e)
@@ -413,32 +413,30 @@ namespace ObbeRa.DrawControls
 			Caret.HideAll();
 			if (m_objDraw != null)
 			{
-				int iX = e.X - AutoScrollPosition.X;
-				int iY = e.Y - AutoScrollPosition.Y;
-				Draw.Object winCur = m_objDraw.IsPointIn(iX, iY);
+				MouseEventArgs eLog = TranslateEventArgs(e);
+				Draw.Object winCur = m_objDraw.IsPointIn(eLog.X, eLog.Y);
 				if (winCur != null)
 				{
 					m_objClicked = winCur;
-					// Unlike mouse move, the object receives the untranslated client coordinates
-					// here. Only the hit test uses scrolled coordinates.
-					winCur.OnMouseDown(this, e);
-					OnClickObject(winCur, e);
+					// As on mouse move, the object receives scrolled (logical) coordinates.
+					winCur.OnMouseDown(this, eLog);
+					OnClickObject(winCur, eLog);
 				}
 			}
 			if (m_objMouseHandler != null)
-				m_objMouseHandler.OnMouseDown(e);
+				m_objMouseHandler.OnMouseDown(TranslateEventArgs(e));
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			if (m_objClicked != null)
 			{
-				m_objClicked.OnMouseUp(this, e);
+				m_objClicked.OnMouseUp(this, TranslateEventArgs(e));
 				m_objClicked = null;
 			}
 			if (m_objMouseHandler != null)
 			{
-				m_objMouseHandler.OnMouseUp(e);
+				m_objMouseHandler.OnMouseUp(TranslateEventArgs(e));
 				MouseHandler = null;
 			}
 		}

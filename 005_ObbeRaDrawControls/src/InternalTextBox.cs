@@ -356,7 +356,11 @@ namespace ObbeRa.DrawControls
                     {
                         s_menuContext.Client = Parent.Parent as TextBox;
                     }
-                    s_menuContext.Show(Canvas, new Point(e.X, e.Y));
+                    // e is in scrolled (logical) coordinates; the menu takes the canvas's own.
+                    Point ptMenu = new Point(e.X, e.Y);
+                    if (Canvas is ScrollableControl)
+                        ptMenu.Offset((Canvas as ScrollableControl).AutoScrollPosition);
+                    s_menuContext.Show(Canvas, ptMenu);
                 }
             }
             catch

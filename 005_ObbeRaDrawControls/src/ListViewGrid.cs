@@ -69,9 +69,8 @@ namespace ObbeRa.DrawControls
 
         public override void GetCell(MouseEventArgs e, ref int iRow, ref int iColumn)
         {
-            MouseEventArgs m = TranslateEventArgs(e);
-            iRow     = GetCellRow(m);
-            iColumn  = GetCellColumnSlow(m);
+            iRow     = GetCellRow(e);
+            iColumn  = GetCellColumnSlow(e);
         }
 
         protected override void OnCellMouseDown(MouseEventArgs e, int iRow, int iColumn)

@@ -71,9 +71,8 @@ namespace ObbeRa.DrawControls {
         /// <param name="iRow">The row the mouse event applies to</param>
         /// <param name="iColumn">The column the mouse event applies to</param>
         public override void GetCell(MouseEventArgs e, ref Int32 iRow, ref Int32 iColumn) {
-            MouseEventArgs t = TranslateEventArgs(e);
-            iRow = GetCellRow(t);
-            iColumn = GetCellColumnSlow(t);
+            iRow = GetCellRow(e);
+            iColumn = GetCellColumnSlow(e);
         }
 
         /// <summary>
@@ -146,9 +145,11 @@ namespace ObbeRa.DrawControls {
                 if(objExpl != null) {
                     ContextMenuStrip winCtxMenu = objExpl.ContextMenu;
                     if(winCtxMenu != null) {
-                        // Translate coordinate space from this grid to underlying control.
-                        TranslateEventArgs(e);
-                        winCtxMenu.Show(Canvas, e.X, e.Y);
+                        // Translate coordinate space from this grid (scrolled) to underlying control.
+                        Point ptMenu = new Point(e.X, e.Y);
+                        if(Canvas is ScrollableControl)
+                            ptMenu.Offset((Canvas as ScrollableControl).AutoScrollPosition);
+                        winCtxMenu.Show(Canvas, ptMenu);
                     }
                 }
             }

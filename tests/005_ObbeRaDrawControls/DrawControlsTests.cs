@@ -323,6 +323,33 @@ namespace ObbeRa.Tests.DrawControls
 		}
 
 		[Fact]
+		public void  ScrolledPaneHandsObjectsScrolledCoordinates()
+		{
+			using ( Host objHost = new Host() )
+			{
+				Explorable  objTop = Node( null, "Numbers" );
+				for ( int i = 1; i <= 20; i++ )  Node( objTop, "Row " + i );
+				ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );
+				ExplorerGrid  winGrid = new ExplorerGrid( winScroll );
+				winGrid.Columns.Add( new DataGridColumn( winGrid, 0, "Name", "Name", 0, true ) );
+				winGrid.DataSource = objTop;
+				winScroll.SetBounds( 10, 600, 200, 100 );							// below the first screen
+				objHost.m_objRoot.FillToParent = false;
+				objHost.m_objRoot.SetBounds( 0, 0, 580, 800 );						// the pane scrolls over it
+				objHost.Show();
+				objHost.m_winPane.AutoScrollPosition = new Point( 0, 300 );
+				Application.DoEvents();
+				Assert.Equal( -300, objHost.m_winPane.AutoScrollPosition.Y );
+
+				int  iRowHt = winGrid.GetRowHeight( 0 );
+				objHost.m_winPane.Click( 30, 600 - 300 + iRowHt + iRowHt / 2 );		// first row, in client coordinates
+				Assert.Equal( "Row 1", winGrid.SelectedItem.Name );
+				objHost.m_winPane.Click( 210 - 8, 700 - 300 - 25 );					// the scroll bar's lower track
+				Assert.True( winGrid.GetScrollPosition( true ) > 0 );
+			}
+		}
+
+		[Fact]
 		public void  HeaderEdgeDragResizesTheNeighbourColumn()
 		{
 			using ( Host objHost = new Host() )
