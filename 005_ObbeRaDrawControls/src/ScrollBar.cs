@@ -169,24 +169,27 @@ namespace ObbeRa.DrawControls
       private Part GetPart(MouseEventArgs e)
       {
         int iPosition = m_bVertical ? e.Y : e.X;
+        // A horizontal bar runs from Left to Right.
+        int iStart = m_bVertical ? Top : Left;
+        int iEnd = m_bVertical ? Bottom : Right;
 
-        if (iPosition < Top)
+        if (iPosition < iStart)
           return Part.None;
-        if (iPosition > Bottom)
+        if (iPosition > iEnd)
           return Part.None;
 
         // Arrows win over the thumb, so a thumb at position 0 is still hit-tested as the top arrow
         // on its first pixel.
-        if (iPosition <= Top + m_iArrowHt)
+        if (iPosition <= iStart + m_iArrowHt)
           return Part.TopArrow;
 
-        if (iPosition > Bottom - m_iArrowHt)
+        if (iPosition > iEnd - m_iArrowHt)
           return Part.BottomArrow;
 
-        if (iPosition <= (Top + m_iArrowHt + m_iThumbPosition))
+        if (iPosition <= (iStart + m_iArrowHt + m_iThumbPosition))
           return Part.UpperTrack;
 
-        if (iPosition <= (Top + m_iArrowHt + m_iThumbPosition + m_iThumbSize))
+        if (iPosition <= (iStart + m_iArrowHt + m_iThumbPosition + m_iThumbSize))
           return Part.Thumb;
 
         return Part.LowerTrack;
