@@ -138,6 +138,12 @@ namespace ObbeRa.Tests.DrawControls
 				Assert.Equal( "ac", winText.Text );
 				Assert.Equal( 1, winText.CaretPosition );
 				winText.SelectAll();
+				winText.Cut();											// through the clipboard
+				Assert.Equal( "", winText.Text );
+				winText.Paste();
+				winText.Paste();
+				Assert.Equal( "acac", winText.Text );
+				winText.SelectAll();
 				winText.Delete();
 				Assert.Equal( "", winText.Text );
 
