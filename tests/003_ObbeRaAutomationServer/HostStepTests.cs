@@ -198,6 +198,7 @@ namespace ObbeRa.Tests.AutomationServer
 			Load(Job(1, "<Step action=\"sql\"><database>nosuchdb</database><Content>SELECT 1</Content></Step>", "errorjob=\"" + Id(2) + "\"")
 				+ Job(2, Mail("exceptionemail", "<sender>robot@obbera.test</sender><recipients>ops@obbera.test</recipients><subject>Failed " + m_strTag + "</subject>")));
 
+			Assert.Equal("", Run(2, "no exception in the content")[0]);
 			Assert.Contains("nosuchdb", Run(1, new object[] { null })[0]);
 
 			string strMail = Mails(1).Single();
