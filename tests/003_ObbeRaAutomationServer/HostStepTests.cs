@@ -25,6 +25,7 @@ namespace ObbeRa.Tests.AutomationServer
 		private const string WEB = "http://127.0.0.1:18081/";
 		private readonly string m_strTag = Guid.NewGuid().ToString("N");
 		private readonly string m_strLocal = Path.Combine(Path.GetTempPath(), "obbera004_" + Guid.NewGuid().ToString("N"));
+		private readonly Log m_objLog = new Log();
 
 		public void Dispose()
 		{
@@ -62,7 +63,10 @@ namespace ObbeRa.Tests.AutomationServer
 			return "<Step action=\"" + strAction + "\"><mailserver>smtp</mailserver>" + strMore + "</Step>";
 		}
 
-		private static void Load(string strJobs, string strRest = "", IEventLog objLog = null)
+		/// <summary>
+		/// Loads the config with an event log, as the service's dispatcher does.
+		/// </summary>
+		private void Load(string strJobs, string strRest = "")
 		{
 			XmlDocument xmlConfig = new XmlDocument();
 			xmlConfig.LoadXml("<ObbeRaAutomation><Databases><Database id=\"pg\"><ConnectionString>"
@@ -71,13 +75,8 @@ namespace ObbeRa.Tests.AutomationServer
 				+ "<EmailServers><EmailServer id=\"smtp\"><mailserver_address>127.0.0.1</mailserver_address><mailserver_login>obbera</mailserver_login></EmailServer></EmailServers>"
 				+ "<FtpServers><FtpServer id=\"ftp1\"><ftpserver_address>ftp://127.0.0.1:2121</ftpserver_address><ftpserver_login>ftpuser</ftpserver_login><ftpserver_password>"
 				+ Crypto.Encrypt("ftppass") + "</ftpserver_password></FtpServer></FtpServers>" + strRest + "<Jobs>" + strJobs + "</Jobs></ObbeRaAutomation>");
-			if (objLog == null)
-				new Dispatcher(xmlConfig);
-			else
-			{
-				new Dispatcher(objLog);
-				new DispatchLoader(xmlConfig);
-			}
+			new Dispatcher(m_objLog);
+			new DispatchLoader(xmlConfig);
 		}
 
 		/// <summary>
@@ -130,7 +129,7 @@ namespace ObbeRa.Tests.AutomationServer
 		private List<string> Mails(int iCount)
 		{
 			Func<List<string>> fnFind = () => Directory.GetFiles(HOSTS + "maildir/new").Select(File.ReadAllText).Where(s => s.Contains(m_strTag)).Select(Decode).ToList();
-			WaitFor(() => fnFind().Count >= iCount);
+			Assert.True(WaitFor(() => fnFind().Count >= iCount), "Mail not delivered. Event log:\n" + m_objLog.Text);
 			return fnFind();
 		}
 
@@ -253,16 +252,15 @@ namespace ObbeRa.Tests.AutomationServer
 		public void QueueMonitorRunsTheJobOncePerMessage()
 		{
 			Need(5672, "RabbitMQ");
-			Log objLog = new Log();
 			string strQueue = @".\private$\obbera_" + m_strTag;
 			Load(Job(1, "<Step action=\"msmq\"><QueueName>" + strQueue + "</QueueName></Step>") + Job(2, Drop("mq", "order.xml")),
-				"<Monitors><Monitor active=\"1\" job=\"" + Id(2) + "\"><QueueName>" + strQueue + "</QueueName></Monitor></Monitors>", objLog);
+				"<Monitors><Monitor active=\"1\" job=\"" + Id(2) + "\"><QueueName>" + strQueue + "</QueueName></Monitor></Monitors>");
 
 			Assert.Equal(new[] { "", "", "", "" }, Run(1, "not xml", "<Order id=\"1\"/>", "", "<Order id=\"2\"/>"));
 			Dispatcher.Instance.OnStart();
 			try
 			{
-				Assert.True(WaitFor(() => Directory.GetFiles(Local("mq")).Length >= 2), objLog.Text.ToString());
+				Assert.True(WaitFor(() => Directory.GetFiles(Local("mq")).Length >= 2), m_objLog.Text.ToString());
 			}
 			finally
 			{
@@ -271,7 +269,7 @@ namespace ObbeRa.Tests.AutomationServer
 
 			string[] aFiles = Directory.GetFiles(Local("mq")).OrderBy(s => s).Select(File.ReadAllText).ToArray();
 			Assert.Equal(new[] { "<Order id=\"1\" />", "<Order id=\"2\" />" }, aFiles);
-			Assert.Contains("Error loading message as xml", objLog.Text.ToString());
+			Assert.Contains("Error loading message as xml", m_objLog.Text.ToString());
 		}
 
 		[Fact]
