@@ -1,235 +1,33 @@
-using System;
-using System.Windows.Forms;
-using ObbeRa.WinForms;
-
 namespace ObbeRa.AutomationConsole
 {
-  public class FtpServerEditor : BaseEditor
-  {
-    #region Members
+	/// <summary>
+	/// Editor for an FTP server: the fields of MailServerEditor, stored as ftpserver_address,
+	/// ftpserver_login and ftpserver_password.
+	/// </summary>
+	public class FtpServerEditor : MailServerEditor
+	{
+		#region Members
 		static FtpServerEditor	s_winInstance;
-		private System.ComponentModel.IContainer components = null;
-    #endregion
+		#endregion
 
-    #region UI Members
-    private System.Windows.Forms.Label label1;
-    private System.Windows.Forms.TextBox m_winName;
-    private System.Windows.Forms.TextBox m_winFtpServerAddress;
-    private System.Windows.Forms.Label label3;
-    private System.Windows.Forms.Label label6;
-    private System.Windows.Forms.TextBox m_winFtpServerLogin;
-    private System.Windows.Forms.TextBox m_winFtpServerPassword;
-    private System.Windows.Forms.Label label7;
-    private System.Windows.Forms.GroupBox groupBox1;
-    #endregion
-
-    public FtpServerEditor()
-    {
-      // The last constructed editor is what Instance returns; a later construction replaces it.
-      s_winInstance = this;
-      InitializeComponent();
-
-      this.Text = Properties.Resources.EditorName_FtpServer;
-    }
+		public FtpServerEditor()
+		{
+			s_winInstance = this;
+			Text = Properties.Resources.EditorName_FtpServer;
+			groupBox1.Text = "FTP Server";
+			label3.Text = "Address (e.g. ftp://host:21)";
+		}
 
 		#region Properties
-
-		static internal FtpServerEditor Instance
+		static internal new FtpServerEditor Instance
 		{
 			get { return s_winInstance; }
 		}
 
-		public void SelectName()
+		protected override string ElementPrefix
 		{
-			m_winName.Focus();
-			m_winName.SelectionStart = 0;
-			m_winName.SelectionLength = m_winName.Text.Length;
+			get { return "ftpserver_"; }
 		}
-
-    /// <summary>
-    /// Only a setter is overridden; base.Data must be assigned first because RetrieveData and the
-    /// name handler write through m_objData.
-    /// </summary>
-    public override DispatchObject Data
-    {
-      set
-      {
-        base.Data = value;
-        m_winName.Text = value.GetAttribute("name");
-        m_winFtpServerAddress.Text = value.GetChildText("ftpserver_address");
-        m_winFtpServerLogin.Text = value.GetChildText("ftpserver_login");
-        // The stored child holds the encrypted form; the box shows the decrypted password.
-        m_winFtpServerPassword.Text = Crypto.DecryptPassword(value.GetChildText("ftpserver_password"));
-      }
-    }
-
-    public override void RetrieveData()
-    {
-      // The name and password are trimmed before saving, the address and login are not.
-      m_objData.SetAttribute("name", m_winName.Text.Trim());
-      m_objData.SetChildText("ftpserver_address", m_winFtpServerAddress.Text);
-      m_objData.SetChildText("ftpserver_login", m_winFtpServerLogin.Text);
-      // Encrypted on every save; SetChildText marks the document modified only if the stored text
-      // differs.
-      m_objData.SetChildText("ftpserver_password", Crypto.Encrypt(m_winFtpServerPassword.Text.Trim()));
-    }
-		#endregion
-
-		#region UI Events
-		/// <summary>
-		/// Renames the tree node live while typing, and ObjectName also writes the name attribute.
-		/// </summary>
-		private void m_winName_TextChanged(object sender, EventArgs e)
-		{
-			m_objData.ObjectName = m_winName.Text.Trim();
-		}
-		#endregion
-
-		#region [ Designer ]
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && (components != null))
-			{
-				components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
-		#region Windows Form Designer generated code
-
-		/// <summary>
-		/// Required method for Designer support - do not modify
-		/// the contents of this method with the code editor.
-		/// </summary>
-		private void InitializeComponent() {
-            this.label1 = new System.Windows.Forms.Label();
-            this.m_winName = new System.Windows.Forms.TextBox();
-            this.m_winFtpServerAddress = new System.Windows.Forms.TextBox();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label6 = new System.Windows.Forms.Label();
-            this.m_winFtpServerLogin = new System.Windows.Forms.TextBox();
-            this.m_winFtpServerPassword = new System.Windows.Forms.TextBox();
-            this.label7 = new System.Windows.Forms.Label();
-            this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.groupBox1.SuspendLayout();
-            this.SuspendLayout();
-            // 
-            // label1
-            // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(15, 45);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(35, 13);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Name";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-            // 
-            // m_winName
-            // 
-            this.m_winName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.m_winName.Location = new System.Drawing.Point(18, 60);
-            this.m_winName.MaxLength = 512;
-            this.m_winName.Name = "m_winName";
-            this.m_winName.Size = new System.Drawing.Size(419, 20);
-            this.m_winName.TabIndex = 0;
-            this.m_winName.TextChanged += new System.EventHandler(this.m_winName_TextChanged);
-            // 
-            // m_winFtpServerAddress
-            // 
-            this.m_winFtpServerAddress.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.m_winFtpServerAddress.Location = new System.Drawing.Point(19, 39);
-            this.m_winFtpServerAddress.MaxLength = 128;
-            this.m_winFtpServerAddress.Name = "m_winFtpServerAddress";
-            this.m_winFtpServerAddress.Size = new System.Drawing.Size(379, 20);
-            this.m_winFtpServerAddress.TabIndex = 0;
-            // 
-            // label3
-            // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(16, 24);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(143, 13);
-            this.label3.TabIndex = 26;
-            this.label3.Text = "Address (e.g. ftp://host:21)";
-            this.label3.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-            // 
-            // label6
-            // 
-            this.label6.AutoSize = true;
-            this.label6.Location = new System.Drawing.Point(16, 68);
-            this.label6.Name = "label6";
-            this.label6.Size = new System.Drawing.Size(33, 13);
-            this.label6.TabIndex = 28;
-            this.label6.Text = "Login";
-            this.label6.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-            // 
-            // m_winFtpServerLogin
-            // 
-            this.m_winFtpServerLogin.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.m_winFtpServerLogin.Location = new System.Drawing.Point(19, 83);
-            this.m_winFtpServerLogin.MaxLength = 64;
-            this.m_winFtpServerLogin.Name = "m_winFtpServerLogin";
-            this.m_winFtpServerLogin.Size = new System.Drawing.Size(180, 20);
-            this.m_winFtpServerLogin.TabIndex = 1;
-            // 
-            // m_winFtpServerPassword
-            // 
-            this.m_winFtpServerPassword.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.m_winFtpServerPassword.Location = new System.Drawing.Point(218, 83);
-            this.m_winFtpServerPassword.MaxLength = 64;
-            this.m_winFtpServerPassword.Name = "m_winFtpServerPassword";
-            this.m_winFtpServerPassword.PasswordChar = '*';
-            this.m_winFtpServerPassword.Size = new System.Drawing.Size(180, 20);
-            this.m_winFtpServerPassword.TabIndex = 2;
-            // 
-            // label7
-            // 
-            this.label7.AutoSize = true;
-            this.label7.Location = new System.Drawing.Point(215, 68);
-            this.label7.Name = "label7";
-            this.label7.Size = new System.Drawing.Size(53, 13);
-            this.label7.TabIndex = 30;
-            this.label7.Text = "Password";
-            this.label7.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-            // 
-            // groupBox1
-            // 
-            this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.groupBox1.Controls.Add(this.m_winFtpServerPassword);
-            this.groupBox1.Controls.Add(this.m_winFtpServerAddress);
-            this.groupBox1.Controls.Add(this.label7);
-            this.groupBox1.Controls.Add(this.label3);
-            this.groupBox1.Controls.Add(this.m_winFtpServerLogin);
-            this.groupBox1.Controls.Add(this.label6);
-            this.groupBox1.Location = new System.Drawing.Point(18, 100);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new System.Drawing.Size(419, 122);
-            this.groupBox1.TabIndex = 32;
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "FTP Server";
-            // 
-            // FtpServerEditor
-            // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoScroll = true;
-            this.Controls.Add(this.m_winName);
-            this.Controls.Add(this.label1);
-            this.Controls.Add(this.groupBox1);
-            this.Name = "FtpServerEditor";
-            this.Size = new System.Drawing.Size(453, 549);
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
-            this.ResumeLayout(false);
-            this.PerformLayout();
-
-		}
-
-		#endregion
 		#endregion
 	}
 }

@@ -15,18 +15,20 @@ namespace ObbeRa.AutomationConsole
     private System.Windows.Forms.Label label1;
     private System.Windows.Forms.TextBox m_winName;
     private System.Windows.Forms.TextBox m_winMailServerAddress;
-    private System.Windows.Forms.Label label3;
+    protected System.Windows.Forms.Label label3;
     private System.Windows.Forms.Label label6;
     private System.Windows.Forms.TextBox m_winMailServerLogin;
     private System.Windows.Forms.TextBox m_winMailServerPassword;
     private System.Windows.Forms.Label label7;
-    private System.Windows.Forms.GroupBox groupBox1;
+    protected System.Windows.Forms.GroupBox groupBox1;
     #endregion
 
     public MailServerEditor()
     {
       // The last constructed editor is what Instance returns; a later construction replaces it.
-      s_winInstance = this;
+      // A subclass keeps its own instance.
+      if (GetType() == typeof(MailServerEditor))
+        s_winInstance = this;
       InitializeComponent();
 
       this.Text = Properties.Resources.EditorName_MailServer;
@@ -37,6 +39,14 @@ namespace ObbeRa.AutomationConsole
 		static internal MailServerEditor Instance
 		{
 			get { return s_winInstance; }
+		}
+
+		/// <summary>
+		/// Starts the names of the server's child elements (address, login, password).
+		/// </summary>
+		protected virtual string ElementPrefix
+		{
+			get { return "mailserver_"; }
 		}
 
 		public void SelectName()
@@ -56,10 +66,10 @@ namespace ObbeRa.AutomationConsole
       {
         base.Data = value;
         m_winName.Text = value.GetAttribute("name");
-        m_winMailServerAddress.Text = value.GetChildText("mailserver_address");
-        m_winMailServerLogin.Text = value.GetChildText("mailserver_login");
+        m_winMailServerAddress.Text = value.GetChildText(ElementPrefix + "address");
+        m_winMailServerLogin.Text = value.GetChildText(ElementPrefix + "login");
         // The stored child holds the encrypted form; the box shows the decrypted password.
-        m_winMailServerPassword.Text = Crypto.DecryptPassword(value.GetChildText("mailserver_password"));
+        m_winMailServerPassword.Text = Crypto.DecryptPassword(value.GetChildText(ElementPrefix + "password"));
       }
     }
 
@@ -67,11 +77,11 @@ namespace ObbeRa.AutomationConsole
     {
       // The name and password are trimmed before saving, the address and login are not.
       m_objData.SetAttribute("name", m_winName.Text.Trim());
-      m_objData.SetChildText("mailserver_address", m_winMailServerAddress.Text);
-      m_objData.SetChildText("mailserver_login", m_winMailServerLogin.Text);
+      m_objData.SetChildText(ElementPrefix + "address", m_winMailServerAddress.Text);
+      m_objData.SetChildText(ElementPrefix + "login", m_winMailServerLogin.Text);
       // Encrypted on every save; SetChildText marks the document modified only if the stored text
       // differs.
-      m_objData.SetChildText("mailserver_password", Crypto.Encrypt(m_winMailServerPassword.Text.Trim()));
+      m_objData.SetChildText(ElementPrefix + "password", Crypto.Encrypt(m_winMailServerPassword.Text.Trim()));
     }
 		#endregion
 

@@ -162,7 +162,7 @@ namespace ObbeRa.Tests.AutomationConsole
 		public void NewStepOpensEachEditorAndTheSavedFileHoldsWhatTheEngineReads()
 		{
 			string idFtp = Create(Node("Configuration/FTP Servers"), "m_menuItemFtpServerCreate_Click").GetAttribute("id");
-			Get<TextBox>("m_winFtpServerEditor", "m_winFtpServerAddress").Text = "ftp://127.0.0.1:2121";
+			Get<TextBox>("m_winFtpServerEditor", "m_winMailServerAddress").Text = "ftp://127.0.0.1:2121";
 			string idMail = Create(Node("Configuration/SMTP Servers"), "m_menuItemEmailServerCreate_Click").GetAttribute("id");
 			string idDb = Create(Node("Configuration/Databases"), "m_menuItemDatabaseCreate_Click").GetAttribute("id");
 			string idOther = ((Job)Create(Node("Jobs"), "m_menuItemJobCreate_Click")).Id;
@@ -271,9 +271,9 @@ namespace ObbeRa.Tests.AutomationConsole
 			DispatchObject objServer = Create(Node("Configuration/FTP Servers"), "m_menuItemFtpServerCreate_Click");
 			Assert.True(((Control)Field(m_winScreen, EDITOR)).Visible);
 			Get<TextBox>(EDITOR, "m_winName").Text = "Local";
-			Get<TextBox>(EDITOR, "m_winFtpServerAddress").Text = "ftp://127.0.0.1:2121";
-			Get<TextBox>(EDITOR, "m_winFtpServerLogin").Text = "ftpuser";
-			Get<TextBox>(EDITOR, "m_winFtpServerPassword").Text = "ftppass";
+			Get<TextBox>(EDITOR, "m_winMailServerAddress").Text = "ftp://127.0.0.1:2121";
+			Get<TextBox>(EDITOR, "m_winMailServerLogin").Text = "ftpuser";
+			Get<TextBox>(EDITOR, "m_winMailServerPassword").Text = "ftppass";
 			Select(Node("Jobs"));
 			Assert.Equal("Local", objServer.Text);
 
@@ -281,7 +281,7 @@ namespace ObbeRa.Tests.AutomationConsole
 			Assert.Equal("Local|ftp://127.0.0.1:2121|ftpuser", xmlServer.GetAttribute("name") + "|" + xmlServer["ftpserver_address"].InnerText + "|" + xmlServer["ftpserver_login"].InnerText);
 			Assert.Equal("ftppass", Decrypt(xmlServer["ftpserver_password"].InnerText));
 			Select(objServer);
-			Assert.Equal("ftppass", Get<TextBox>(EDITOR, "m_winFtpServerPassword").Text);
+			Assert.Equal("ftppass", Get<TextBox>(EDITOR, "m_winMailServerPassword").Text);
 		}
 
 		[Fact]
