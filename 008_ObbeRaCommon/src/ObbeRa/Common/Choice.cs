@@ -3,7 +3,7 @@ namespace ObbeRa.Common
 	/// <summary>
 	/// An (id, caption) item for combo boxes and lists; shows its caption.
 	/// </summary>
-	public class Choice : IChoice, IDictionaryEntry<string>
+	public class Choice : IChoice
 	{
 		private string  m_strId;
 		private string  m_strCaption;
@@ -22,7 +22,6 @@ namespace ObbeRa.Common
 		/// </summary>
 		public string  Value  { get { return m_strId; } }
 
-		public string  Key( int i )  { return m_strId; }
 		public override string  ToString()  { return m_strCaption; }
 
 		/// <summary>

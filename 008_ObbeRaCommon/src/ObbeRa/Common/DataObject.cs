@@ -22,7 +22,6 @@ namespace ObbeRa.Common
 		public object  DataSource  { get { return m_objDataSource; } }
 
 		public string  GetString( string strColumnName )  { return GetString( m_objDataSource, strColumnName ); }
-		public override string  ToString()  { return cString.Normalize( m_objDataSource ); }
 
 		/// <summary>
 		/// Text of the public property or field named strColumnName (case ignored); "" when the
