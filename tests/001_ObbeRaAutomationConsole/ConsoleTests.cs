@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using ObbeRa.AutomationConsole;
@@ -11,12 +9,11 @@ using Xunit;
 namespace ObbeRa.Tests.AutomationConsole
 {
 	/// <summary>
-	/// Drives the console as a user does: a shown MainScreen, its menu and toolbar handlers, the
-	/// tree and the editors, with modal dialogs answered by a timer. The console keeps its screen
+	/// The console's file menu, tree and editors on a sample config. The console keeps its screen
 	/// and document in statics, so every console test class joins one collection (run in turn).
 	/// </summary>
 	[Collection("AutomationConsole")]
-	public class ConsoleTests : IDisposable
+	public class ConsoleTests : ConsoleTestBase
 	{
 		private const string JOB1 = "0C1E0000-0000-0000-0000-000000000001";
 		private const string JOB2 = "0C1E0000-0000-0000-0000-000000000002";
@@ -35,125 +32,14 @@ namespace ObbeRa.Tests.AutomationConsole
 			+ "<Databases><Database name='Db' id='0C1E0000-0000-0000-0000-0000000000D1'><ConnectionType>ODBC</ConnectionType></Database></Databases>"
 			+ "</ObbeRaAutomation>";
 
-		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "obbera-console-" + Guid.NewGuid().ToString("N"));
-		private readonly string m_strFile;
-		private readonly MainScreen m_winScreen;
-		private readonly string[] m_aRegistry = { "Last Document Opened", "Last Document Path" };
-		private readonly string[] m_aRegistryWas;
-
-		public ConsoleTests()
+		public ConsoleTests() : base(CONFIG.Replace('\'', '"'))
 		{
-			m_aRegistryWas = m_aRegistry.Select(UIHelper.GetRegistryValue).ToArray();
-			Directory.CreateDirectory(m_strDir);
-			m_strFile = Path.Combine(m_strDir, "Automation.config");
-			File.WriteAllText(m_strFile, CONFIG.Replace('\'', '"'));
-			m_winScreen = new MainScreen();
-			m_winScreen.Show();
-			Application.DoEvents();
 		}
-
-		public void Dispose()
-		{
-			m_winScreen.Dispose();
-			for (int i = 0; i < m_aRegistry.Length; i++)
-				UIHelper.SetRegistryValue(m_aRegistry[i], m_aRegistryWas[i]);
-			Directory.Delete(m_strDir, true);
-		}
-
-		#region Helpers
-		private static object Field(object obj, string strName)
-		{
-			for (Type t = obj.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				if (f != null)
-					return f.GetValue(obj);
-			}
-			throw new MissingFieldException(strName);
-		}
-
-		private static object Call(object obj, string strName, params object[] aArgs)
-		{
-			for (Type t = obj.GetType(); t != null; t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, aArgs.Select(a => a.GetType()).ToArray(), null);
-				if (m != null)
-					return m.Invoke(obj, aArgs);
-			}
-			throw new MissingMethodException(strName);
-		}
-
-		/// <summary>
-		/// Clicks a menu item or button: runs the handler the designer wired to it.
-		/// </summary>
-		private void Click(string strHandler)
-		{
-			m_winScreen.GetType().GetMethod(strHandler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_winScreen, new object[] { null, EventArgs.Empty });
-			Application.DoEvents();
-		}
-
-		private DispatchDocument Document { get { return (DispatchDocument)Field(m_winScreen, "m_objDocument"); } }
-		private TreeView Tree { get { return (TreeView)Field(m_winScreen, "m_winTreeView"); } }
 
 		/// <summary>
 		/// A right-click: the node becomes the current node, the selection stays.
 		/// </summary>
 		private void RightClick(TreeNode objNode) { Document.CurrentNode = objNode; }
-
-		private void Select(TreeNode objNode) { Tree.SelectedNode = objNode; Application.DoEvents(); }
-
-		private TreeNode Node(string strPath)
-		{
-			TreeNodeCollection aNodes = Tree.Nodes;
-			TreeNode objNode = null;
-			foreach (string strText in strPath.Split('/'))
-			{
-				objNode = aNodes.Cast<TreeNode>().First(n => n.Text == strText);
-				aNodes = objNode.Nodes;
-			}
-			return objNode;
-		}
-
-		/// <summary>
-		/// Runs fnAction while a timer answers each modal dialog with dlgResult; returns the texts
-		/// each dialog held.
-		/// </summary>
-		private static List<string> Answer(DialogResult dlgResult, Action fnAction)
-		{
-			List<string> aTexts = new List<string>();
-			List<Form> aSeen = new List<Form>();
-			using (Timer objTimer = new Timer { Interval = 50 })
-			{
-				objTimer.Tick += delegate
-				{
-					foreach (Form winForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired && !aSeen.Contains(f)).ToList())
-					{
-						aSeen.Add(winForm);
-						IEnumerable<string> aStrings = winForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
-							.Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(winForm));
-						aTexts.Add(winForm.GetType().Name + "|" + winForm.Text + "|" + string.Join("|", aStrings.Concat(winForm.Controls.Cast<Control>().Select(c => c.Text))));
-						winForm.DialogResult = dlgResult;
-					}
-				};
-				objTimer.Start();
-				fnAction();
-			}
-			return aTexts;
-		}
-
-		private XmlDocument Saved()
-		{
-			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.Load(m_strFile);
-			return xmlDoc;
-		}
-
-		private void OpenSample()
-		{
-			Call(m_winScreen, "OpenFile", m_strFile);
-			Application.DoEvents();
-		}
-		#endregion
 
 		[Fact]
 		public void StartShowsDashboardWhoseLastFileLinkOpensIt()

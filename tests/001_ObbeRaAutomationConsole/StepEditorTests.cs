@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using ObbeRa.AutomationConsole;
@@ -15,93 +14,20 @@ namespace ObbeRa.Tests.AutomationConsole
 	/// user does on a shown MainScreen; modal dialogs are answered by a timer.
 	/// </summary>
 	[Collection("AutomationConsole")]
-	public class StepEditorTests : IDisposable
+	public class StepEditorTests : ConsoleTestBase
 	{
-		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "obbera-steps-" + Guid.NewGuid().ToString("N"));
-		private readonly string m_strFile;
-		private readonly MainScreen m_winScreen;
-		private readonly string[] m_aRegistry = { "Last Document Opened", "Last Document Path" };
-		private readonly string[] m_aRegistryWas;
-
-		public StepEditorTests()
+		public StepEditorTests() : base("<ObbeRaAutomation><Schedules/><Jobs><Job name=\"Mail\" id=\"0C1E0000-0000-0000-0000-0000000000F1\"><Step action=\"email\"><sender type=\"global\">A</sender></Step></Job></Jobs><Monitors/><Globals><Global id=\"A\">1</Global></Globals></ObbeRaAutomation>")
 		{
-			m_aRegistryWas = m_aRegistry.Select(UIHelper.GetRegistryValue).ToArray();
-			Directory.CreateDirectory(m_strDir);
-			m_strFile = Path.Combine(m_strDir, "Automation.config");
-			File.WriteAllText(m_strFile, "<ObbeRaAutomation><Schedules/><Jobs><Job name=\"Mail\" id=\"0C1E0000-0000-0000-0000-0000000000F1\"><Step action=\"email\"><sender type=\"global\">A</sender></Step></Job></Jobs><Monitors/><Globals><Global id=\"A\">1</Global></Globals></ObbeRaAutomation>");
-			m_winScreen = new MainScreen();
-			m_winScreen.Show();
-			Application.DoEvents();
-			m_winScreen.GetType().GetMethod("OpenFile", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(string) }, null).Invoke(m_winScreen, new object[] { m_strFile });
-			Application.DoEvents();
-		}
-
-		public void Dispose()
-		{
-			m_winScreen.Dispose();
-			for (int i = 0; i < m_aRegistry.Length; i++)
-				UIHelper.SetRegistryValue(m_aRegistry[i], m_aRegistryWas[i]);
-			Directory.Delete(m_strDir, true);
+			OpenSample();
 		}
 
 		#region Helpers
-		private static object Field(object obj, string strName)
-		{
-			for (Type t = obj.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				if (f != null)
-					return f.GetValue(obj);
-			}
-			throw new MissingFieldException(strName);
-		}
-
 		/// <summary>
 		/// The control at a dotted path of fields below the editor, e.g. "m_winSender.m_winEnter".
 		/// </summary>
 		private T Get<T>(string strEditor, string strPath)
 		{
 			return (T)strPath.Split('.').Aggregate(Field(m_winScreen, strEditor), Field);
-		}
-
-		/// <summary>
-		/// Runs the handler the designer wired to a menu item or button of the screen or an editor.
-		/// </summary>
-		private static void Click(object objOwner, string strHandler)
-		{
-			for (Type t = objOwner.GetType(); t != null; t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethod(strHandler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (m != null)
-				{
-					m.Invoke(objOwner, new object[] { null, EventArgs.Empty });
-					Application.DoEvents();
-					return;
-				}
-			}
-			throw new MissingMethodException(strHandler);
-		}
-
-		private void Click(string strHandler) { Click(m_winScreen, strHandler); }
-
-		private DispatchDocument Document { get { return (DispatchDocument)Field(m_winScreen, "m_objDocument"); } }
-
-		private TreeNode Node(string strPath)
-		{
-			TreeNode objNode = null;
-			TreeNodeCollection aNodes = ((TreeView)Field(m_winScreen, "m_winTreeView")).Nodes;
-			foreach (string strText in strPath.Split('/'))
-			{
-				objNode = aNodes.Cast<TreeNode>().First(n => n.Text == strText);
-				aNodes = objNode.Nodes;
-			}
-			return objNode;
-		}
-
-		private void Select(TreeNode objNode)
-		{
-			((TreeView)Field(m_winScreen, "m_winTreeView")).SelectedNode = objNode;
-			Application.DoEvents();
 		}
 
 		/// <summary>
@@ -115,40 +41,12 @@ namespace ObbeRa.Tests.AutomationConsole
 		}
 
 		/// <summary>
-		/// Runs fnAction while a timer answers each modal dialog with OK; returns their texts.
-		/// </summary>
-		private static List<string> Answer(Action fnAction)
-		{
-			List<string> aTexts = new List<string>();
-			List<Form> aSeen = new List<Form>();
-			using (Timer objTimer = new Timer { Interval = 50 })
-			{
-				objTimer.Tick += delegate
-				{
-					foreach (Form winForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired && !aSeen.Contains(f)).ToList())
-					{
-						aSeen.Add(winForm);
-						IEnumerable<string> aStrings = winForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
-							.Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(winForm));
-						aTexts.Add(string.Join("|", aStrings.Concat(winForm.Controls.Cast<Control>().Select(c => c.Text))));
-						winForm.DialogResult = DialogResult.OK;
-					}
-				};
-				objTimer.Start();
-				fnAction();
-			}
-			return aTexts;
-		}
-
-		/// <summary>
 		/// Saves through File > Save and reads the file back.
 		/// </summary>
 		private XmlDocument Save()
 		{
 			Click("m_menuItemFileSave_Click");
-			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.Load(m_strFile);
-			return xmlDoc;
+			return Saved();
 		}
 
 		private static string Decrypt(string strText)
@@ -305,7 +203,7 @@ namespace ObbeRa.Tests.AutomationConsole
 			Get<TextBox>("m_winDropEditor", "m_winExtension").Text = "out.xml";
 			Select(objJob);
 
-			List<string> aDialogs = Answer(() => Click(Field(m_winScreen, "m_winJobEditor"), "m_btnTest_Click"));
+			List<string> aDialogs = Answer(DialogResult.OK, () => Click(Field(m_winScreen, "m_winJobEditor"), "m_btnTest_Click"));
 			Assert.Contains(aDialogs, s => s.Contains("Job was run successfully!"));
 			Assert.Equal("<Names>alice</Names>", XmlDocToString(Path.Combine(strOut, "a.out.xml")));
 
@@ -314,7 +212,7 @@ namespace ObbeRa.Tests.AutomationConsole
 			UIHelper.SelectItem(Get<ComboBox>("m_winTranslateEditor", "m_winSource.m_winSource"), "file");
 			Get<TextBox>("m_winTranslateEditor", "m_winSource.m_winPath").Text = Path.Combine(m_strDir, "missing.xsl");
 			Select(objJob);
-			aDialogs = Answer(() => Click(Field(m_winScreen, "m_winJobEditor"), "m_btnTest_Click"));
+			aDialogs = Answer(DialogResult.OK, () => Click(Field(m_winScreen, "m_winJobEditor"), "m_btnTest_Click"));
 			Assert.DoesNotContain(aDialogs, s => s.Contains("Job was run successfully!"));
 			Assert.Contains(aDialogs, s => s.Contains("missing.xsl"));
 		}
@@ -350,7 +248,7 @@ namespace ObbeRa.Tests.AutomationConsole
 
 			XmlNode xmlStep = Save().SelectSingleNode("//Step[@action='websvc']");
 			Assert.Equal("Add|12|http://tempuri.org/", xmlStep["Function"].InnerText + "|" + xmlStep["Version"].InnerText + "|" + xmlStep["TargetNameSpace"].InnerText);
-			List<string> aDialogs = Answer(() => Click(Field(m_winScreen, "m_winJobEditor"), "m_btnTest_Click"));
+			List<string> aDialogs = Answer(DialogResult.OK, () => Click(Field(m_winScreen, "m_winJobEditor"), "m_btnTest_Click"));
 			Assert.Contains(aDialogs, s => s.Contains("Job was run successfully!"));
 			Assert.Equal("5", File.ReadAllText(Path.Combine(strOut, "sum.txt")).Trim());
 		}
