@@ -14,8 +14,6 @@ namespace ObbeRa.Common.Xml
 			m_xmlNode = xmlNode;
 		}
 
-		public XmlNode  Xml  { get { return m_xmlNode; } }
-
 		public string  GetChildText( string strChild )  { return cXmlElement.GetChildText( m_xmlNode, strChild ); }
 
 		/// <summary>

@@ -3,9 +3,9 @@ using System.Xml;
 namespace ObbeRa.Common.Xml
 {
 	/// <summary>
-	/// Row over an XmlNode: a column is the text of the child element of that name.
+	/// Source object over the XmlNode of a document object.
 	/// </summary>
-	public class XmlObjectSource : IDataObjectSource
+	public class XmlObjectSource
 	{
 		private readonly XmlNode  m_xmlNode;
 
@@ -13,7 +13,5 @@ namespace ObbeRa.Common.Xml
 		{
 			m_xmlNode = xmlNode;
 		}
-
-		public string  GetString( string strColumnName )  { return cXmlElement.GetChildText( m_xmlNode, strColumnName ); }
 	}
 }
