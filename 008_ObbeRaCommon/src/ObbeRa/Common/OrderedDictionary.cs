@@ -31,18 +31,9 @@ namespace ObbeRa.Common
 		public int  Count  { get { return m_aKeys.Count; } }
 
 		/// <summary>
-		/// Get throws KeyNotFoundException for a missing key; set adds a missing key at the end.
+		/// Throws KeyNotFoundException for a missing key.
 		/// </summary>
-		public V  this[ K key ]
-		{
-			get { return m_aValues[ key ]; }
-			set
-			{
-				if ( ! m_aValues.ContainsKey( key ) )
-					m_aKeys.Add( key );
-				m_aValues[ key ] = value;
-			}
-		}
+		public V  this[ K key ]  { get { return m_aValues[ key ]; } }
 
 		public V  GetValueAt( int i )  { return m_aValues[ m_aKeys[ i ] ]; }
 
