@@ -18,6 +18,11 @@ namespace ObbeRa.Common
 			return obj.ToString() ?? "";
 		}
 
+		/// <summary>
+		/// Normalize called as obj.Normalized().
+		/// </summary>
+		public static string  Normalized( this object obj )  { return Normalize( obj ); }
+
 		public static bool  IsEmpty( string str )  { return string.IsNullOrEmpty( str ); }
 
 		#region Ends and starts
