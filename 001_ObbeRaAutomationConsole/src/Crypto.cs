@@ -1,8 +1,8 @@
 namespace ObbeRa.AutomationConsole
 {
 	/// <summary>
-	/// Encrypts passwords and connection strings with the key and IV the server decrypts them with;
-	/// "" stays "".
+	/// Encrypts passwords and connection strings through the server's own Crypto, so with the key
+	/// and IV the server decrypts them with; "" stays "".
 	/// </summary>
 	internal sealed class Crypto
 	{
@@ -10,27 +10,12 @@ namespace ObbeRa.AutomationConsole
 
 		internal static string Encrypt(string strData)
 		{
-			if (strData == null || strData.Length == 0)
-				return "";
-
-			using(Security.Crypto objCrypto = new Security.Crypto(
-				new byte[32] /* KEY_PLACEHOLDER */,
-				new byte[16] /* IV_PLACEHOLDER */))
-			{
-				return objCrypto.Encrypt(strData);
-			}
+			return AutomationServer.Crypto.Encrypt(strData);
 		}
+
 		internal static string Decrypt(string strEncrypted)
 		{
-			if (strEncrypted == null || strEncrypted.Length == 0)
-				return "";
-
-			using(Security.Crypto objCrypto = new Security.Crypto(
-				new byte[32] /* KEY_PLACEHOLDER */,
-				new byte[16] /* IV_PLACEHOLDER */))
-			{
-				return objCrypto.Decrypt(strEncrypted);
-			}
+			return AutomationServer.Crypto.Decrypt(strEncrypted);
 		}
 
 		/// <summary>
