@@ -88,7 +88,7 @@ namespace ObbeRa.Common
 
 		public override Stream GetStream(string strFullPath)
 		{
-			return new FileStream(strFullPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+			return DiskFile.LoadFileStream(strFullPath);
 		}
 	}
 }
