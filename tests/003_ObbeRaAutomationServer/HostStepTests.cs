@@ -154,7 +154,7 @@ namespace ObbeRa.Tests.AutomationServer
 		[Fact]
 		public void EmailJobMailsEachItemWithItsAttachment()
 		{
-			Need(2525, "SMTP");
+			Need(25, "SMTP");
 			string strMore = "<recipients>a@obbera.test;b@obbera.test</recipients><subject>Report " + m_strTag + "</subject><attachment>1</attachment><ContentSource>input</ContentSource>";
 			Load(Job(1, Mail("email", "<sender>robot@obbera.test</sender>" + strMore)) + Job(2, Mail("email", "<sender></sender>" + strMore)));
 
@@ -172,7 +172,7 @@ namespace ObbeRa.Tests.AutomationServer
 		[Fact]
 		public void MultiEmailJobMailsEachNodeThatHasAnAddress()
 		{
-			Need(2525, "SMTP");
+			Need(25, "SMTP");
 			Load(Job(1, Mail("multiemail", "<email_xpath>//Person</email_xpath><sender type=\"xpath\">From</sender><recipients type=\"xpath\">To</recipients>"
 				+ "<subject type=\"xpath\">Subject</subject><ContentSource>xpath</ContentSource><ContentPath>Body</ContentPath>")));
 			XmlDocument xmlPeople = new XmlDocument();
@@ -193,7 +193,7 @@ namespace ObbeRa.Tests.AutomationServer
 		[Fact]
 		public void ErrorJobMailsTheExceptionReport()
 		{
-			Need(2525, "SMTP");
+			Need(25, "SMTP");
 			Load(Job(1, "<Step action=\"sql\"><database>nosuchdb</database><Content>SELECT 1</Content></Step>", "errorjob=\"" + Id(2) + "\"")
 				+ Job(2, Mail("exceptionemail", "<sender>robot@obbera.test</sender><recipients>ops@obbera.test</recipients><subject>Failed " + m_strTag + "</subject>")));
 
