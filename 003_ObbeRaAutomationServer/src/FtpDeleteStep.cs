@@ -13,5 +13,13 @@ namespace ObbeRa.AutomationServer
             FtpServer objServer = null;
             m_aPickupLocations = FtpPickupStep.CreateFileSpecs(xmlStep, ref objServer);
         }
+
+        /// <summary>
+        /// Folders are full URLs below the first location, which carries the server's login.
+        /// </summary>
+        protected internal override void DeleteFolder(string strFolder)
+        {
+            DeleteFolder(PickupLocations[0].CreateSingleFileSpec(strFolder));
+        }
     }
 }

@@ -211,14 +211,14 @@ namespace ObbeRa.Tests.AutomationServer
 		{
 			Need(2121, "FTP");
 			string strRoot = HOSTS + "ftproot/" + m_strTag + "/";
-			foreach (string strFile in new[] { "in/one.xml", "in/two.xml", "trash/a.tmp", "trash/b.log" })
+			foreach (string strFile in new[] { "in/one.xml", "in/two.xml", "trash/a.tmp", "trash/b.log", "trash/sub/c.txt" })
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(strRoot + strFile));
 				File.WriteAllText(strRoot + strFile, "<" + Path.GetFileNameWithoutExtension(strFile) + "/>");
 			}
 			string strPickup = "<Step action=\"ftppickup\"><Server>{0}</Server><Folder>" + m_strTag + "/{1}</Folder><SemaphorePath>" + Local("sem") + "</SemaphorePath><Delete>1</Delete></Step>";
 			Load(Job(1, string.Format(strPickup, "ftp1", "in") + "<Step action=\"ftpdrop\"><Server>ftp1</Server><Folder>" + m_strTag + "/out</Folder><UseInputFileName>1</UseInputFileName><IfExists>overwrite</IfExists></Step>")
-				+ Job(2, "<Step action=\"ftpdelete\"><Server>ftp1</Server><Folder>" + m_strTag + "/trash</Folder></Step>")
+				+ Job(2, "<Step action=\"ftpdelete\" SubFolders=\"1\" DeleteFolders=\"1\"><Server>ftp1</Server><Folder>" + m_strTag + "/trash</Folder></Step>")
 				+ Job(3, string.Format(strPickup, "nosuch", "out") + Drop("got", "x.xml")));
 			Directory.CreateDirectory(strRoot + "out");
 
@@ -229,6 +229,7 @@ namespace ObbeRa.Tests.AutomationServer
 			Assert.Equal("<one/>", File.ReadAllText(strRoot + "out/one.xml"));
 			Assert.Equal("<two/>", File.ReadAllText(strRoot + "out/two.xml"));
 			Assert.True(WaitFor(() => Directory.GetFiles(strRoot + "in").Length + Directory.GetFiles(strRoot + "trash").Length + Directory.GetFiles(Local("sem")).Length == 0));
+			Assert.True(WaitFor(() => !Directory.Exists(strRoot + "trash/sub")), "Event log:\n" + m_objLog.Text);
 			Assert.Empty(Directory.GetFiles(Local("got")));
 		}
 
