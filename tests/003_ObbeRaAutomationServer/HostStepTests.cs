@@ -234,6 +234,30 @@ namespace ObbeRa.Tests.AutomationServer
 		}
 
 		[Fact]
+		public void StepsAfterFtpPickupReadEachFileFromTheServer()
+		{
+			Need(2121, "FTP");
+			Need(25, "SMTP");
+			string strRoot = HOSTS + "ftproot/" + m_strTag + "/";
+			Directory.CreateDirectory(strRoot + "in");
+			Directory.CreateDirectory(strRoot + "mail");
+			File.WriteAllText(strRoot + "in/a.xml", "<r v=\"A\"/>");
+			File.WriteAllText(strRoot + "in/b.xml", "<r v=\"B\"/>");
+			File.WriteAllText(strRoot + "mail/c.txt", "attached " + m_strTag);
+			string strPickup = "<Step action=\"ftppickup\"><Server>ftp1</Server><Folder>" + m_strTag + "/{0}</Folder><SemaphorePath>" + Local("sem") + "</SemaphorePath><Delete>1</Delete></Step>";
+			Load(Job(1, string.Format(strPickup, "in") + "<Step action=\"translate\"><Content><![CDATA[<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\">"
+				+ "<xsl:output omit-xml-declaration=\"yes\"/><xsl:template match=\"/\"><T><xsl:value-of select=\"/*/@v\"/></T></xsl:template></xsl:stylesheet>]]></Content></Step>" + Drop("out", "t.xml"))
+				+ Job(2, string.Format(strPickup, "mail") + Mail("email", "<sender>robot@obbera.test</sender><recipients>a@obbera.test</recipients><subject>Ftp " + m_strTag + "</subject><attachment>1</attachment><ContentSource>enter</ContentSource><Content>see attached</Content>")));
+
+			Assert.Equal(new[] { "", "" }, new[] { Run(1, new object[] { null })[0], Run(2, new object[] { null })[0] });
+
+			Assert.Equal(new[] { "<T>A</T>", "<T>B</T>" }, Directory.GetFiles(Local("out")).Select(File.ReadAllText).OrderBy(s => s));
+			string strMail = Mails(1).Single();
+			Assert.Contains("filename=c.txt", strMail);
+			Assert.Contains("attached " + m_strTag, strMail);
+		}
+
+		[Fact]
 		public void SqlJobReadsRowsOverOdbc()
 		{
 			Need(15432, "PostgreSQL");

@@ -4,12 +4,16 @@ using System.Text;
 namespace ObbeRa.Common
 {
 	/// <summary>
-	/// Whole-file text input and output.
+	/// Whole-file text input and output. Files are read from disk, or from an FTP server when the
+	/// path is an ftp:// address.
 	/// </summary>
 	public static class DiskFile
 	{
 		public static string  LoadFile( string strPath )
 		{
+			if ( IsFtp( strPath ) )
+				using ( StreamReader objReader = new StreamReader( FtpFileSpec.Open( strPath ) ) )
+					return objReader.ReadToEnd();
 			return File.ReadAllText( strPath );
 		}
 
@@ -28,7 +32,14 @@ namespace ObbeRa.Common
 
 		public static Stream  LoadFileStream( string strPath )
 		{
+			if ( IsFtp( strPath ) )
+				return FtpFileSpec.Open( strPath );
 			return new FileStream( strPath, FileMode.Open, FileAccess.Read, FileShare.Read );
+		}
+
+		private static bool  IsFtp( string strPath )
+		{
+			return strPath.StartsWith( "ftp://", System.StringComparison.OrdinalIgnoreCase );
 		}
 
 		/// <summary>

@@ -15,6 +15,10 @@ namespace ObbeRa.Common
 		private string m_strUserName = "";
 		private string m_strPassword = "";
 
+		// Each server's login (by "ftp://host:port") as its last request carried it, so that a file's
+		// FullPath alone (DiskFile.LoadFile, LoadFileStream) is read with its server's login.
+		private static readonly Dictionary<string, NetworkCredential> s_aLogins = new Dictionary<string, NetworkCredential>();
+
 		public FtpFileSpec(string strSpec)
 		{
 			SetSpec(strSpec);
@@ -54,8 +58,28 @@ namespace ObbeRa.Common
 			objRequest.UsePassive = true;
 			objRequest.KeepAlive = false;
 			if (m_strUserName != "")
+			{
 				objRequest.Credentials = new NetworkCredential(m_strUserName, m_strPassword);
+				lock (s_aLogins)
+					s_aLogins[objRequest.RequestUri.GetLeftPart(UriPartial.Authority)] = (NetworkCredential) objRequest.Credentials;
+			}
 			return objRequest;
+		}
+
+		/// <summary>
+		/// The file at strUrl, read with the login its server was last reached with.
+		/// </summary>
+		internal static Stream Open(string strUrl)
+		{
+			FtpFileSpec objSpec = new FtpFileSpec(strUrl);
+			NetworkCredential objLogin;
+			lock (s_aLogins)
+				if (s_aLogins.TryGetValue(new Uri(strUrl).GetLeftPart(UriPartial.Authority), out objLogin))
+				{
+					objSpec.UserName = objLogin.UserName;
+					objSpec.Password = objLogin.Password;
+				}
+			return objSpec.GetStream(strUrl);
 		}
 
 		private void Execute(string strUrl, string strMethod)
