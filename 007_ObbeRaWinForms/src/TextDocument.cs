@@ -64,6 +64,17 @@ namespace ObbeRa.WinForms
 			return true;
 		}
 
+		/// <summary>
+		/// The chosen file is written even when the text is unchanged.
+		/// </summary>
+		public override bool  SaveFileAs()
+		{
+			if ( ! QuerySaveAs() )  return true;
+
+			m_objData.Modified = true;
+			return SaveFile();
+		}
+
 		protected override bool  OnOpenFile()
 		{
 			Data = DiskFile.LoadFile( FileName );

@@ -104,6 +104,27 @@ namespace ObbeRa.Tests.WinForms
 		}
 
 		[Fact]
+		public void  TextDocumentSaveAsWritesAnUnchangedText()
+		{
+			string  strFile = Path.Combine( Path.GetTempPath(), "ObbeRaTests007" + Guid.NewGuid().ToString( "N" ) );
+			try
+			{
+				File.WriteAllText( strFile + "a.txt", "kept\r\n" );
+				Notes  objDoc = new Notes();
+				Assert.True( objDoc.OpenFile( strFile + "a.txt" ) );
+				objDoc.m_strAnswer = strFile + "b.txt";
+				Assert.True( objDoc.SaveFileAs() );
+				Assert.Equal( "kept\r\n", File.ReadAllText( strFile + "b.txt" ) );
+				Assert.True( objDoc.CheckSave() );
+			}
+			finally
+			{
+				File.Delete( strFile + "a.txt" );
+				File.Delete( strFile + "b.txt" );
+			}
+		}
+
+		[Fact]
 		public void  FormControllerClosesUpHiddenRowsAndSetsValues()
 		{
 			using( Form winForm = new Form() )
