@@ -29,9 +29,9 @@ namespace ObbeRa.DrawControls
     #region O V E R R I D E S
     public override string Format(string strText)
     {
-      double d = Utility.ToDouble(strText);
-      // Always 0, so the fraction slot of the format string always shows 0.
-      int nFraction = 0;
+      double d = Math.Floor(Utility.ToDouble(strText));
+      // The fraction of a foot, in whole inches.
+      int nFraction = (int) Math.Round((Utility.ToDouble(strText) - d) * 12);
       return String.Format(Resources.Length_ImperialFormat, d, nFraction);
     } // Format method
 
