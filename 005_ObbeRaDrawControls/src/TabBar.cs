@@ -58,7 +58,10 @@ namespace ObbeRa.DrawControls
 				this.CurrentTab.Clickable = true;
 				m_iCurrent = value;
 				this.CurrentTab.Clickable = false;
+				// The tabs are refitted, so the new current tab gets its full width.
+				SetChildrenSize();
 				this.CurrentTab.Invalidate();
+				Invalidate();
 			}
 		}
 

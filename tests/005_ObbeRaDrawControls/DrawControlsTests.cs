@@ -186,7 +186,7 @@ namespace ObbeRa.Tests.DrawControls
 				objHost.m_winPane.Type( "12x.5" );
 				Assert.Equal( "12.5", winNumber.Text );
 			}
-			Assert.Equal( "6' 0\"", new LengthFormatter().Format( "6" ) );			// format from Resources.resx
+			Assert.Equal( "12' 3\"", new LengthFormatter().Format( "12.25" ) );			// format from Resources.resx
 			UnitOfMeasureFormatter  objFeet = new UnitOfMeasureFormatter( "Length" );
 			Assert.Equal( "5' 6\"", objFeet.Format( "5.5" ) );
 			Assert.Equal( 5.5m, objFeet.Parse( "5' 6\"" ) );
@@ -407,6 +407,26 @@ namespace ObbeRa.Tests.DrawControls
 				Assert.True( objSecond.Visible );
 				Assert.False( objFirst.Visible );
 				Assert.True( objSecond.Bottom > objTab.Bottom );
+			}
+		}
+
+		[Fact]
+		public void  ClickedTabIsRefittedToFullWidth()
+		{
+			using ( Host objHost = new Host() )
+			{
+				TabPane  winTabs = new TabPane( objHost.m_objRoot );
+				foreach ( string strCaption in new string[] { "One", "Two", "Three" } )
+					winTabs.Add( new D.Text( objHost.m_winPane ), strCaption );
+				winTabs.SetBounds( 10, 10, 300, 200 );
+				objHost.Show();
+				Tab  objThird = (Tab)winTabs.Children[ 0 ].Children[ 2 ];
+				Assert.True( objThird.Minimized );
+
+				objHost.m_winPane.Click( objThird.XCenter, objThird.YCenter );
+				Assert.False( objThird.Minimized );
+				Assert.Equal( 100, objThird.Width );
+				Assert.True( ( (Tab)winTabs.Children[ 0 ].Children[ 1 ] ).Minimized );
 			}
 		}
 
