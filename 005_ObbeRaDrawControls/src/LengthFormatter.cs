@@ -29,9 +29,10 @@ namespace ObbeRa.DrawControls
     #region O V E R R I D E S
     public override string Format(string strText)
     {
-      double d = Math.Floor(Utility.ToDouble(strText));
+      double dValue = Utility.ToDouble(strText);
+      double d = Math.Floor(dValue);
       // The fraction of a foot, in whole inches.
-      int nFraction = (int) Math.Round((Utility.ToDouble(strText) - d) * 12);
+      int nFraction = (int) Math.Round((dValue - d) * 12);
       return String.Format(Resources.Length_ImperialFormat, d, nFraction);
     } // Format method
 

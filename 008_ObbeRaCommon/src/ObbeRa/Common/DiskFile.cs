@@ -11,9 +11,8 @@ namespace ObbeRa.Common
 	{
 		public static string  LoadFile( string strPath )
 		{
-			if ( IsFtp( strPath ) )
-				using ( StreamReader objReader = new StreamReader( FtpFileSpec.Open( strPath ) ) )
-					return objReader.ReadToEnd();
+			if ( FtpFileSpec.IsUrl( strPath ) )
+				return Utility.StreamToString( FtpFileSpec.Open( strPath ) );
 			return File.ReadAllText( strPath );
 		}
 
@@ -32,14 +31,9 @@ namespace ObbeRa.Common
 
 		public static Stream  LoadFileStream( string strPath )
 		{
-			if ( IsFtp( strPath ) )
+			if ( FtpFileSpec.IsUrl( strPath ) )
 				return FtpFileSpec.Open( strPath );
 			return new FileStream( strPath, FileMode.Open, FileAccess.Read, FileShare.Read );
-		}
-
-		private static bool  IsFtp( string strPath )
-		{
-			return strPath.StartsWith( "ftp://", System.StringComparison.OrdinalIgnoreCase );
 		}
 
 		/// <summary>

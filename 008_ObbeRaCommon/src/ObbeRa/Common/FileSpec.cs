@@ -34,7 +34,7 @@ namespace ObbeRa.Common
 		public static FileSpec Create(string strSpec)
 		{
 			strSpec = strSpec ?? "";
-			if (strSpec.StartsWith("ftp://", StringComparison.OrdinalIgnoreCase))
+			if (FtpFileSpec.IsUrl(strSpec))
 				return new FtpFileSpec(strSpec);
 			return new DiskFileSpec(strSpec);
 		}

@@ -67,6 +67,14 @@ namespace ObbeRa.Common
 		}
 
 		/// <summary>
+		/// Whether strSpec is an ftp:// URL.
+		/// </summary>
+		internal static bool IsUrl(string strSpec)
+		{
+			return strSpec.StartsWith("ftp://", StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
 		/// The file at strUrl, read with the login its server was last reached with.
 		/// </summary>
 		internal static Stream Open(string strUrl)
@@ -224,14 +232,11 @@ namespace ObbeRa.Common
 		/// </summary>
 		public override Stream GetStream(string strFullPath)
 		{
-			MemoryStream ms = new MemoryStream();
 			using (WebResponse objResponse = CreateRequest(strFullPath, WebRequestMethods.Ftp.DownloadFile).GetResponse())
 			using (Stream objStream = objResponse.GetResponseStream())
 			{
-				objStream.CopyTo(ms);
+				return Utility.StreamToStream(objStream);
 			}
-			ms.Position = 0;
-			return ms;
 		}
 
 		#endregion
