@@ -174,9 +174,10 @@ namespace ObbeRa.Draw
 					objContext.Graphics.FillRegion(s_objShadowBrush, rgnShadow);
 					if (!objContext.Printing)
 					{
-						// The shadow area is removed from the clip, so Group.Draw's bounds test
-						// can skip later children that lie wholly under it.
-						objContext.ClipRegion.Exclude(rArea);
+						// The shadow band is removed from the clip, so Group.Draw's bounds test
+						// can skip later children that lie wholly under it; the shape's inside
+						// stays in the clip for its own children.
+						objContext.ClipRegion.Exclude(rgnShadow);
 					}
 				}
 				base.DrawSelf(objContext);

@@ -66,6 +66,26 @@ namespace ObbeRa.Tests.Draw
 		}
 
 		[Fact]
+		public void  ShadowedAreaRepaintsTheChildrenInsideIt()
+		{
+			using ( Panel winPanel = new Panel() )
+			using ( Bitmap bmp = new Bitmap( 120, 80 ) )
+			using ( Graphics g = Graphics.FromImage( bmp ) )
+			{
+				Area objCard = new Area( winPanel );
+				objCard.SetBounds( 0, 0, 100, 60 );
+				objCard.Shadow = 3;
+				Area objChild = new Area( objCard );
+				objChild.SetBounds( 20, 20, 40, 20 );
+				objChild.BackColor = Color.Red;
+
+				g.SetClip( new Rectangle( 10, 10, 60, 40 ) );			// repaints a part inside the card
+				objCard.Draw( new Context( g ) );
+				SameColor( Color.Red, bmp.GetPixel( 30, 30 ) );
+			}
+		}
+
+		[Fact]
 		public void  ScrolledCanvasDrawsTheChildrenScrolledIntoView()
 		{
 			using ( Form winForm = new Form() )
