@@ -225,6 +225,7 @@ namespace ObbeRa.Draw
 				Rectangle rBitmap = Center( new Rectangle(0,0,sizeBitmap.Width,sizeBitmap.Height),
 					Bounds);
 				objContext.Graphics.DrawImage(m_imgButton, rBitmap);
+				iTotalWidth += sizeBitmap.Width + 4;
 			}
 
 			if( (m_strText != "") && (!TextLess) )
@@ -233,7 +234,7 @@ namespace ObbeRa.Draw
 				iTotalWidth += iTextWidth + 4;
 			}
 
-			// Only the text width counts toward the auto width; the image width is left out here.
+			// The auto width is the one AutoSize gives: image + 4, plus text + 4.
 			if( CanAutoSize )
 			{
 				Width = iTotalWidth;

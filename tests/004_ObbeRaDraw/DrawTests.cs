@@ -173,7 +173,7 @@ namespace ObbeRa.Tests.Draw
 		}
 
 		[Fact]
-		public void  ImageButtonDrawsItsBitmapCentred()
+		public void  ImageButtonDrawsItsBitmapCentredAndAutoSizesToIt()
 		{
 			using ( Panel winPanel = new Panel() )
 			using ( Bitmap bmpIcon = new Bitmap( 10, 10 ) )
@@ -182,11 +182,13 @@ namespace ObbeRa.Tests.Draw
 					g.Clear( Color.Blue );
 				D.Button objButton = new D.Button( winPanel, bmpIcon );
 				objButton.SetBounds( 0, 0, 40, 40 );
+				objButton.CanAutoSize = true;
 				using ( Bitmap bmp = Render( objButton, 40, 40 ) )
 				{
 					SameColor( Color.Blue, bmp.GetPixel( 20, 20 ) );
 					Assert.Equal( 0, bmp.GetPixel( 2, 2 ).A );
 				}
+				Assert.Equal( 14, objButton.Width );						// auto-sized to the image + 4
 			}
 		}
 		#endregion
