@@ -308,11 +308,12 @@ namespace ObbeRa.Draw
 		}
 
 		/// <summary>
-		/// Unlike Visible, this does not call OnResize, and it invalidates the canvas even when
-		/// hiding, because Invalidate checks the state before the change.
+		/// Unlike Visible, this does not call OnResize. Invalidate skips a hidden object, so it is
+		/// called before the change as well as after it, and the canvas repaints when hiding too.
 		/// </summary>
 		public virtual void SetVisibility(bool bVisible, bool bShallow)
 		{
+			Invalidate();
 			m_bVisible = bVisible;
 			Invalidate();
 			if (m_aChildren != null)

@@ -66,6 +66,20 @@ namespace ObbeRa.Tests.Draw
 		}
 
 		[Fact]
+		public void  HidingAnObjectRepaintsItsCanvas()
+		{
+			using ( Panel winPanel = new Panel() )
+			{
+				winPanel.CreateControl();
+				int nInvalidated = 0;
+				winPanel.Invalidated += delegate { nInvalidated++; };
+				Area objArea = new Area( winPanel );
+				objArea.SetVisibility( false, false );
+				Assert.NotEqual( 0, nInvalidated );
+			}
+		}
+
+		[Fact]
 		public void  ShadowedAreaRepaintsTheChildrenInsideIt()
 		{
 			using ( Panel winPanel = new Panel() )
