@@ -70,10 +70,10 @@ namespace ObbeRa.Draw
             m_strPath = strPath;
             if (strPath != "")
             {
-                // Reading through a stream opened read-only, and wrapped in using, releases the
-                // file handle after loading; an empty path leaves the previous image in place.
-                using (FileStream s = new FileStream(strPath, FileMode.Open, FileAccess.Read))
-                    m_objImage = System.Drawing.Image.FromStream(s);
+                // The image keeps reading its stream for its whole life, so it gets a memory copy
+                // of the file, and the file handle is released after loading; an empty path leaves
+                // the previous image in place.
+                m_objImage = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(strPath)));
             }
         }
         public System.Windows.Forms.BorderStyle InnerBorder
