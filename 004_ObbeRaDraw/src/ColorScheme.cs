@@ -184,8 +184,9 @@ namespace ObbeRa.Draw
 			// target.
 			for (uint i = 0; i <= nSteps; i++)
 			{
-				// The +0.5 rounds to the nearest value for results of zero or more.
-				ushort lumValue = (ushort)(lumBegin + (lumStep * i) + 0.5);
+				// The +0.5 rounds to the nearest value; a bright color's last step can fall below
+				// zero, and it stops at 0.
+				ushort lumValue = (ushort)Math.Max(0, lumBegin + (lumStep * i) + 0.5);
 
 				hls hlsTemp = new ObbeRa.Draw.hls(hlsBase.hue, lumValue, hlsBase.saturation);
 				rgb rgbTemp = (rgb)hlsTemp;
