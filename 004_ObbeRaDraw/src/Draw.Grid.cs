@@ -868,6 +868,13 @@ public class RGBColor
 		{
 			get { return m_bStarted; }
         }
+		/// <summary>
+		/// True when this resizer drags the given edge.
+		/// </summary>
+		internal bool IsFor(bool bVertical, bool bNear)
+		{
+			return (m_bVertical == bVertical) && (m_bNear == bNear);
+		}
 
         public virtual void StartResize(MouseEventArgs e)
 		{

@@ -347,8 +347,9 @@ namespace ObbeRa.Draw
 
 		/// <summary>
 		/// Returns true while a resize drag is already running, so the grab zone follows the
-		/// pointer. A resizer is created only when none exists, with left, right, top and bottom
-		/// edges tried in that order. Leaving every edge clears any handler.
+		/// pointer. A resizer is created only when none exists for the edge under the pointer,
+		/// with left, right, top and bottom edges tried in that order. Leaving every edge clears
+		/// any handler.
 		/// </summary>
 		public virtual bool CanStartResize(System.Windows.Forms.Control winCanvas, int x, int y)
 		{
@@ -359,28 +360,28 @@ namespace ObbeRa.Draw
 			}
 			if (HorzResizable && IsOnLeftEdge(x, y))
 			{
-				if (objResizer == null)
+				if (objResizer == null || !objResizer.IsFor(false, true))
 				{
 					MouseHandler = CreateResizer(false, true);
 				}
 			}
 			else if (HorzResizable && IsOnRightEdge(x, y))
 			{
-				if (objResizer == null)
+				if (objResizer == null || !objResizer.IsFor(false, false))
 				{
 					MouseHandler = CreateResizer(false, false);
 				}
 			}
 			else if (VertResizable && IsOnTopEdge(x, y))
 			{
-				if (objResizer == null)
+				if (objResizer == null || !objResizer.IsFor(true, true))
 				{
 					MouseHandler = CreateResizer(true, true);
 				}
 			}
 			else if (VertResizable && IsOnBottomEdge(x, y))
 			{
-				if (objResizer == null)
+				if (objResizer == null || !objResizer.IsFor(true, false))
 				{
 					MouseHandler = CreateResizer(true, false);
 				}
