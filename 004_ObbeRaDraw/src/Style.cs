@@ -930,12 +930,15 @@ namespace ObbeRa.Draw
         }
 
         /// <summary>
-        /// Copies share the font, brush and format objects. The attribute tables are new
-        /// dictionaries holding the same entries.
+        /// Copies keep the name and share the font, brush, format and border objects. The
+        /// attribute tables are new dictionaries holding the same entries.
         /// </summary>
         public Style(Style objCopy)
             : this(objCopy.m_objFont)
         {
+            this.m_strName = objCopy.m_strName;
+            this.m_objBorders = objCopy.m_objBorders;
+
             this.m_iFontHeight = objCopy.m_iFontHeight;
 
             this.m_objFont = objCopy.m_objFont;
