@@ -198,7 +198,8 @@ namespace ObbeRa.Threading
 
 		public override void Do()
 		{
-			// The first exception ends the copy without any report. base.Do still runs afterwards.
+			// The first exception ends the copy and goes to the caller, as any failing sub task
+			// does: the parent cancels the rest and reports the error, and this share is not counted.
 			try
 			{
 				System.IO.DirectoryInfo objResFolder = new System.IO.DirectoryInfo( m_strSourcePath );
@@ -214,6 +215,7 @@ namespace ObbeRa.Threading
 			}
 			catch( Exception )
 			{
+				throw;
 			}
 
 			// Runs the sub tasks and reports completion to the parent.

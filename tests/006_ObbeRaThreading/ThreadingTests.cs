@@ -264,6 +264,16 @@ namespace ObbeRa.Tests.Threading
 				Assert.False( File.Exists( Path.Combine( strRoot, "a.txt" ) ) );
 				Assert.True( objJob.Cancel );
 				Assert.Equal( 25, objJob.SubTasksComplete );
+
+				// A copy from a missing folder fails the same way.
+				Job  objMissing = new Job();
+				CopyFolder  objCopy = new CopyFolder( Path.Combine( strRoot, "none" ), strDest, true );
+				objCopy.ParentTask = objMissing;
+				objCopy.PercentOfParent = 25;
+				objMissing.SubTasks.Add( objCopy );
+				objMissing.Do();
+				Assert.True( objMissing.Cancel );
+				Assert.Equal( 0, objMissing.SubTasksComplete );
 			}
 			finally
 			{
