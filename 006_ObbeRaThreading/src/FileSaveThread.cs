@@ -8,6 +8,7 @@ namespace ObbeRa.Threading
         private String m_strFilePath;
         private TimeSpan m_tsMaxTry;
         private DateTime m_dtStart;
+        private Exception m_exLast;
 
         public FileSaveThread(String strData, String strFilePath)
         {
@@ -31,6 +32,8 @@ namespace ObbeRa.Threading
 
             if (DateTime.Now - m_dtStart > m_tsMaxTry)
             {
+                // Giving up reports the last write error to the error handler.
+                HandleError(new Exception(string.Format("Unable to save file [{0}] within {1}!", m_strFilePath, m_tsMaxTry), m_exLast));
                 Stop();
                 return;
             }
@@ -38,12 +41,13 @@ namespace ObbeRa.Threading
             try
             {
                 Common.DiskFile.ToFile(m_strData, m_strFilePath);
-                // Stop ends the loop after a successful write. A failed write is swallowed and
+                // Stop ends the loop after a successful write. A failed write is kept and
                 // tried again on the next pass.
                 Stop();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                m_exLast = ex;
             }
         }
     }

@@ -290,6 +290,17 @@ namespace ObbeRa.Tests.Threading
 			objSave.Wait();
 			Assert.Equal( "saved", File.ReadAllText( strFile ) );
 			File.Delete( strFile );
+
+			// A target that stays unwritable (here a folder) is given up on and reported; the
+			// two minute window is cut short.
+			Errors  objErrors = new Errors();
+			FileSaveThread  objFailing = new FileSaveThread( "saved", Path.GetTempPath() );
+			typeof( FileSaveThread ).GetField( "m_tsMaxTry", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance ).SetValue( objFailing, TimeSpan.FromMilliseconds( 200 ) );
+			objFailing.ErrorHandler = objErrors;
+			objFailing.Start();
+			objFailing.Wait();
+			Assert.Single( objErrors.m_aErrors );
+			Assert.NotNull( objErrors.m_aErrors[ 0 ].InnerException );
 		}
 		#endregion
 
