@@ -70,6 +70,9 @@ namespace ObbeRa.Threading
 
 			// A new thread is created on each Start, so the task can run again after it ends.
 			m_objThread = new System.Threading.Thread( new ThreadStart( DoAction ) );
+			// A name set before this start is given to the new thread.
+			if( m_strName != "" )
+				m_objThread.Name = m_strName;
 			m_objThread.Start();
 		}
 
