@@ -78,6 +78,20 @@ namespace ObbeRa.Threading
                 m_aItems.Enqueue( item );
         }
 
+        /// <summary>
+        /// Takes out every item that matches, keeping the order of the rest.
+        /// </summary>
+        public bool Remove( Predicate<T> fnMatch )
+        {
+            using( m_objLock.Write.Acquire )
+            {
+                List<T> aItems = new List<T>( m_aItems );
+                m_aItems.Clear();
+                aItems.FindAll( objItem => ! fnMatch( objItem ) ).ForEach( m_aItems.Enqueue );
+                return m_aItems.Count < aItems.Count;
+            }
+        }
+
         public T Peek()
         {
             T objT;

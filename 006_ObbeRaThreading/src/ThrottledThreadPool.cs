@@ -140,9 +140,10 @@ namespace ObbeRa.Threading
 
         public override bool Remove(Task objTask)
         {
-            // Removing a started task frees a slot, so the queue is checked after every removal,
-            // even when nothing was removed.
-            bool bRemoved = base.Remove(objTask);
+            // A task still queued is taken out of the wait list, so it never starts. Removing a
+            // started task frees a slot, so the queue is checked after every removal, even when
+            // nothing was removed.
+            bool bRemoved = base.Remove(objTask) || m_aWaitList.Remove(objEntry => objEntry.Task == objTask);
             CheckToRun();
             return bRemoved;
         }
