@@ -119,17 +119,19 @@ namespace ObbeRa.Threading
 
         private void StopTimeout()
         {
-            if (m_objTimeoutTimer != null)
+            // The timer is taken from the field in one step, since the timer thread (OnTimeout)
+            // and the task thread may both stop it at once.
+            Timer objTimer = Interlocked.Exchange(ref m_objTimeoutTimer, null);
+            if (objTimer != null)
             {
                 try
                 {
                     // The try keeps an exception from Change from skipping the Dispose below.
-                    m_objTimeoutTimer.Change(-1, -1);
+                    objTimer.Change(-1, -1);
                 }
                 catch
                 {}
-                m_objTimeoutTimer.Dispose();
-                m_objTimeoutTimer = null;
+                objTimer.Dispose();
             }
         }
 

@@ -58,12 +58,14 @@ namespace ObbeRa.Threading
         public override void Stop()
         {
             base.Stop();
-            if (m_objTimer != null)
+            // Taken from the field in one step, since a timeout (OnTimeout) and a caller may stop
+            // at once.
+            Timer objTimer = Interlocked.Exchange(ref m_objTimer, null);
+            if (objTimer != null)
             {
                 // Change(-1, -1) stops further callbacks before the timer is disposed.
-                m_objTimer.Change(-1, -1);
-                m_objTimer.Dispose();
-                m_objTimer = null;
+                objTimer.Change(-1, -1);
+                objTimer.Dispose();
             }
         }
 
