@@ -118,7 +118,8 @@ namespace ObbeRa.WinForms
 		{
 			try
 			{
-				GetApplicationRegKey().SetValue(strValueName as string, strValue);
+				using (RegistryKey objKey = GetApplicationRegKey())
+					objKey.SetValue(strValueName as string, strValue);
 			}
 			catch (System.Security.SecurityException)
 			{
@@ -176,7 +177,9 @@ namespace ObbeRa.WinForms
 			{
 				// An empty stored string is treated the same as a missing value and yields the
 				// default.
-				object objValue = GetApplicationRegKey().GetValue(strValueName as string);
+				object objValue;
+				using (RegistryKey objKey = GetApplicationRegKey())
+					objValue = objKey.GetValue(strValueName as string);
 				if (objValue != null)
 				{
 					string strValue = objValue.ToString();
