@@ -8,7 +8,7 @@ namespace ObbeRa.WinForms
 	public class DateTimeKeyFilter : KeyFilter
 	{
 		protected IText  m_winText;
-		protected DateTimeFormatInfo  m_objFormat = CultureInfo.CurrentUICulture.DateTimeFormat;
+		protected DateTimeFormatInfo  m_objFormat = CultureInfo.CurrentCulture.DateTimeFormat;
         
 		public DateTimeKeyFilter( IText winText )
 		{

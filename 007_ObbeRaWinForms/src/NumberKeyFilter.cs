@@ -7,9 +7,9 @@ namespace ObbeRa.WinForms
 	{
 		protected IText  m_winText;
 		/// <summary>
-		/// Signs and separator follow the current UI culture.
+		/// Signs and separator follow the current culture, as number parsing does.
 		/// </summary>
-		protected NumberFormatInfo  m_objFormat = CultureInfo.CurrentUICulture.NumberFormat;
+		protected NumberFormatInfo  m_objFormat = CultureInfo.CurrentCulture.NumberFormat;
 		protected bool  m_bNegative;				// Allow negative numbers.
 		protected bool  m_bDecimal;					// Allow decimal fractional numbers.
         
