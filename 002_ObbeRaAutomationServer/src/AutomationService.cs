@@ -24,6 +24,8 @@ namespace ObbeRa.AutomationServer
 
         internal IDispatcher m_objDispatcher;
         private static AutomationService s_objInstance;
+        // Keeps OnStop and the start of a loaded dispatcher apart.
+        private readonly object m_objStartStop = new object();
         #endregion
 
         #region Dispose
@@ -92,23 +94,26 @@ namespace ObbeRa.AutomationServer
 
         protected override void OnStop()
         {
-            try
+            lock (m_objStartStop)
             {
-                // Null when start-up has not reached dispatcher creation, or the service was
-                // already stopped.
-                if (m_objDispatcher != null)
+                try
                 {
-                    m_objDispatcher.OnStop();
+                    // Null when start-up has not reached dispatcher creation, or the service was
+                    // already stopped.
+                    if (m_objDispatcher != null)
+                    {
+                        m_objDispatcher.OnStop();
+                    }
                 }
-            }
-            catch (Exception oEx)
-            {
-                Dispatcher.HandleException(oEx);
-            }
+                catch (Exception oEx)
+                {
+                    Dispatcher.HandleException(oEx);
+                }
 
-            // Cleared even if OnStop threw, so a later stop does not call into the same dispatcher
-            // again.
-            m_objDispatcher = null;
+                // Cleared even if OnStop threw, so a later stop does not call into the same
+                // dispatcher again, and a dispatcher still loading is not started.
+                m_objDispatcher = null;
+            }
         }
         #endregion
 
@@ -163,7 +168,13 @@ namespace ObbeRa.AutomationServer
                     if (blnOK)
                     {
                         objDispatcher.Load();
-                        m_objDispatch.m_objDispatcher.OnStart();
+                        lock (m_objDispatch.m_objStartStop)
+                        {
+                            // A stop during Load has cleared the field: the service is ending.
+                            if (m_objDispatch.m_objDispatcher != objDispatcher)
+                                return;
+                            objDispatcher.OnStart();
+                        }
 
                         m_objDispatch.StartRemoting();
                         // Returning here is the only path that keeps the service running.
