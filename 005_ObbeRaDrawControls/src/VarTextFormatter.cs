@@ -123,14 +123,14 @@ namespace ObbeRa.DrawControls {
 				// 115-pixel one does not.
 				if(iSize + 6 <= iWd) {
 					m_iCurrentIndex = i;
-					m_iCurrentWd = iSize;
+					m_iCurrentWd = iWd;
 					return strText; 
 				}
 			}
 			
 			// Nothing fitted, so the last, shortest format is used and its text returned.
 			m_iCurrentIndex = iFormatCount - 1;
-			m_iCurrentWd = iSize;
+			m_iCurrentWd = iWd;
 			
 			return strText;
 		}
