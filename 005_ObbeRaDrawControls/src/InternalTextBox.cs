@@ -863,8 +863,11 @@ namespace ObbeRa.DrawControls
                 {
                     strPaste = strPaste.Substring(0, MaxLength - Text.Length);
                 }
-                m_strText = Text.Insert(m_iCharIndex, strPaste);
-                MoveCaretToChar(m_iCharIndex + strPaste.Length);
+                // Set through Text, so a single-line box turns line breaks into spaces and the
+                // formatter runs.
+                int iOldLength = Text.Length;
+                Text = Text.Insert(m_iCharIndex, strPaste);
+                MoveCaretToChar(m_iCharIndex + Text.Length - iOldLength);
                 Invalidate();
             }
         }
