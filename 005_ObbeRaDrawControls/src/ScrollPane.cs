@@ -130,7 +130,7 @@ namespace ObbeRa.DrawControls
         int    iHeight)
       {
         // The last child is the scrollbar, laid out normally; earlier IScrollable children keep
-        // their full height so they can be scrolled.
+        // their full height so they can be scrolled, and other children are laid out normally.
         if (iIndex == (NumChildren - 1))          
           base.SetChildBounds(objChild, iIndex, X, Y, iWidth, iHeight);
         else if (objChild is IScrollable)
@@ -141,6 +141,8 @@ namespace ObbeRa.DrawControls
           // fraction.
           m_winScrollBar.CheckThumbSize();
         } // Child is not bigger than us, it is the scrollable object
+        else
+          base.SetChildBounds(objChild, iIndex, X, Y, iWidth, iHeight);
       } // SetChildBounds method
       #endregion
       #endregion
