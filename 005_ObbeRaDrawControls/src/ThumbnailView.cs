@@ -94,11 +94,11 @@ namespace ObbeRa.DrawControls {
                         catch(System.Exception) {
                             continue;
                         }
-                        return;
+                        break;
                     }
                 }
             }
-            // Reached only when no file was accepted or there is no handler or file list.
+            // Every drop ends here, so the drag outline is cleared.
             Invalidate();
         }
 
