@@ -60,9 +60,8 @@ namespace ObbeRa.DrawControls
       if (strValue == m_objFormat.NumberGroupSeparator)
         return true;
 
-      // Falls through to true, so every character is accepted; the checks above do not restrict
-      // anything.
-      return true;
+      // Any other character is refused.
+      return false;
     } // CanInsertChar method
     #endregion
 
