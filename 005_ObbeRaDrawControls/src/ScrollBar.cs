@@ -388,9 +388,9 @@ namespace ObbeRa.DrawControls
         if (bVertical)
         {
           Width        = SystemInformation.VerticalScrollBarWidth;
-          // Arrow length comes from the system thumb height for vertical bars but from the arrow
+          // Arrow length comes from the system arrow height for vertical bars and from the arrow
           // width for horizontal ones.
-          m_iArrowHt   = SystemInformation.VerticalScrollBarThumbHeight;
+          m_iArrowHt   = SystemInformation.VerticalScrollBarArrowHeight;
         } // vertical scrollbar
         else
         {
