@@ -42,7 +42,7 @@ namespace ObbeRa.DrawControls
 			Region rSave = objContext.Graphics.Clip;
 			// Clipping to Bounds is needed because the background is drawn three times the
 			// control's width; the old clip is restored afterwards.
-			objContext.Graphics.Clip = new Region(Bounds);
+			objContext.Graphics.SetClip(Bounds);
 			objContext.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// Only a 2-pixel-wide source strip is stretched across the destination, so the image
 			// height fixes the button height.
@@ -54,6 +54,7 @@ namespace ObbeRa.DrawControls
 				);
 			DrawText(objContext);
 			objContext.Graphics.Clip = rSave;
+			rSave.Dispose();
 		}
 
 	}
