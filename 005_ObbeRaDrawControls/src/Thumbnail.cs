@@ -86,6 +86,8 @@ namespace ObbeRa.DrawControls
                 // GetThumbnailImage.
                 Size tScaledSize = ScaleDimensions(iMaxWidth, iMaxHeight, objImage.RawImage.Width, objImage.RawImage.Height, false);
                 RawImage   = objImage.RawImage.GetThumbnailImage(tScaledSize.Width, tScaledSize.Height, null, IntPtr.Zero);
+                // Only the thumbnail is kept, so the full-size picture is released now.
+                objImage.RawImage.Dispose();
                 m_strPath  = strPath;
                 m_strFileName = System.IO.Path.GetFileName(strPath);
                 // DocPath always ends with a directory separator so a file name can be appended
