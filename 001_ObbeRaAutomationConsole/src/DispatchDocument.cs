@@ -513,10 +513,17 @@ namespace ObbeRa.AutomationConsole
             if (m_objCurrentNode != null)
             {
                 TreeNode objParent = m_objCurrentNode.Parent;
+                Job objJob = m_objCurrentNode as Job;
 
                 DeleteSelectedNode();
 
                 m_winTreeView.SelectedNode = objParent;
+
+                // A deleted or cut job also leaves the job choices and drop-downs, as in DeleteJob.
+                if (objJob != null && m_aJobChoices.Remove(objJob))
+                {
+                    this.UpdateJobDropDowns();
+                }
             }
         }
 

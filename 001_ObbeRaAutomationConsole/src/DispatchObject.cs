@@ -28,7 +28,7 @@ namespace ObbeRa.AutomationConsole
     /// parent's tree, so both hierarchies stay in step. A null parent leaves both unattached for
     /// the caller to place.
     /// </summary>
-    public DispatchObject(DispatchObject objCopy, DispatchObject objParent) : base(objCopy.Name)
+    public DispatchObject(DispatchObject objCopy, DispatchObject objParent) : base(objCopy.Text)
     {
       m_xmlData = objCopy.m_xmlData.Clone();
       if (objParent != null)

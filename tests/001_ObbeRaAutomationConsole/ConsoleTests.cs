@@ -141,6 +141,17 @@ namespace ObbeRa.Tests.AutomationConsole
 			RightClick(objGone);
 			Click("m_menuItemJobDelete_Click");
 			Assert.Equal(new[] { objKeep }, Document.JobChoices);
+
+			// A cut job leaves the job choices too; a cut schedule is pasted under its own name.
+			RightClick(objKeep);
+			Click("m_menuItemJobCut_Click");
+			Assert.Empty(Document.JobChoices);
+			TreeNode objSchedules = Node("Scheduled Executions");
+			Select(objSchedules.Nodes[0]);
+			Click("m_menuItemScheduleCut_Click");
+			RightClick(objSchedules);
+			Click("m_menuItemSchedulesPaste_Click");
+			Assert.Equal("New Schedule", objSchedules.Nodes[0].Text);
 			Assert.Equal(".\\private$\\Queue Name", ((DispatchObject)Node("MSMQ Listeners").Nodes[0]).GetChildText("QueueName"));
 		}
 
