@@ -241,7 +241,7 @@ namespace ObbeRa.AutomationConsole
         void OpenFile(String strFileName)
         {
             // Opening by name closes the current file before loading the new one. If the load then
-            // fails, the user is left with no file open.
+            // fails, the user is left with no file open, and the start screen shows again.
             if (!File.Exists(strFileName))
             {
                 ShowError(String.Format(Properties.Resources.Error_CantFindFile, strFileName));
@@ -260,6 +260,8 @@ namespace ObbeRa.AutomationConsole
 
                     FillTree();
                 }
+                else
+                    EnableFileUI(false);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -58,6 +59,14 @@ namespace ObbeRa.Tests.AutomationConsole
 			Call(winDashboard, "m_winLastFile_LinkClicked", winLink, new LinkLabelLinkClickedEventArgs(null));
 			Assert.Equal(m_strFile, Document.FileName);
 			Assert.True(Node("Jobs/J1").Nodes.Count == 6);
+
+			// A file that fails to open by name leaves no file open, so the start screen returns.
+			string strBad = Path.Combine(m_strDir, "Bad.config");
+			File.WriteAllText(strBad, "not xml");
+			Answer(DialogResult.OK, () => Call(m_winScreen, "OpenFile", strBad));
+			Assert.Null(Document);
+			Assert.True(winDashboard.Visible);
+			Assert.False(Tree.Visible);
 		}
 
 		[Fact]
