@@ -295,7 +295,7 @@ namespace ObbeRa.AutomationConsole
 			internal ULongEditor(TextBox winControl)
 				: base(winControl)
 			{
-				m_objKeyHandler = new NumberKeyFilter(this, true, false);
+				m_objKeyHandler = new NumberKeyFilter(this, false, false);
 				// Derived from ulong.MaxValue, 18446744073709551615, which is 20 digits.
 				m_winTextBox.MaxLength = ulong.MaxValue.ToString().Length;
 			}
