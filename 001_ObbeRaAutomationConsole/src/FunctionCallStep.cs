@@ -31,7 +31,7 @@ namespace ObbeRa.AutomationConsole
                 {
                     if (File.Exists(Path))
                     {
-                        // The handler is added on every read of Classes and never removed.
+                        // The handler is added for this read only; the finally below removes it.
                         AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve += new ResolveEventHandler(CurrentDomain_ReflectionOnlyAssemblyResolve);
                         Assembly objAssembly = Assembly.LoadFile(Path);
                         System.Type[] arrTypes = objAssembly.GetTypes();
@@ -56,6 +56,10 @@ namespace ObbeRa.AutomationConsole
                 catch (Exception)
                 {
                     MainScreen.ShowError("Unable to load assembly!");
+                }
+                finally
+                {
+                    AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve -= new ResolveEventHandler(CurrentDomain_ReflectionOnlyAssemblyResolve);
                 }
                 return lstClasses;
             }
