@@ -223,7 +223,7 @@ namespace ObbeRa.AutomationConsole
 				objRunner_Completed(objRunner);
 			}
 			catch (Exception ex) {
-				MainScreen.ShowError(ex.Message);
+				FinishTest(ex.Message, true);
 			}
 		}
 
