@@ -924,8 +924,11 @@ namespace ObbeRa.AutomationConsole
 
                 this.UpdateJobDropDowns();
             }
-            catch
-            { }
+            catch (Exception)
+            {
+                // The tree is shown only in part, so the user is told.
+                MainScreen.ShowError(Resources.Error_LoadFile);
+            }
             finally
             {
                 m_winTreeView.EndUpdate();
