@@ -1013,6 +1013,13 @@ namespace ObbeRa.AutomationConsole
                             (m_objClipboard as Job).CloneJob()
                         );
 
+                    // A cut job keeps its id, so the schedules, monitors and steps that run it
+                    // still find it; a copy keeps the fresh id CloneJob gave it.
+                    if (!bUpdateName)
+                    {
+                        objNew.SetAttribute("id", (m_objClipboard as Job).Id);
+                    }
+
                     // LoadJob does not refresh the drop-downs, so the refresh is done here.
                     DispatchDocument.Instance.UpdateJobDropDowns();
                 }

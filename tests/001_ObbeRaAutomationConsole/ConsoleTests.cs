@@ -151,10 +151,14 @@ namespace ObbeRa.Tests.AutomationConsole
 			Click("m_menuItemJobDelete_Click");
 			Assert.Equal(new[] { objKeep }, Document.JobChoices);
 
-			// A cut job leaves the job choices too; a cut schedule is pasted under its own name.
+			// A cut job leaves the job choices too, and is pasted with its id; a cut schedule is
+			// pasted under its own name.
 			RightClick(objKeep);
 			Click("m_menuItemJobCut_Click");
 			Assert.Empty(Document.JobChoices);
+			RightClick(objJobs);
+			Click("m_menuItemJobsPaste_Click");
+			Assert.Equal(objKeep.Id, ((Job)objJobs.Nodes[0]).Id);
 			TreeNode objSchedules = Node("Scheduled Executions");
 			Select(objSchedules.Nodes[0]);
 			Click("m_menuItemScheduleCut_Click");
