@@ -147,9 +147,10 @@ namespace ObbeRa.AutomationServer
 						case "insert_guid":
 							strSuffix = System.Guid.NewGuid().ToString().ToLower();
 							break;
-						// Any other rule leaves the suffix empty, so the same name is retried.
+						// Any other rule cannot resolve the clash, so the drop fails rather than
+						// retrying the same name.
 						default:
-							break;
+							throw new Exception("Unable to drop file at " + fs.FullPath, ex);
 					}
 					// PrependDot puts a dot before the suffix, giving "report.1.csv" rather than
 					// "report1.csv".

@@ -270,9 +270,14 @@ namespace ObbeRa.Tests.AutomationServer
 			strSteps += "<Step action=\"translate\"><Content><![CDATA[<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"><xsl:output omit-xml-declaration=\"yes\"/><xsl:template match=\"/\"><T/></xsl:template></xsl:stylesheet>]]></Content></Step>"
 				+ Drop("out", "<FileName>t.xml</FileName>") + Drop("out", "<FileName>p.xml</FileName><DropPickup>1</DropPickup>");
 
-			Tester objRunner = Run(Config(Job(1, strSteps)), 1);
+			Tester objRunner = Run(Config(Job(1, strSteps) + Job(2, Function("Upper-System.String", "string", "x") + Drop("out", "<FileName>a.xml</FileName><IfExists>keep</IfExists>"))), 1);
+			// a rule it does not know cannot resolve a clash: the drop fails rather than retrying the name
+			Tester objUnknown = new Tester(DispatchLoader.LoadJob(new Guid(Id(2)))) { Timeout = 10 };
+			objUnknown.Start();
+			objUnknown.Wait();
 
 			Assert.Equal("", objRunner.Messages);
+			Assert.Contains("Unable to drop file at", objUnknown.Messages);
 			string[] aNames = Directory.GetFiles(Dir("out")).Select(Path.GetFileName).OrderBy(s => s, StringComparer.Ordinal).ToArray();
 			Assert.Equal(new[] { "a.1.xml", "a.2.xml", "a.xml", "p.xml", "t.xml" }, aNames.Where(s => s.Length < 10));
 			Assert.Single(aNames, s => System.Text.RegularExpressions.Regex.IsMatch(s, @"^a\.[0-9a-f-]{36}\.xml$"));
