@@ -40,15 +40,15 @@ namespace ObbeRa.AutomationServer
 				nTry++;
 				try
 				{
+					// Gives up after 120 tries, about two minutes, reporting the last error as the
+					// inner exception, also when checking for the folder fails each time.
+					if (nTry > kMaxTrys)
+					{
+						base.ErrorHandler.HandleError(new Exception(string.Format("Unable to delete folder [{0}] after {1} trys!", m_objFile.DirectoryName, kMaxTrys), eLast));
+						break;
+					}
 					if (m_objFile.FolderExists())
 					{
-						// Gives up after 120 tries, about two minutes, reporting the last delete
-						// error as the inner exception.
-						if (nTry > kMaxTrys)
-						{
-							base.ErrorHandler.HandleError(new Exception(string.Format("Unable to delete folder [{0}] after {1} trys!", m_objFile.DirectoryName, kMaxTrys), eLast));
-							break;
-						}
 						m_objFile.DeleteFolder();
 					}
 					// OnDelete failures are ignored so they do not cause a delete retry.
