@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Xml;
 using ObbeRa.Common;
 using ObbeRa.Common.Xml;
@@ -62,8 +63,9 @@ namespace ObbeRa.AutomationServer
 					if(strArg.Contains(" ") || strArg.Contains("\""))
 					{
 						// Arguments containing spaces or quotes are wrapped in quotes with inner
-						// quotes escaped: say "hi" becomes "say \"hi\"".
-						strArg = '"' + strArg.Replace("\"", "\\\"") + '"';
+						// quotes escaped: say "hi" becomes "say \"hi\"". Backslashes before a quote
+						// or the closing quote are doubled, so my dir\ becomes "my dir\\".
+						strArg = '"' + Regex.Replace(Regex.Replace(strArg, @"(\\*)""", @"$1$1\"""), @"(\\+)\z", "$1$1") + '"';
 					}
 					if(objParam.Name != "")
 					{

@@ -353,6 +353,8 @@ namespace ObbeRa.Tests.AutomationServer
 			string strExe = Path.Combine(Dir("out"), "exe.txt");
 			Tester objRunner = Run(Config(Job(1, Function("Upper-System.String", "string", "abc")
 				+ "<Step action=\"exe\"><url>/bin/sh</url><Param><Name>-c</Name><Value>cp \"$0\" " + strExe + "</Value></Param><Param><ValueType>Input</ValueType></Param></Step>"
+				// a quoted argument that ends in a backslash keeps it
+				+ "<Step action=\"exe\"><url>/bin/sh</url><Param><Name>-c</Name><Value>printf %s \"$0\" &gt; " + strExe + ".2</Value></Param><Param><Value>my dir\\</Value></Param></Step>"
 				+ Drop("out", "<FileName>function.txt</FileName>") + "<Step action=\"null\"/>" + Drop("out", "<FileName>null.txt</FileName>")
 				+ "<Step action=\"job\" job=\"" + Id(2) + "\"/>")
 				+ Job(2, Function("Upper-System.String", "string", "nested") + Drop("out", "<FileName>nested.txt</FileName>"))), 1);
@@ -360,6 +362,7 @@ namespace ObbeRa.Tests.AutomationServer
 			Assert.Equal("", objRunner.Messages);
 			Assert.Equal("ABC", Read("out", "function.txt"));
 			Assert.Equal("ABC", Read("out", "exe.txt"));
+			Assert.Equal("my dir\\", Read("out", "exe.txt.2"));
 			Assert.Null(Read("out", "null.txt"));
 			Assert.Equal("NESTED", Read("out", "nested.txt"));
 		}
