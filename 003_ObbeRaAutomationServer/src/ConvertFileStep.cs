@@ -174,6 +174,8 @@ namespace ObbeRa.AutomationServer
 			string strContent = objContext.StringContent.Replace("\r\n", "(*k)@$_=~#/+*-?:").Replace("\r", "(*k)@$_=~#/+*-?:").Replace("\n", "(*k)@$_=~#/+*-?:");
 			var aLines = new StringList(strContent, "(*k)@$_=~#/+*-?:", true);
 			string strSplit = From == "csv" ? "," : "\t";
+			// Tab fields are trimmed of spaces only, so the tab of a following empty field stays.
+			char[] aTrim = From == "csv" ? null : new char[] { ' ' };
 
 			cXMLWriter xmlNew = new cXMLWriter();
 			xmlNew.WriteStartDocument();
@@ -195,7 +197,7 @@ namespace ObbeRa.AutomationServer
 						if (nEndQuote != -1)
 						{
 							strItem = strRest.Substring(1, nEndQuote-1);
-							strRest = strRest.Substring(nEndQuote+1).Trim();
+							strRest = strRest.Substring(nEndQuote+1).Trim(aTrim);
 							if (strRest.StartsWith(strSplit))
 								strRest = strRest.Substring(strSplit.Length);
 						}
@@ -213,7 +215,7 @@ namespace ObbeRa.AutomationServer
 							strItem = strRest.Substring(0, nDelim);
 							// The remainder is trimmed after each split, so spaces before the next
 							// field are lost.
-							strRest = strRest.Substring(nDelim+strSplit.Length).Trim();
+							strRest = strRest.Substring(nDelim+strSplit.Length).Trim(aTrim);
 						}
 						else
 						{

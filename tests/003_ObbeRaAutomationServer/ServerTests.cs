@@ -318,12 +318,12 @@ namespace ObbeRa.Tests.AutomationServer
 		public void ConvertFileTurnsTextHtmlAndImagesIntoOtherFormats()
 		{
 			Put("in", "d.csv", "a,b,\"c,d\"\r\n1,2,3\n");
-			Put("in", "t.tab", "x\ty\n");
+			Put("in", "t.tab", "x\t\ty\n");
 			Put("in", "p.htm", "<html><body><p>Hi<br>there</body></html>");
 			using (Bitmap objImage = new Bitmap(4, 3))
 				objImage.Save(Path.Combine(Dir("in"), "i.png"), ImageFormat.Png);
 			string[][] aJobs = {
-				new[] { "*.csv", "csv", "xml" }, new[] { "*.csv", "csv", "xlsxml" }, new[] { "*.tab", "tab", "xlsx" }, new[] { "*.htm", "htm", "xml" }, new[] { "*.png", "img", "jpg" } };
+				new[] { "*.csv", "csv", "xml" }, new[] { "*.csv", "csv", "xlsxml" }, new[] { "*.tab", "tab", "xlsx" }, new[] { "*.tab", "tab", "xml" }, new[] { "*.htm", "htm", "xml" }, new[] { "*.png", "img", "jpg" } };
 			string strJobs = "";
 			for (int i = 0; i < aJobs.Length; i++)
 				strJobs += Job(i, "<Step action=\"pickup\"><Source>" + Dir("in") + "</Source><Filter>" + aJobs[i][0] + "</Filter></Step>"
@@ -339,6 +339,7 @@ namespace ObbeRa.Tests.AutomationServer
 			Assert.Equal("<Document><Line><Item>a</Item><Item>b</Item><Item>c,d</Item></Line><Line><Item>1</Item><Item>2</Item><Item>3</Item></Line></Document>", Read("out", "d.csv.xml"));
 			Assert.Contains("<Data ss:Type=\"String\">c,d</Data>", Read("out", "d.csv.xlsxml"));
 			Assert.Contains("<t>y</t>", Read("out", "t.tab.xlsx"));
+			Assert.Equal("<Document><Line><Item>x</Item><Item></Item><Item>y</Item></Line></Document>", Read("out", "t.tab.xml"));
 			XmlDocument xmlHtml = new XmlDocument();
 			xmlHtml.LoadXml(Read("out", "p.htm.xml"));
 			Assert.Equal("Hi", xmlHtml.SelectSingleNode("//p").FirstChild.Value);
