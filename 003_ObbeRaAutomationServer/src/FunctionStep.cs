@@ -118,8 +118,8 @@ namespace ObbeRa.AutomationServer
 				if (this.Path != "" && File.Exists(this.Path))
 				{
 					Assembly objAssembly = Assembly.LoadFile(Path); 
-					// Lets the called assembly's own dependencies load from its folder; the
-					// handler is added on every run.
+					// Lets the called assembly's own dependencies load from its folder while the
+					// step runs; the handler is removed again when it ends.
 					AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
 					Type objCalledType = objAssembly.GetType(m_strClass);
 					MethodInfo objMethod = GetMethod(objCalledType, m_strFunction);
@@ -178,12 +178,17 @@ namespace ObbeRa.AutomationServer
 				String Method = cString.StripAfter(m_strFunction, "-");
 				Dispatcher.ThrowNewException(string.Format("Error in call to {0}.{1} in {2}", m_strClass, Method, this.Path), ex);
 			}
+			finally
+			{
+				AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(CurrentDomain_AssemblyResolve);
+			}
 
 			return base.Run(objContext);
 		}
 		
 		/// <summary>
-		/// Looks for the requested assembly as "&lt;simple name&gt;.dll" next to the step's Path.
+		/// Looks for the requested assembly as "&lt;simple name&gt;.dll" next to the step's Path;
+		/// null when there is no such file, so other resolvers and the default probing go on.
 		/// </summary>
 		Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
 		{
@@ -192,7 +197,7 @@ namespace ObbeRa.AutomationServer
 			char sep = System.IO.Path.DirectorySeparatorChar;
 			string strFullPath = cString.EnsureEndsWith(strPath, sep.ToString()) + strFile;
 
-			return Assembly.LoadFile(strFullPath);
+			return File.Exists(strFullPath) ? Assembly.LoadFile(strFullPath) : null;
 		}
 
 		private object ConvertParamValue(object objValue, ParameterInfo objMethodParam, string strType)

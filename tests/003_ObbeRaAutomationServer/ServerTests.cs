@@ -20,6 +20,18 @@ namespace ObbeRa.Tests.AutomationServer
 	{
 		public static string Upper(string text) { return (text ?? "").ToUpperInvariant(); }
 		public static string Nap(int ms) { System.Threading.Thread.Sleep(ms); return "woke"; }
+
+		/// <summary>
+		/// Loads "FixtureAlias", which only a resolver of its own knows, as another part of the process would.
+		/// </summary>
+		public static string Alias(string text)
+		{
+			ResolveEventHandler fnResolve = (s, e) => e.Name.StartsWith("FixtureAlias") ? typeof(Fixture).Assembly : null;
+			AppDomain.CurrentDomain.AssemblyResolve += fnResolve;
+			try { return Assembly.Load("FixtureAlias").GetName().Name; }
+			catch (Exception ex) { return ex.GetType().Name; }
+			finally { AppDomain.CurrentDomain.AssemblyResolve -= fnResolve; }
+		}
 	}
 
 	/// <summary>
@@ -366,6 +378,24 @@ namespace ObbeRa.Tests.AutomationServer
 			Assert.Equal("my dir\\", Read("out", "exe.txt.2"));
 			Assert.Null(Read("out", "null.txt"));
 			Assert.Equal("NESTED", Read("out", "nested.txt"));
+		}
+
+		[Fact]
+		public void FunctionStepLeavesOtherAssemblyLoadsAlone()
+		{
+			Func<int> fnHandlers = () =>
+			{
+				Delegate fn = (Delegate) typeof(AppDomain).GetField("AssemblyResolve", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+				return fn == null ? 0 : fn.GetInvocationList().Length;
+			};
+			int iHandlers = fnHandlers();
+
+			Tester objRunner = Run(Config(Job(1, Function("Alias-System.String", "string", "x") + Drop("out", "<FileName>alias.txt</FileName>"))), 1);
+
+			Assert.Equal("", objRunner.Messages);
+			// while the step runs another resolver still resolves its own name, and afterwards the step's resolver is gone
+			Assert.Equal("ObbeRa.Tests", Read("out", "alias.txt"));
+			Assert.Equal(iHandlers, fnHandlers());
 		}
 		#endregion
 
