@@ -134,8 +134,8 @@ namespace ObbeRa.AutomationServer
 			}
 			foreach(FunctionParam objParam in aParams)
 			{
-				// Values are not URL-encoded, so reserved characters pass through as is.
-				aArgs.Add( String.Format("{0}={1}", objParam.Name,objParam.GetStringValue( objContext )) );
+				// Values are URL-encoded, so reserved characters stay part of their value.
+				aArgs.Add( String.Format("{0}={1}", objParam.Name,Uri.EscapeDataString( objParam.GetStringValue( objContext ) )) );
 			}
 
 			return strUrl + aArgs.Pack("&");

@@ -67,9 +67,8 @@ namespace ObbeRa.AutomationServer
 				StringList strList = new StringList();
 				foreach(FunctionParam objParam in objParams)
 				{
-					// Names and values are not URL-encoded, so values holding & or = change how
-					// the form is read.
-					strList.Add(string.Format("{0}={1}", objParam.Name, objParam.GetStringValue(objContext)));
+					// Values are form-encoded, so values holding & or = stay one field.
+					strList.Add(string.Format("{0}={1}", objParam.Name, WebUtility.UrlEncode(objParam.GetStringValue(objContext))));
 				}
 				return Encoding.UTF8.GetBytes(strList.Pack("&"));
 			}

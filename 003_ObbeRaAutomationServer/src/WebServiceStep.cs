@@ -103,9 +103,8 @@ namespace ObbeRa.AutomationServer
 			FunctionParamList objParams = new FunctionParamList(m_aParams);
 			foreach(FunctionParam objParam in objParams)
 			{
-				// Values are inserted without XML escaping, so < or & in a value yields invalid
-				// SOAP.
-				strParams += string.Format("<{0}>{1}</{0}>\r\n", objParam.Name, objParam.GetStringValue(objContext));
+				// Values are XML-escaped, so < or & in a value stays text.
+				strParams += string.Format("<{0}>{1}</{0}>\r\n", objParam.Name, cXMLWriter.Encode(objParam.GetStringValue(objContext)));
 			}
 			// Placeholders are swapped in order; a method name or namespace containing PARAMS
 			// would also be replaced.

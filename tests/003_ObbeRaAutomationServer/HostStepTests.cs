@@ -302,9 +302,9 @@ namespace ObbeRa.Tests.AutomationServer
 		{
 			Need(18081, "nginx");
 			string strSoap = "<Step action=\"websvc\"><Path>" + WEB + "Echo.asmx</Path><Function>Echo</Function><TargetNameSpace>http://tempuri.org/</TargetNameSpace><Version>{0}</Version>"
-				+ "<Param><Name>text</Name><Value>v{0}</Value></Param></Step>";
-			Load(Job(1, "<Step action=\"getweb\"><url>" + WEB + "Page.ashx</url><Param><Name>who</Name><ValueType>Input</ValueType></Param></Step>" + Drop("web", "get.xml")
-				+ "<Step action=\"postweb\"><url>" + WEB + "Page.ashx</url><PostForm>1</PostForm><Param><Name>customer</Name><Value>Alice</Value></Param></Step>" + Drop("web", "post.xml")
+				+ "<Param><Name>text</Name><Value>v{0} &amp;&lt;w&gt;</Value></Param></Step>";
+			Load(Job(1, "<Step action=\"getweb\"><url>" + WEB + "Page.ashx</url><Param><Name>who</Name><ValueType>Input</ValueType></Param><Param><Name>q</Name><Value>A &amp; B=1+\u00fc%</Value></Param></Step>" + Drop("web", "get.xml")
+				+ "<Step action=\"postweb\"><url>" + WEB + "Page.ashx</url><PostForm>1</PostForm><Param><Name>customer</Name><Value>Alice</Value></Param><Param><Name>note</Name><Value>A &amp; B=1+\u00fc%</Value></Param></Step>" + Drop("web", "post.xml")
 				+ string.Format(strSoap, "11") + Drop("web", "soap11.txt") + string.Format(strSoap, "12") + Drop("web", "soap12.txt"))
 				+ Job(2, "<Step action=\"getweb\"><url>" + WEB + "Missing.ashx</url></Step>"));
 
@@ -312,11 +312,12 @@ namespace ObbeRa.Tests.AutomationServer
 			Assert.Contains("404", Run(2, new object[] { null })[0]);
 
 			Func<string, string> fnRead = s => File.ReadAllText(Local("web") + s);
-			Assert.Contains("method=\"GET\" query=\"?who=one\"", fnRead("get.xml"));
-			Assert.Contains("method=\"GET\" query=\"?who=two\"", fnRead("get1.xml"));
-			Assert.Contains("<Body>customer=Alice</Body>", fnRead("post1.xml"));
-			Assert.Equal("echo:v11", fnRead("soap111.txt"));
-			Assert.Equal("echo:v12", fnRead("soap121.txt"));
+			// values are sent encoded, so reserved characters stay in their value
+			Assert.Contains("method=\"GET\" query=\"?who=one&amp;q=A%20%26%20B%3D1%2B%C3%BC%25\"", fnRead("get.xml"));
+			Assert.Contains("method=\"GET\" query=\"?who=two&amp;q=A%20%26%20B%3D1%2B%C3%BC%25\"", fnRead("get1.xml"));
+			Assert.Contains("<Body>customer=Alice&amp;note=A+%26+B%3D1%2B%C3%BC%25</Body>", fnRead("post1.xml"));
+			Assert.Equal("echo:v11 &<w>", System.Net.WebUtility.HtmlDecode(fnRead("soap111.txt")));
+			Assert.Equal("echo:v12 &<w>", System.Net.WebUtility.HtmlDecode(fnRead("soap121.txt")));
 		}
 		#endregion
 
