@@ -862,10 +862,10 @@ namespace ObbeRa.AutomationServer
 		public void ClearInput()
 		{
 
-			// Each key/value pair is passed to Dispose rather than the stored value.
+			// Each stored value is disposed when it is disposable.
 			foreach(KeyValuePair<Guid,object> pair in m_aPostProcessData)
 			{
-				Utility.Dispose(pair);
+				Utility.Dispose(pair.Value);
 			}
 			m_aPostProcessData.Clear();
 

@@ -447,6 +447,18 @@ namespace ObbeRa.Tests.AutomationServer
 		}
 
 		[Fact]
+		public void DisposingTheContextDisposesItsPostProcessData()
+		{
+			JobContext objContext = new JobContext(null, null, 0);
+			MemoryStream objData = new MemoryStream();
+			objContext.SetPostProcessData(Guid.NewGuid(), objData);
+
+			objContext.Dispose();
+
+			Assert.False(objData.CanRead);
+		}
+
+		[Fact]
 		public void TimeoutStopsTheJobAndReportsIt()
 		{
 			new Dispatcher(Config(Job(1, Function("Nap-System.Int32", "int", "30000") + Drop("out", "<FileName>late.txt</FileName>"))));
