@@ -91,6 +91,11 @@ namespace ObbeRa.AutomationServer
 				catch
 				{
 				}
+				finally
+				{
+					if (objLog != null)
+						objLog.Dispose();
+				}
 			}
 
 			Dispatcher.Instance.WriteEventLog(strMessage, eType);

@@ -616,7 +616,8 @@ namespace ObbeRa.AutomationServer
 				Microsoft.Win32.RegistryKey currentKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(strPath);
 				// A missing key or value makes this throw; the catch returns an empty string in
 				// that case.
-				return currentKey.GetValue(strValueName).ToString();
+				using (currentKey)
+					return currentKey.GetValue(strValueName).ToString();
 			}
 			catch
 			{
