@@ -116,8 +116,8 @@ namespace ObbeRa.DrawControls
       protected override void DrawChildren(Context objContext)
       {
         // Children are skipped when we are no wider than the scrollbar, leaving no room to show
-        // them.
-        if (Width > m_winScrollBar.Width)
+        // them. Without a child there is no scrollbar yet.
+        if (m_winScrollBar == null || Width > m_winScrollBar.Width)
           base.DrawChildren(objContext);
       } // DrawChildren method
 

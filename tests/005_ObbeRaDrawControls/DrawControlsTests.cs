@@ -495,6 +495,22 @@ namespace ObbeRa.Tests.DrawControls
 
 		#region Rules
 		[Fact]
+		public void  EmptyScrollPanePaints()
+		{
+			using ( Host objHost = new Host() )
+			{
+				ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );			// no child yet
+				winScroll.SetBounds( 10, 10, 200, 100 );
+				objHost.Show();
+				using ( Bitmap bmp = new Bitmap( 300, 300 ) )
+				using ( Graphics g = Graphics.FromImage( bmp ) )
+				{
+					winScroll.Draw( new D.Context( g ) );
+				}
+			}
+		}
+
+		[Fact]
 		public void  StackPaneGivesTheResizeChildWhatIsLeft()
 		{
 			using ( Host objHost = new Host() )
