@@ -110,7 +110,8 @@ namespace ObbeRa.DrawControls
 				objContext.Graphics.DrawLine(BorderPen, Left, m_winTabBar.Bottom, Right - Corner - 2, m_winTabBar.Bottom);
 
 				// Draw selected tab last so it's on top
-			m_winTabBar.CurrentTab.Draw(objContext);
+			if (m_winTabBar.NumChildren > 0)
+				m_winTabBar.CurrentTab.Draw(objContext);
 		}
 
 		public override void DrawBackground(Context objContext)

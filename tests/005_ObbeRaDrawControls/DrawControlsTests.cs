@@ -495,17 +495,20 @@ namespace ObbeRa.Tests.DrawControls
 
 		#region Rules
 		[Fact]
-		public void  EmptyScrollPanePaints()
+		public void  EmptyScrollAndTabPanesPaint()
 		{
 			using ( Host objHost = new Host() )
 			{
 				ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );			// no child yet
 				winScroll.SetBounds( 10, 10, 200, 100 );
+				TabPane  winTabs = new TabPane( objHost.m_objRoot );						// no page yet
+				winTabs.SetBounds( 10, 120, 200, 100 );
 				objHost.Show();
 				using ( Bitmap bmp = new Bitmap( 300, 300 ) )
 				using ( Graphics g = Graphics.FromImage( bmp ) )
 				{
 					winScroll.Draw( new D.Context( g ) );
+					winTabs.Draw( new D.Context( g ) );
 				}
 			}
 		}
