@@ -220,6 +220,7 @@ namespace ObbeRa.DrawControls {
             // The grid fills its parent and recomputes its height from the rows drawn.
             Bounds = Parent.Bounds;
             // The item list is rebuilt in draw order so row indexes map to the nodes shown.
+            IExplorable objSelected = SelectedItem;
             m_aItems.Clear();
             int iY = Top;
             int uRow = 0;
@@ -227,6 +228,13 @@ namespace ObbeRa.DrawControls {
 
             DrawNodeChildren(objContext, m_objSource, ref uRow, ref iY, iHeight);
             Height = iY - Top;
+            // The selection follows its node to its new row, and ends when the node is no longer
+            // shown; the rows are painted again if it moved.
+            int iSelected = m_aItems.IndexOf(objSelected);
+            if(iSelected != m_iCurrentRow) {
+                m_iCurrentRow = iSelected;
+                Invalidate();
+            }
         }
 
         /// <summary>

@@ -295,6 +295,10 @@ namespace ObbeRa.Tests.DrawControls
 				Assert.False( objTrees.Expanded );
 				objHost.Paint();
 				Assert.Equal( 2 * iRowHt, objGrid.Height );
+				objHost.m_winPane.Click( 150, 10 + iRowHt + iRowHt / 2 );		// Flowers, now the second row
+				objTrees.Expanded = true;
+				objHost.Paint();
+				Assert.Equal( "Flowers", winTree.SelectedItem.Name );			// the selection follows its node
 			}
 		}
 
