@@ -327,6 +327,8 @@ namespace ObbeRa.DrawControls
             set
             {
                 m_objSource = value;
+                // A row index of the old list selects nothing in the new one.
+                m_iCurrentRow = -1;
             }
         }
 

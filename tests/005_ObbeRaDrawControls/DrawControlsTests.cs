@@ -267,6 +267,10 @@ namespace ObbeRa.Tests.DrawControls
 				Assert.Equal( "Pear", ( (Fruit)aFruit[ 0 ] ).Name );
 				objHost.m_winPane.Click( 100, 120 );							// left of the list: nothing
 				Assert.Equal( 0, winList.SelectedIndex );
+				objHost.m_winPane.Click( 210, 100 + 3 * iRowHt + iRowHt / 2 );	// the third row
+				winList.DataSource = new DataSourceList( new ArrayList( new Fruit[] { new Fruit( "Kiwi", 70 ) } ) );
+				objHost.m_winPane.Click( 210, 100 + iRowHt / 2 );				// sorts the new list
+				Assert.Equal( -1, winList.SelectedIndex );
 			}
 		}
 
