@@ -663,7 +663,7 @@ namespace ObbeRa.DrawControls
                                     int len = Text.Length;
                                     // Ctrl+Right skips the run of whitespace after the next word
                                     // so the caret lands at the start of the following word.
-                                    while ((iS < len) && (Char.IsWhiteSpace(DisplayText[iS + 1])))
+                                    while ((iS + 1 < len) && (Char.IsWhiteSpace(DisplayText[iS + 1])))
                                     {
                                         iS++;
                                     }

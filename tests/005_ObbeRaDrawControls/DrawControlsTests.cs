@@ -86,6 +86,14 @@ namespace ObbeRa.Tests.DrawControls
 			return type.GetField( strName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static ).GetValue( obj );
 		}
 
+		/// <summary>Holds Ctrl down (Mono keeps the keyboard's modifier state here) or lets it go.</summary>
+		static void  Ctrl( bool bDown )
+		{
+			Type  typeX11 = typeof( Form ).Assembly.GetType( "System.Windows.Forms.XplatUIX11" );
+			object  objKeyboard = typeX11.GetField( "Keyboard", BindingFlags.NonPublic | BindingFlags.Static ).GetValue( null );
+			( (byte[])Field( objKeyboard, objKeyboard.GetType(), "key_state_table" ) )[ (int)Keys.ControlKey ] = (byte)( bDown ? 0x80 : 0 );
+		}
+
 		class Fruit
 		{
 			public string  Name  { get; set; }
@@ -151,6 +159,32 @@ namespace ObbeRa.Tests.DrawControls
 				objHost.m_winPane.Type( "secret" );
 				Assert.Equal( "secr", winPassword.Text );
 				Assert.Equal( "", winText.Text );
+			}
+		}
+
+		[Fact]
+		public void  TextBoxCtrlRightMovesByWords()
+		{
+			using ( Host objHost = new Host() )
+			{
+				TextBox  winText = new TextBox( objHost.m_objRoot );
+				winText.SetBounds( 10, 10, 200, winText.Height );
+				objHost.Show();
+				objHost.m_winPane.Click( 20, 15 );
+				objHost.m_winPane.Type( "ab cd  " );						// whitespace after the last word
+				objHost.m_winPane.Key( Keys.Home );
+				Ctrl( true );
+				try
+				{
+					objHost.m_winPane.Key( Keys.Right );
+					Assert.Equal( 3, winText.CaretPosition );
+					objHost.m_winPane.Key( Keys.Right );
+					Assert.Equal( 7, winText.CaretPosition );				// the end of the text
+				}
+				finally
+				{
+					Ctrl( false );
+				}
 			}
 		}
 
