@@ -853,7 +853,7 @@ namespace ObbeRa.DrawControls
 
         public void Paste()
         {
-            if (Clipboard.ContainsText())
+            if (!ReadOnly && Clipboard.ContainsText())
             {
                 // The selection is removed before the length check so the space it held can take
                 // pasted text.
@@ -875,7 +875,10 @@ namespace ObbeRa.DrawControls
         public void Cut()
         {
             Copy();
-            DeleteSelection();
+            if (!ReadOnly)
+            {
+                DeleteSelection();
+            }
         }
 
         public void Undo()

@@ -163,7 +163,7 @@ namespace ObbeRa.Tests.DrawControls
 		}
 
 		[Fact]
-		public void  TextBoxCtrlRightMovesByWords()
+		public void  TextBoxCtrlKeysMoveByWordsAndLeaveAReadOnlyBoxAlone()
 		{
 			using ( Host objHost = new Host() )
 			{
@@ -180,6 +180,12 @@ namespace ObbeRa.Tests.DrawControls
 					Assert.Equal( 3, winText.CaretPosition );
 					objHost.m_winPane.Key( Keys.Right );
 					Assert.Equal( 7, winText.CaretPosition );				// the end of the text
+					winText.ReadOnly = true;
+					winText.SelectAll();
+					objHost.m_winPane.Key( Keys.X );
+					Clipboard.SetText( "xy" );
+					objHost.m_winPane.Key( Keys.V );
+					Assert.Equal( "ab cd  ", winText.Text );
 				}
 				finally
 				{
