@@ -543,7 +543,8 @@ namespace ObbeRa.DrawControls
           int iPageExtent = m_winClient.GetPageExtent(Vertical, iMaxSz);
           // Client offset as a fraction of its scrollable span, scaled onto the thumb travel; e.g.
           // 150 of (400-100) gives 0.5 of MaxThumbPosition.
-          double dPercentScrolled = iScrollPos / (double)(iRange - iPageExtent);
+          // Content that fits its page has nothing to scroll: the thumb stays at the top.
+          double dPercentScrolled = (iRange > iPageExtent) ? iScrollPos / (double)(iRange - iPageExtent) : 0;
           int iNewPos = (int)(dPercentScrolled * MaxThumbPosition);
 
           if (iNewPos != m_iThumbPosition)

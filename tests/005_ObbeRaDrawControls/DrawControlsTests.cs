@@ -86,6 +86,8 @@ namespace ObbeRa.Tests.DrawControls
 			return type.GetField( strName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static ).GetValue( obj );
 		}
 
+		static int  Thumb( D.Object objBar )  { return (int)Field( objBar, objBar.GetType(), "m_iThumbPosition" ); }
+
 		/// <summary>Holds Ctrl down (Mono keeps the keyboard's modifier state here) or lets it go.</summary>
 		static void  Ctrl( bool bDown )
 		{
@@ -373,6 +375,29 @@ namespace ObbeRa.Tests.DrawControls
 				winGrid.ScrollTo( true, 10000 );										// stops at the last page
 				Assert.Equal( ( 20 - nPage ) * iRowHt, winGrid.GetScrollPosition( true ) );
 				Assert.False( winGrid.ScrollDown( true, iRowHt ) );
+			}
+		}
+
+		[Fact]
+		public void  ScrollBarRestsWhenAllFits()
+		{
+			using ( Host objHost = new Host() )
+			{
+				Explorable  objTop = Node( null, "Numbers" );
+				for ( int i = 1; i <= 20; i++ )  Node( objTop, "Row " + i );
+				ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );
+				ExplorerGrid  winGrid = new ExplorerGrid( winScroll );
+				winGrid.Columns.Add( new DataGridColumn( winGrid, 0, "Name", "Name", 0, true ) );
+				winGrid.DataSource = objTop;
+				winScroll.SetBounds( 10, 10, 200, 100 );
+				objHost.Show();
+
+				D.Object  objBar = winScroll.Children[ winScroll.NumChildren - 1 ];
+				Explorable  objFew = Node( null, "Few" );
+				for ( int i = 100 / winGrid.GetRowHeight( 0 ) - 2; i > 0; i-- )		// as many rows as a page holds
+					Node( objFew, "Row" );
+				winGrid.DataSource = objFew;
+				Assert.Equal( 0, Thumb( objBar ) );
 			}
 		}
 
