@@ -195,12 +195,15 @@ namespace ObbeRa.DrawControls
         return Part.LowerTrack;
       } // GetPart function
 
-      private System.Threading.Timer m_objTimer;
+      private System.Windows.Forms.Timer m_objTimer;
       private void StartTimer(MouseEventArgs e, int iWhen)
       {
-        // One-shot timer (period -1) that repeats the press after 100 ms; it fires on a
-        // thread-pool thread, not the UI thread.
-        m_objTimer = new System.Threading.Timer(OnTimer, e, iWhen, -1);
+        // Timer that repeats the press after 100 ms; it ticks on the UI thread, between the mouse
+        // messages, so a release stops it before its next tick.
+        m_objTimer = new System.Windows.Forms.Timer();
+        m_objTimer.Interval = iWhen;
+        m_objTimer.Tick += delegate { OnTimer(e); };
+        m_objTimer.Start();
       } // StartTimer function
       private void OnTimer(object state)
       {
@@ -307,7 +310,7 @@ namespace ObbeRa.DrawControls
       {
         if (m_objTimer != null)
         {
-          m_objTimer.Change(-1, 0);
+          m_objTimer.Stop();
           m_objTimer.Dispose();
           m_objTimer = null;
         } // we have a timer

@@ -88,6 +88,12 @@ namespace ObbeRa.Tests.DrawControls
 
 		static int  Thumb( D.Object objBar )  { return (int)Field( objBar, objBar.GetType(), "m_iThumbPosition" ); }
 
+		static void  Pump( int iMilliseconds )
+		{
+			DateTime  dtEnd = DateTime.Now.AddMilliseconds( iMilliseconds );
+			while ( DateTime.Now < dtEnd )  { Application.DoEvents();  System.Threading.Thread.Sleep( 10 ); }
+		}
+
 		/// <summary>Holds Ctrl down (Mono keeps the keyboard's modifier state here) or lets it go.</summary>
 		static void  Ctrl( bool bDown )
 		{
@@ -379,7 +385,7 @@ namespace ObbeRa.Tests.DrawControls
 		}
 
 		[Fact]
-		public void  ScrollBarRestsWhenAllFits()
+		public void  ScrollBarRepeatsAHeldArrowAndRestsWhenAllFits()
 		{
 			using ( Host objHost = new Host() )
 			{
@@ -393,6 +399,17 @@ namespace ObbeRa.Tests.DrawControls
 				objHost.Show();
 
 				D.Object  objBar = winScroll.Children[ winScroll.NumChildren - 1 ];
+				MouseEventArgs  eArrow = new MouseEventArgs( MouseButtons.Left, 1, objBar.XCenter, objBar.Bottom - 2, 0 );
+				objBar.OnMouseDown( objHost.m_winPane, eArrow );					// held on the lower arrow
+				System.Threading.Thread.Sleep( 300 );								// the UI thread is busy: no repeat
+				Assert.Equal( 1, Thumb( objBar ) );
+				Pump( 500 );
+				int  iHeld = Thumb( objBar );
+				Assert.True( iHeld > 1 );
+				objBar.OnMouseUp( objHost.m_winPane, eArrow );
+				Pump( 300 );
+				Assert.Equal( iHeld, Thumb( objBar ) );
+
 				Explorable  objFew = Node( null, "Few" );
 				for ( int i = 100 / winGrid.GetRowHeight( 0 ) - 2; i > 0; i-- )		// as many rows as a page holds
 					Node( objFew, "Row" );
