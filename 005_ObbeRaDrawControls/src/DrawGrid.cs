@@ -67,9 +67,9 @@ namespace ObbeRa.DrawControls
       {
         int iRowHeight = GetRowHeight( iRow );
 
-        // Only rows whose top lies inside the clip bounds are drawn; a row starting above the clip
-        // is skipped even if it reaches into it.
-        if ( y >= objContext.Graphics.ClipBounds.Top )
+        // Only rows that reach into the clip bounds are drawn; a row starting above the clip is
+        // drawn when its lower part shows.
+        if ( y + iRowHeight > objContext.Graphics.ClipBounds.Top )
         {
           if ( y <= objContext.Graphics.ClipBounds.Bottom )
             DrawRow( objContext, 0, nColumns, iRow, y, iRowHeight, null );

@@ -102,6 +102,14 @@ namespace ObbeRa.Tests.DrawControls
 			( (byte[])Field( objKeyboard, objKeyboard.GetType(), "key_state_table" ) )[ (int)Keys.ControlKey ] = (byte)( bDown ? 0x80 : 0 );
 		}
 
+		/// <summary>A grid that records the rows it draws.</summary>
+		class RowGrid : DrawGrid
+		{
+			public ArrayList  m_aRows = new ArrayList();
+			public RowGrid( D.Object objParent ) : base( objParent )  { }
+			protected override void  DrawCell( D.Context objContext, GridCell objCell, CellColumn objColumn, int y, int iHeight )  { m_aRows.Add( objCell.Row ); }
+		}
+
 		class Fruit
 		{
 			public string  Name  { get; set; }
@@ -600,6 +608,25 @@ namespace ObbeRa.Tests.DrawControls
 					winScroll.Draw( new D.Context( g ) );
 					winTabs.Draw( new D.Context( g ) );
 				}
+			}
+		}
+
+		[Fact]
+		public void  GridRowsMeetAsDrawn()
+		{
+			using ( Host objHost = new Host() )
+			{
+				RowGrid  objGrid = new RowGrid( objHost.m_objRoot );
+				objGrid.NumColumns = 1;
+				objGrid.NumRows = 3;
+				objGrid.SetBounds( 0, 0, 100, 100 );										// rows of 34, 33 and 33
+				using ( Bitmap bmp = new Bitmap( 100, 100 ) )
+				using ( Graphics g = Graphics.FromImage( bmp ) )
+				{
+					g.SetClip( new Rectangle( 0, 40, 100, 10 ) );							// the lower part of the second row
+					objGrid.Draw( new D.Context( g ) );
+				}
+				Assert.Equal( new object[] { 1 }, objGrid.m_aRows.ToArray() );
 			}
 		}
 
