@@ -117,9 +117,12 @@ namespace ObbeRa.DrawControls
 
     public virtual int GetRowStart( int iRow )
     {
-      // Assumes equal rows, so with spread remainder this can be off by up to one pixel per
-      // preceding row.
-      return Top + iRow * GetRowHeight( 0 );
+      // Adds the preceding rows' own heights, so a row starts where DrawRows draws it, spread
+      // remainder pixels included.
+      int y = Top;
+      for ( int i = 0; i < iRow; i++ )
+        y += GetRowHeight( i );
+      return y;
     }
 
     public virtual int GetColumnStart( int iColumn )

@@ -620,6 +620,7 @@ namespace ObbeRa.Tests.DrawControls
 				objGrid.NumColumns = 1;
 				objGrid.NumRows = 3;
 				objGrid.SetBounds( 0, 0, 100, 100 );										// rows of 34, 33 and 33
+				Assert.Equal( 67, objGrid.GetCellRect( new Cell( 2, 0 ) ).Top );
 				using ( Bitmap bmp = new Bitmap( 100, 100 ) )
 				using ( Graphics g = Graphics.FromImage( bmp ) )
 				{
