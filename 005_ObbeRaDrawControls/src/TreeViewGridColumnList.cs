@@ -56,10 +56,9 @@ namespace ObbeRa.DrawControls {
                 foreach(CellColumn objCol in this) {
 					if(objCol.Width == 0 && objCol != winGuide) {
                         objCol.ActualWidth = iEven;
-                        // Width stays 0 for wild columns, so this subtraction leaves iRemaining
-                        // unchanged and the guide column receives the full remainder, not only the
-                        // final share.
-                        iRemaining -= objCol.Width;
+                        // Each wild column's share is taken off, so the guide column receives the
+                        // last share and the rounding remainder.
+                        iRemaining -= objCol.ActualWidth;
                     } 
                 }
             }

@@ -612,7 +612,7 @@ namespace ObbeRa.Tests.DrawControls
 		}
 
 		[Fact]
-		public void  GridRowsMeetAsDrawn()
+		public void  GridRowsAndColumnsMeetAsDrawn()
 		{
 			using ( Host objHost = new Host() )
 			{
@@ -629,6 +629,13 @@ namespace ObbeRa.Tests.DrawControls
 				}
 				Assert.Equal( new object[] { 1 }, objGrid.m_aRows.ToArray() );
 			}
+			TreeViewGridColumnList  aColumns = new TreeViewGridColumnList();
+			aColumns.Add( new TreeViewGridColumn( 0, "", "", 0 ) );
+			aColumns.Add( new TreeViewGridColumn( 1, "", "", 0 ) );
+			aColumns.Add( new TreeViewGridColumn( 2, "", "", -1 ) );						// the remainder column
+			aColumns.SetColumnWidths( new Rectangle( 0, 0, 300, 20 ) );
+			Assert.Equal( 100, aColumns[ 2 ].ActualWidth );
+			Assert.Equal( 200, aColumns[ 2 ].Start );
 		}
 
 		[Fact]
