@@ -107,7 +107,8 @@ namespace ObbeRa.DrawControls
 
 			Rectangle rPopup = Bounds;
 
-			Rectangle rScreen = Screen.FromControl(winParent.Canvas).Bounds;
+			// The screen's bounds in the canvas's coordinates, which the combo box's rectangle uses.
+			Rectangle rScreen = winParent.Canvas.RectangleToClient(Screen.FromControl(winParent.Canvas).Bounds);
 
 			bool bUpwards = false;
 		

@@ -293,6 +293,35 @@ namespace ObbeRa.Tests.DrawControls
 		}
 
 		[Fact]
+		public void  ComboBoxNearTheScreenBottomDropsUpwards()
+		{
+			using ( Host objHost = new Host() )
+			{
+				Rectangle  rScreen = Screen.PrimaryScreen.Bounds;
+				objHost.m_winForm.StartPosition = FormStartPosition.Manual;
+				objHost.m_winForm.Location = new Point( rScreen.Left + 50, rScreen.Bottom - objHost.m_winForm.Height );
+				ComboBox  winCombo = new ComboBox( objHost.m_objRoot );
+				foreach ( string strFruit in new string[] { "Apple", "Banana", "Cherry" } )
+					winCombo.Choices.Add( strFruit, strFruit );
+				winCombo.SetBounds( 10, 380, 150, winCombo.Height );						// its drop-down does not fit below
+				objHost.Show();
+
+				objHost.m_winPane.Click( 20, 385 );
+				ComboBoxPopup  winPopup = (ComboBoxPopup)Field( null, typeof( ComboBox ), "s_winPopup" );
+				try
+				{
+					Assert.True( winPopup.Visible );
+					Assert.True( winPopup.Bounds.Bottom <= objHost.m_winPane.PointToScreen( new Point( 10, 380 ) ).Y );	// above the box
+				}
+				finally
+				{
+					winPopup.Dispose();
+					typeof( ComboBox ).GetField( "s_winPopup", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, null );
+				}
+			}
+		}
+
+		[Fact]
 		public void  ListViewSortsByAHeaderClickAndSelectsWithinItsBounds()
 		{
 			using ( Host objHost = new Host() )
