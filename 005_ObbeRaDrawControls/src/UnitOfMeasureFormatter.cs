@@ -165,6 +165,9 @@ namespace ObbeRa.DrawControls
         aRtn[n] = 0;
 
       int iPart = 0;
+      // The part a trailing number fills: the one after the last indicator, or the one whose
+      // separator came last.
+      int iValuePart = 0;
       decimal dValue = 0;
       bool bHaveValue = false;
       foreach (string strPart in aParts)
@@ -188,6 +191,7 @@ namespace ObbeRa.DrawControls
             {
               // A separator ends the previous unit's value, so the number goes one slot back.
               aRtn[iPart - 1] = dValue;
+              iValuePart = iPart;
               iPart++;
 
               bHaveValue = false;
@@ -212,6 +216,7 @@ namespace ObbeRa.DrawControls
               aRtn[iPart] = dValue;
 
             iPart++;
+            iValuePart = iPart;
             bHaveValue = false;
             dValue = 0;
             break;
@@ -224,7 +229,7 @@ namespace ObbeRa.DrawControls
       }
 
       if (bHaveValue)
-        aRtn[Math.Max(0, iPart - 1)] = dValue;
+        aRtn[Math.Min(iValuePart, nParts - 1)] = dValue;
 
       return aRtn;
     } // ParseValues method

@@ -246,6 +246,7 @@ namespace ObbeRa.Tests.DrawControls
 			UnitOfMeasureFormatter  objFeet = new UnitOfMeasureFormatter( "Length" );
 			Assert.Equal( "5' 6\"", objFeet.Format( "5.5" ) );
 			Assert.Equal( 5.5m, objFeet.Parse( "5' 6\"" ) );
+			Assert.Equal( 5.5m, objFeet.Parse( "5ft6" ) );						// the trailing number is the inches
 			Assert.ThrowsAny<Exception>( delegate { new UnitOfMeasureFormatter( "NoSuchMeasure" ); } );
 		}
 
