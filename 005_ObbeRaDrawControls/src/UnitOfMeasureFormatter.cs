@@ -287,14 +287,17 @@ namespace ObbeRa.DrawControls
       int nParts = m_aParts.Count;
       decimal[] dParts = this.ParseValues(strText);
       decimal dTarget = dParts[0];
+      // Each part's divisor is relative to the part before it, as in SplitValues, so a part is
+      // divided by the product of the divisors up to it.
+      decimal dDivisor = 1;
       for (int i = 1; i < nParts; i++)
       {
         decimal dPart = dParts[i];
-        // Zero parts are skipped, so a zero divisor is only divided by when its part is non-zero.
+        dDivisor *= m_aParts[i].Divisor;
+        // Zero parts are skipped, so a zero divisor is only divided by when a part is non-zero.
         if (dPart != 0)
         {
-          UnitOfMeasurePart part = m_aParts[i];
-          dTarget += dPart / part.Divisor;
+          dTarget += dPart / dDivisor;
         }
       } // rest of parts
 
