@@ -164,9 +164,8 @@ namespace ObbeRa.DrawControls
         {
             if (IsAppThemed())
             {
-                // Part and state are fixed at 3 and 5, so bChecked only affects the classic
-                // branch.
-                DrawThemePart(winControl, g, r, CheckBoxTheme, 3, 5);
+                // Part 3 is the check box; state 5 draws it checked, state 1 unchecked.
+                DrawThemePart(winControl, g, r, CheckBoxTheme, 3, bChecked ? 5 : 1);
             }
             else
             {
