@@ -37,7 +37,7 @@ namespace ObbeRa.DrawControls
         public const int HSAS_SORTEDUP = 1;
         public const int HSAS_SORTEDDOWN = 2;
         [DllImport("uxtheme.dll", EntryPoint = "DrawThemeBackground", CallingConvention = CallingConvention.StdCall)]
-        private static extern int DrawThemeBackground(int hTheme, IntPtr hdc, int iPartId, int iStateId, ref RECT pRect, ref RECT pClipRect);
+        private static extern int DrawThemeBackground(IntPtr hTheme, IntPtr hdc, int iPartId, int iStateId, ref RECT pRect, ref RECT pClipRect);
 
         public const int HP_HEADERITEM = 1;
         public const int HP_HEADERITEMLEFT = 2;
@@ -47,7 +47,7 @@ namespace ObbeRa.DrawControls
         public const int HIRS_PRESSED = 3;
 
         [DllImport("uxtheme.dll", EntryPoint = "OpenThemeData", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
-        private static extern int OpenThemeData(IntPtr hWnd, string strClass);
+        private static extern IntPtr OpenThemeData(IntPtr hWnd, string strClass);
         static ControlPaint()
         {
         }
@@ -56,7 +56,7 @@ namespace ObbeRa.DrawControls
         }
 
         [DllImport("uxtheme.dll", EntryPoint = "GetWindowTheme", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
-        private static extern int GetWindowTheme(IntPtr hWnd);
+        private static extern IntPtr GetWindowTheme(IntPtr hWnd);
 
         [DllImport("uxtheme.dll", EntryPoint = "IsAppThemed", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         private static extern bool IsAppThemed();
@@ -118,8 +118,8 @@ namespace ObbeRa.DrawControls
         public static void DrawHeaderThemePart(Control winControl, Graphics g, Rectangle r, int iPart, int iState)
         {
             // The handle comes from the control passed in, and a new one is opened on every call.
-            int iTheme = OpenThemeData(winControl.Handle, "HEADERSTYLE;HEADER");
-            DrawThemePart(winControl, g, r, iTheme, iPart, iState);
+            IntPtr hTheme = OpenThemeData(winControl.Handle, "HEADERSTYLE;HEADER");
+            DrawThemePart(winControl, g, r, hTheme, iPart, iState);
         }
         public static void DrawHeaderSort(Control winControl, Graphics g, Rectangle r, bool bAscending)
         {
@@ -239,7 +239,7 @@ namespace ObbeRa.DrawControls
         /// DrawThemePart draws through a raw HDC taken from the Graphics; it is clipped to the
         /// control's client area.
         /// </summary>
-        private static void DrawThemePart(Control winControl, Graphics g, Rectangle rPart, int iTheme, int iPart, int iState)
+        private static void DrawThemePart(Control winControl, Graphics g, Rectangle rPart, IntPtr hTheme, int iPart, int iState)
         {
             // While the HDC is held the Graphics must not be used, so ReleaseHdc sits in finally
             // and runs even if the native call throws.
@@ -248,7 +248,7 @@ namespace ObbeRa.DrawControls
             {
                 RECT rectPart = new RECT(rPart);
                 RECT rBackground = new RECT(winControl.ClientRectangle);
-                DrawThemeBackground(iTheme, hdc, iPart, iState, ref rectPart, ref rBackground);
+                DrawThemeBackground(hTheme, hdc, iPart, iState, ref rectPart, ref rBackground);
             }
             finally
             {
@@ -280,17 +280,17 @@ namespace ObbeRa.DrawControls
         /// Zero means the handle hasn't been fetched yet, so each handle is looked up at most once
         /// unless the lookup itself returns zero.
         /// </summary>
-        private static int s_hThemeComboBox;
-        private static int s_hThemeTextBox;
-        private static int s_hThemeCheckBox;
-        private static int s_hThemePushButton;
-        private static int s_hThemeScrollBar;
+        private static IntPtr s_hThemeComboBox;
+        private static IntPtr s_hThemeTextBox;
+        private static IntPtr s_hThemeCheckBox;
+        private static IntPtr s_hThemePushButton;
+        private static IntPtr s_hThemeScrollBar;
 
-        private static int ComboBoxTheme
+        private static IntPtr ComboBoxTheme
         {
             get
             {
-                if (s_hThemeComboBox == 0)
+                if (s_hThemeComboBox == IntPtr.Zero)
                 {
                     // A hidden throwaway control is created only to read its window theme handle
                     // and is disposed straight after. The cached handle outlives that window.
@@ -303,11 +303,11 @@ namespace ObbeRa.DrawControls
             }
         }
 
-        private static int TextBoxTheme
+        private static IntPtr TextBoxTheme
         {
             get
             {
-                if (s_hThemeTextBox == 0)
+                if (s_hThemeTextBox == IntPtr.Zero)
                 {
                     using (System.Windows.Forms.TextBox winTextBox = new System.Windows.Forms.TextBox())
                     {
@@ -318,11 +318,11 @@ namespace ObbeRa.DrawControls
             }
         }
 
-        private static int CheckBoxTheme
+        private static IntPtr CheckBoxTheme
         {
             get
             {
-                if (s_hThemeCheckBox == 0)
+                if (s_hThemeCheckBox == IntPtr.Zero)
                 {
                     using (CheckBox winCheckBox = new CheckBox())
                     {
@@ -333,11 +333,11 @@ namespace ObbeRa.DrawControls
             }
         }
 
-        private static int PushButtonTheme
+        private static IntPtr PushButtonTheme
         {
             get
             {
-                if (s_hThemePushButton == 0)
+                if (s_hThemePushButton == IntPtr.Zero)
                 {
                     using (System.Windows.Forms.Button winButton = new System.Windows.Forms.Button())
                     {
@@ -348,11 +348,11 @@ namespace ObbeRa.DrawControls
             }
         }
 
-        private static int ScrollBarTheme
+        private static IntPtr ScrollBarTheme
         {
             get
             {
-                if (s_hThemeScrollBar == 0)
+                if (s_hThemeScrollBar == IntPtr.Zero)
                 {
                     // Any ScrollBar subclass would do; a vertical one is used to get the scrollbar
                     // theme.
