@@ -48,6 +48,8 @@ namespace ObbeRa.DrawControls
 
         [DllImport("uxtheme.dll", EntryPoint = "OpenThemeData", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         private static extern IntPtr OpenThemeData(IntPtr hWnd, string strClass);
+        [DllImport("uxtheme.dll", EntryPoint = "CloseThemeData", CallingConvention = CallingConvention.StdCall)]
+        private static extern int CloseThemeData(IntPtr hTheme);
         static ControlPaint()
         {
         }
@@ -117,9 +119,17 @@ namespace ObbeRa.DrawControls
         }
         public static void DrawHeaderThemePart(Control winControl, Graphics g, Rectangle r, int iPart, int iState)
         {
-            // The handle comes from the control passed in, and a new one is opened on every call.
+            // The handle comes from the control passed in; it is opened for this call and closed
+            // after it.
             IntPtr hTheme = OpenThemeData(winControl.Handle, "HEADERSTYLE;HEADER");
-            DrawThemePart(winControl, g, r, hTheme, iPart, iState);
+            try
+            {
+                DrawThemePart(winControl, g, r, hTheme, iPart, iState);
+            }
+            finally
+            {
+                CloseThemeData(hTheme);
+            }
         }
         public static void DrawHeaderSort(Control winControl, Graphics g, Rectangle r, bool bAscending)
         {
