@@ -215,7 +215,7 @@ namespace ObbeRa.DrawControls
 						gDraw.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
 					if (m_objDraw.Visible)
 					{
-						m_objContext.DisplayRectangle = m_objContext.DisplayRectangle;
+						m_objContext.DisplayRectangle = DisplayRectangle;
 						DrawInContext(m_objContext);
 					}
 
