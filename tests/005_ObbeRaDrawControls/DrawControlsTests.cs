@@ -81,6 +81,19 @@ namespace ObbeRa.Tests.DrawControls
 			return objNode;
 		}
 
+		/// <summary>A grid of twenty rows in a 200 x 100 scroll pane at (10, iTop).</summary>
+		static ExplorerGrid  NumbersGrid( Host objHost, int iTop )
+		{
+			Explorable  objTop = Node( null, "Numbers" );
+			for ( int i = 1; i <= 20; i++ )  Node( objTop, "Row " + i );
+			ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );
+			ExplorerGrid  winGrid = new ExplorerGrid( winScroll );
+			winGrid.Columns.Add( new DataGridColumn( winGrid, 0, "Name", "Name", 0, true ) );
+			winGrid.DataSource = objTop;
+			winScroll.SetBounds( 10, iTop, 200, 100 );
+			return winGrid;
+		}
+
 		static object  Field( object obj, Type type, string strName )
 		{
 			return type.GetField( strName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static ).GetValue( obj );
@@ -397,13 +410,7 @@ namespace ObbeRa.Tests.DrawControls
 		{
 			using ( Host objHost = new Host() )
 			{
-				Explorable  objTop = Node( null, "Numbers" );
-				for ( int i = 1; i <= 20; i++ )  Node( objTop, "Row " + i );
-				ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );
-				ExplorerGrid  winGrid = new ExplorerGrid( winScroll );
-				winGrid.Columns.Add( new DataGridColumn( winGrid, 0, "Name", "Name", 0, true ) );
-				winGrid.DataSource = objTop;
-				winScroll.SetBounds( 10, 10, 200, 100 );
+				ExplorerGrid  winGrid = NumbersGrid( objHost, 10 );
 				objHost.Show();
 
 				int  iRowHt = winGrid.GetRowHeight( 0 );
@@ -427,15 +434,10 @@ namespace ObbeRa.Tests.DrawControls
 		{
 			using ( Host objHost = new Host() )
 			{
-				Explorable  objTop = Node( null, "Numbers" );
-				for ( int i = 1; i <= 20; i++ )  Node( objTop, "Row " + i );
-				ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );
-				ExplorerGrid  winGrid = new ExplorerGrid( winScroll );
-				winGrid.Columns.Add( new DataGridColumn( winGrid, 0, "Name", "Name", 0, true ) );
-				winGrid.DataSource = objTop;
-				winScroll.SetBounds( 10, 10, 200, 100 );
+				ExplorerGrid  winGrid = NumbersGrid( objHost, 10 );
 				objHost.Show();
 
+				ScrollPane  winScroll = (ScrollPane)winGrid.Parent;
 				D.Object  objBar = winScroll.Children[ winScroll.NumChildren - 1 ];
 				MouseEventArgs  eArrow = new MouseEventArgs( MouseButtons.Left, 1, objBar.XCenter, objBar.Bottom - 2, 0 );
 				objBar.OnMouseDown( objHost.m_winPane, eArrow );					// held on the lower arrow
@@ -461,13 +463,7 @@ namespace ObbeRa.Tests.DrawControls
 		{
 			using ( Host objHost = new Host() )
 			{
-				Explorable  objTop = Node( null, "Numbers" );
-				for ( int i = 1; i <= 20; i++ )  Node( objTop, "Row " + i );
-				ScrollPane  winScroll = new ScrollPane( objHost.m_objRoot, true );
-				ExplorerGrid  winGrid = new ExplorerGrid( winScroll );
-				winGrid.Columns.Add( new DataGridColumn( winGrid, 0, "Name", "Name", 0, true ) );
-				winGrid.DataSource = objTop;
-				winScroll.SetBounds( 10, 600, 200, 100 );							// below the first screen
+				ExplorerGrid  winGrid = NumbersGrid( objHost, 600 );				// below the first screen
 				objHost.m_objRoot.FillToParent = false;
 				objHost.m_objRoot.SetBounds( 0, 0, 580, 800 );						// the pane scrolls over it
 				objHost.Show();
