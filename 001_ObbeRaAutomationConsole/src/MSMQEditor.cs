@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 using ObbeRa.Common;
 using ObbeRa.Common.Xml;
-using ObbeRa.Drawing;
-using ObbeRa.AutomationConsole.Common;
 using ObbeRa.AutomationConsole.Properties;
 using ObbeRa.Threading;
 

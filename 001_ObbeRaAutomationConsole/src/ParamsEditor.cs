@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using ObbeRa.Common;
 using ObbeRa.Common.Xml;
-using ObbeRa.Drawing;
-using ObbeRa.AutomationConsole.Common;
 using ObbeRa.Threading;
 
 namespace ObbeRa.AutomationConsole
