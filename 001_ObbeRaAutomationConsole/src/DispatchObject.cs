@@ -51,11 +51,11 @@ namespace ObbeRa.AutomationConsole
 			set 
 			{
 		    // Throws on null because Trim is called on the value.
-		    string objValue = value.Trim();
-			  if (objValue != this.Text)
+		    string strValue = value.Trim();
+			  if (strValue != this.Text)
 			  {
-					Text = objValue;
-					cXmlElement.SetAttribute(m_xmlData, "name", objValue);
+					Text = strValue;
+					cXmlElement.SetAttribute(m_xmlData, "name", strValue);
 
 				  // Only a real change marks the document modified; equal trimmed text does
 				  // nothing.
