@@ -406,20 +406,20 @@ namespace ObbeRa.AutomationConsole
                 m_winStart.Items.Clear();
                 // Only the time of day from the current date is used, to format each hour the way
                 // the current culture shows it.
-                DateTime aStart = DateTime.Now.Date;
+                DateTime objStart = DateTime.Now.Date;
                 for (int i = 0; i < 24; i++)
                 {
                     // Each entry's id is its start in minutes since midnight, so hour 13 is "780".
-                    int aMin = i * 60;
-                    string aText = aStart.AddHours(i).ToShortTimeString().ToLower();
+                    int iMin = i * 60;
+                    string strText = objStart.AddHours(i).ToShortTimeString().ToLower();
                     // Midnight and noon get extra wording from resource format strings that take
                     // the formatted time.
                     if (i == 0)
-                        aText = String.Format(Resources.Time_Midnight, aText);
+                        strText = String.Format(Resources.Time_Midnight, strText);
                     else if (i == 12)
-                        aText = String.Format(Resources.Time_Noon, aText);
+                        strText = String.Format(Resources.Time_Noon, strText);
 
-                    m_winStart.Items.Add(new ObbeRa.Common.Choice(aMin.ToString(), aText));
+                    m_winStart.Items.Add(new ObbeRa.Common.Choice(iMin.ToString(), strText));
                 }
             }
             finally
@@ -471,13 +471,13 @@ namespace ObbeRa.AutomationConsole
             set
             {
                 base.Data = value;
-                int aStart = value.GetAttributeInt("start");
+                int iStart = value.GetAttributeInt("start");
                 m_winActive.Checked = value.GetAttributeBool("active");
                 m_winName.Text = value.GetAttribute("name");
                 // The start attribute is in minutes since midnight and the list holds one entry
                 // per whole hour, so 540 selects index 9. A value of 1440 or more, or a negative
                 // one, gives an index outside the 24 entries.
-                m_winStart.SelectedIndex = aStart / 60;
+                m_winStart.SelectedIndex = iStart / 60;
                 m_winSunday.Checked = value.GetAttributeBool("sun");
                 m_winMonday.Checked = value.GetAttributeBool("mon");
                 m_winTuesday.Checked = value.GetAttributeBool("tue");
@@ -486,10 +486,10 @@ namespace ObbeRa.AutomationConsole
                 m_winFriday.Checked = value.GetAttributeBool("fri");
                 m_winSaturday.Checked = value.GetAttributeBool("sat");
                 UIHelper.SelectItem(m_winJob, value.GetAttribute("job"));
-                string aInterval = value.GetAttribute("interval");
-                UIHelper.SelectItem(m_winInterval, aInterval);
+                string strInterval = value.GetAttribute("interval");
+                UIHelper.SelectItem(m_winInterval, strInterval);
                 // The thread limit applies only to continuous runs, which use interval 0.
-                m_winMaxThreads.Enabled = Utility.ToInt(aInterval) == 0;
+                m_winMaxThreads.Enabled = Utility.ToInt(strInterval) == 0;
                 // The record's thread count is clamped to 1..100 before it reaches the control, so
                 // 0 becomes 1 and 250 becomes 100.
                 m_winMaxThreads.Value = Math.Min(Math.Max(value.GetAttributeInt("maxthreads"), 1), 100);
