@@ -65,9 +65,8 @@ namespace ObbeRa.AutomationConsole
 		{
 			XmlElement l_xmlElement = DispatchDocument.Instance.Xml.CreateElement(m_strElementName);
 
-			XmlNode l_xmlAnchor = this.Xml;
 			// The new element becomes the last child of this container's root node.
-			l_xmlAnchor.AppendChild(l_xmlElement);
+			this.Xml.AppendChild(l_xmlElement);
 
 			cXmlElement.SetAttribute(l_xmlElement, "name", m_strNewName);
 			cXmlElement.SetAttribute(l_xmlElement, "id", NewId());

@@ -99,9 +99,7 @@ namespace ObbeRa.AutomationConsole
         private
         Boolean CloseApp()
         {
-            bool bRet = CloseFile();
-
-            return (bRet);
+            return (CloseFile());
         }
 
         /// <summary>

@@ -509,8 +509,7 @@ namespace ObbeRa.AutomationConsole
             m_objData.SetAttribute("thu", m_winThursday.Checked);
             m_objData.SetAttribute("fri", m_winFriday.Checked);
             m_objData.SetAttribute("sat", m_winSaturday.Checked);
-            string aJob = UIHelper.GetSelectedId(m_winJob);
-            m_objData.SetAttribute("job", aJob);
+            m_objData.SetAttribute("job", UIHelper.GetSelectedId(m_winJob));
             m_objData.SetAttribute("interval", UIHelper.GetSelectedId(m_winInterval));
             // Nothing selected saves 60 minutes; otherwise the index becomes minutes, so index 9
             // saves 540. This keeps the same minutes-per-hour scale that Data reads back.
