@@ -173,11 +173,11 @@ namespace ObbeRa.AutomationConsole
                 // The whole list is then rebuilt from the value in the order given.
                 xmlNode.RemoveAll();
 
-                foreach (Choice choiceControl in value)
+                foreach (Choice objChoice in value)
                 {
-                    XmlElement xmlChild = cXmlElement.AddChild(xmlNode, "Global", choiceControl.Caption);
+                    XmlElement xmlChild = cXmlElement.AddChild(xmlNode, "Global", objChoice.Caption);
 
-                    cXmlElement.SetAttribute(xmlChild, "id", choiceControl.Id);
+                    cXmlElement.SetAttribute(xmlChild, "id", objChoice.Id);
                 }
 
                 this.Modified = true;
