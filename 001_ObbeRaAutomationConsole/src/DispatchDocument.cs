@@ -697,14 +697,14 @@ namespace ObbeRa.AutomationConsole
 
                     if (xmlParent != null)
                     {
-                        XmlNode newXmlNode = xmlNode.SelectSingleNode("preceding-sibling::Step[1]");
+                        XmlNode xmlSibling = xmlNode.SelectSingleNode("preceding-sibling::Step[1]");
 
                         // The first step has no previous step, so the XML is left unchanged in
                         // that case.
-                        if (newXmlNode != null)
+                        if (xmlSibling != null)
                         {
                             xmlParent.RemoveChild(xmlNode);
-                            xmlParent.InsertBefore(xmlNode, newXmlNode);
+                            xmlParent.InsertBefore(xmlNode, xmlSibling);
                         }
                     }
                 }
@@ -734,14 +734,14 @@ namespace ObbeRa.AutomationConsole
 
                     if (xmlParent != null)
                     {
-                        XmlNode newXmlNode = xmlNode.SelectSingleNode("following-sibling::Step[1]");
+                        XmlNode xmlSibling = xmlNode.SelectSingleNode("following-sibling::Step[1]");
 
                         // The last step has no next step, so the XML is left unchanged in that
                         // case.
-                        if (newXmlNode != null)
+                        if (xmlSibling != null)
                         {
                             xmlParent.RemoveChild(xmlNode);
-                            xmlParent.InsertAfter(xmlNode, newXmlNode);
+                            xmlParent.InsertAfter(xmlNode, xmlSibling);
                         }
                     }
                 }
