@@ -33,7 +33,7 @@ namespace ObbeRa.AutomationConsole
                 {
                     // WebService is read first so the cache is filled before m_objWebService is
                     // used.
-                    return (WebService == null) ? "" : m_objWebService.SoapVersion.ToString();
+                    return (WebService == null) ? "" : m_objWebService.SoapVersion;
                 }
                 catch
                 {
