@@ -160,7 +160,7 @@ namespace ObbeRa.Draw
 
 				if (m_iShadow > 0)
 				{
-					RectangleF rArea = (RectangleF) Bounds;
+					RectangleF rArea = Bounds;
 					rArea.X += m_iShadow * 2;
 					rArea.Y += m_iShadow * 2;
 					rArea.Width = Width - m_iShadow;
