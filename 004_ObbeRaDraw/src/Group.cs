@@ -58,8 +58,6 @@ namespace ObbeRa.Draw
 		public ObbeRa.Draw.Object IsPointIn(int x, int y)
 		{
 			Object objChild;
-			ObbeRa.Draw.Object result;
-			result = null;
 			foreach (Object child in this)
 			{
 				if (child.Visible)
@@ -71,7 +69,7 @@ namespace ObbeRa.Draw
 					}
 				}
 			}
-			return result;
+			return null;
 		}
 	}
 }
