@@ -153,7 +153,6 @@ namespace ObbeRa.Draw
 		public ColorScheme(string strColor, uint nSteps)
 		{
 			m_strColors = new List<string>();
-			rgb rgbValue = new rgb(strColor);
 			Set(new rgb(strColor), nSteps);
 		}
 
