@@ -138,7 +138,7 @@ namespace ObbeRa.Draw
 	}
 
 	/// <summary>
-	/// A series of nCount+1 shades of one hue, stored as strings in the format of rgb.ToString().
+	/// A series of nSteps+1 shades of one hue, stored as strings in the format of rgb.ToString().
 	/// </summary>
 	public class ColorScheme
 	{
