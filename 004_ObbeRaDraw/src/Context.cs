@@ -127,7 +127,7 @@ namespace ObbeRa.Draw
 
 		private Color m_clrBorder = Color.Black;
 		private Pen m_penBorder = new Pen(Color.Black);
-		private float m_iBorderThickness = 1f;
+		private float m_fBorderThickness = 1f;
 		private bool m_bPrinting;
 		private bool m_bMeasure;
 		private int m_iMaxRightExtent;
@@ -194,7 +194,7 @@ namespace ObbeRa.Draw
 			m_objHoverStyle = objCopy.m_objHoverStyle;
 			m_clrBorder = objCopy.m_clrBorder;
 			m_penBorder = objCopy.m_penBorder;
-			m_iBorderThickness = objCopy.m_iBorderThickness;
+			m_fBorderThickness = objCopy.m_fBorderThickness;
 		}
 
 		/// <summary>
@@ -439,7 +439,7 @@ namespace ObbeRa.Draw
 				m_clrBorder = value;
 				// Thickness is cut to a whole number here, while BorderThickness keeps the
 				// fraction; 1.5 gives a 1-pixel pen.
-				m_penBorder = new Pen(m_clrBorder, (int)m_iBorderThickness);
+				m_penBorder = new Pen(m_clrBorder, (int)m_fBorderThickness);
 			}
 			get
 			{
@@ -487,12 +487,12 @@ namespace ObbeRa.Draw
 		{
 			set
 			{
-				m_iBorderThickness = value;
-				m_penBorder = new Pen(m_clrBorder, m_iBorderThickness);
+				m_fBorderThickness = value;
+				m_penBorder = new Pen(m_clrBorder, m_fBorderThickness);
 			}
 			get
 			{
-				return m_iBorderThickness;
+				return m_fBorderThickness;
 			}
 		}
 
