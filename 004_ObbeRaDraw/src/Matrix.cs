@@ -227,7 +227,7 @@ namespace ObbeRa.Draw
 			else
 			{
 				// The saturation divisor switches at half luminance (120) so it stays in 0..240.
-				if ( l <= (MaxLuminance/(double)2.0) )
+				if ( l <= (MaxLuminance/2.0) )
 				{
 					s = ( (cMax - cMin) * MaxLuminance + (cMax + cMin) / 2) / (cMax + cMin);
 				}
@@ -247,11 +247,11 @@ namespace ObbeRa.Draw
 				}
 				else if( G == cMax )
 				{
-					h = (MaxLuminance/(double)3.0) + Rdelta - Bdelta;
+					h = (MaxLuminance/3.0) + Rdelta - Bdelta;
 				}
 				else
 				{
-					h = (2.0*(MaxLuminance/(double)3.0)) + Gdelta - Rdelta;
+					h = (2.0*(MaxLuminance/3.0)) + Gdelta - Rdelta;
 				}
 
 				// Wraps hue back into 0..240.
@@ -358,7 +358,7 @@ namespace ObbeRa.Draw
 		/// </summary>
 		public void Brighten(double dPercent)
 		{
-			double tmpColor = (double)luminance + (dPercent * (double)luminance);
+			double tmpColor = luminance + (dPercent * luminance);
 			if (tmpColor > MaxLuminance)
 				tmpColor = MaxLuminance;
 
@@ -375,7 +375,7 @@ namespace ObbeRa.Draw
 			}
 			else
 			{
-				double tmpColor = (double)luminance - (dPercent * (double)luminance);
+				double tmpColor = luminance - (dPercent * luminance);
 				if (tmpColor < 0.0)
 					tmpColor = 0.0;
 
