@@ -137,8 +137,7 @@ namespace ObbeRa.Draw
 		public static Pen GetPen(Color clrPen, string strWidth, string strStyle)
 		{
 			RGBColor rgbColor = new RGBColor(clrPen);
-			Pen objPen = GetPen(rgbColor.ToString(), strWidth, strStyle);
-			return objPen;
+			return GetPen(rgbColor.ToString(), strWidth, strStyle);
 		}
 
 		public static Pen GetPen(Color clrPen)
@@ -576,8 +575,7 @@ namespace ObbeRa.Draw
 			}
 			
 
-			Size s = new Size((int) (iWidthLoc + 0.5), (int) (iHeightLoc + 0.5));
-			return s;
+			return new Size((int) (iWidthLoc + 0.5), (int) (iHeightLoc + 0.5));
 		}
 	#endregion
 		#region Position
