@@ -543,39 +543,39 @@ namespace ObbeRa.Draw
 		{
 			double vMaxLoc = (vMax == 0) ? (bStretch ? 0 :999999) : vMax;
 			double hMaxLoc =  (hMax == 0) ? (bStretch ? 0 : 999999) : hMax;
-			double iWidthLoc = iWidth;
-			double iHeightLoc = iHeight;
-			if (iWidthLoc > hMaxLoc)
+			double dWidthLoc = iWidth;
+			double dHeightLoc = iHeight;
+			if (dWidthLoc > hMaxLoc)
 			{
-				iHeightLoc = (iHeightLoc/iWidthLoc) * hMaxLoc;
-				iWidthLoc = hMaxLoc;
+				dHeightLoc = (dHeightLoc/dWidthLoc) * hMaxLoc;
+				dWidthLoc = hMaxLoc;
 			}
-			if (iHeightLoc > vMaxLoc)
+			if (dHeightLoc > vMaxLoc)
 			{
-				iWidthLoc = (iWidthLoc/iHeightLoc) * vMaxLoc;
-				iHeightLoc = vMaxLoc;
+				dWidthLoc = (dWidthLoc/dHeightLoc) * vMaxLoc;
+				dHeightLoc = vMaxLoc;
 			}
 			if (bStretch)
 			{
-				if ((iWidthLoc < hMaxLoc) && (iHeightLoc < vMaxLoc))
+				if ((dWidthLoc < hMaxLoc) && (dHeightLoc < vMaxLoc))
 				{
 					double hCandidateWidth = hMaxLoc;
-					double hCandidateHeight = (iHeightLoc/iWidthLoc) * hMaxLoc;
+					double hCandidateHeight = (dHeightLoc/dWidthLoc) * hMaxLoc;
 					if (hCandidateHeight <= vMaxLoc)
 					{
-						iWidthLoc = hCandidateWidth;
-						iHeightLoc = hCandidateHeight;
+						dWidthLoc = hCandidateWidth;
+						dHeightLoc = hCandidateHeight;
 					}
 					else
 					{
-						iWidthLoc = (iWidthLoc/iHeightLoc) * vMaxLoc;
-						iHeightLoc = vMaxLoc;
+						dWidthLoc = (dWidthLoc/dHeightLoc) * vMaxLoc;
+						dHeightLoc = vMaxLoc;
 					}
 				}
 			}
 			
 
-			return new Size((int) (iWidthLoc + 0.5), (int) (iHeightLoc + 0.5));
+			return new Size((int) (dWidthLoc + 0.5), (int) (dHeightLoc + 0.5));
 		}
 	#endregion
 		#region Position
