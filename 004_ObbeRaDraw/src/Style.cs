@@ -818,10 +818,10 @@ namespace ObbeRa.Draw
         /// </summary>
         public static string FontToString(Font objFont)
         {
-            string strValue1 = objFont.Name;
-            float fValue2 = objFont.Size;
+            string strName = objFont.Name;
+            float fSize = objFont.Size;
 
-            string strValue4 = "";
+            string strStyle = "";
 
             List<string> arrValues = new List<string>();
             if (objFont.Bold)
@@ -846,10 +846,10 @@ namespace ObbeRa.Draw
 
             if (arrValues.Count > 0)
             {
-                strValue4 = ", style=" + StringList.Pack(arrValues, ", ");
+                strStyle = ", style=" + StringList.Pack(arrValues, ", ");
             }
 
-            return strValue1 + ", " + fValue2.ToString("##.##") + "pt" + strValue4;
+            return strName + ", " + fSize.ToString("##.##") + "pt" + strStyle;
         }
 
         public Color HiliteColor
