@@ -552,12 +552,12 @@ public class RGBColor
     {
         public Color SwatchColor;
         public string Name;
-        private hls m_hsb;
+        private hls m_hls;
         public ColorSwatch(Color color, KnownColor kcolor)
         {
             SwatchColor = color;
             Name = kcolor.ToString();
-            m_hsb = new hls(color);
+            m_hls = new hls(color);
         }
         public override string ToString()
         {
@@ -590,25 +590,25 @@ public class RGBColor
             // both report -1 against each other.
             if (c1.Name == "Transparent")
                 return -1;
-            if (c1.m_hsb.saturation == 0)
+            if (c1.m_hls.saturation == 0)
                 return -1;
-            if (c2.m_hsb.saturation == 0)
+            if (c2.m_hls.saturation == 0)
                 return 1;
-            switch (CompareColorComponents(c1.m_hsb.hue, c2.m_hsb.hue))
+            switch (CompareColorComponents(c1.m_hls.hue, c2.m_hls.hue))
             {
                 case -1:
                     return -1;
                 case 1:
                     return 1;
             }
-            switch (CompareColorComponents(c2.m_hsb.brightness, c1.m_hsb.brightness))
+            switch (CompareColorComponents(c2.m_hls.brightness, c1.m_hls.brightness))
             {
                 case -1:
                     return -1;
                 case 1:
                     return 1;
             }
-            switch (CompareColorComponents(c1.m_hsb.saturation, c2.m_hsb.saturation))
+            switch (CompareColorComponents(c1.m_hls.saturation, c2.m_hls.saturation))
             {
                 case -1:
                     return -1;
