@@ -155,8 +155,8 @@ namespace ObbeRa.Draw
         {
             try
             {
-                System.Drawing.Imaging.PropertyItem objDesc = m_objImage.GetPropertyItem(idProperty);
-                byte[] buffer = objDesc.Value;
+                System.Drawing.Imaging.PropertyItem objItem = m_objImage.GetPropertyItem(idProperty);
+                byte[] buffer = objItem.Value;
                 System.Text.ASCIIEncoding ASCIIEnc = new System.Text.ASCIIEncoding();
                 return ASCIIEnc.GetString(buffer);
             }
