@@ -174,10 +174,10 @@ namespace ObbeRa.Draw
 		{
 			// Captured before the base call because that call may change MouseHandler; only when
 			// no handler was active is the click raised.
-			bool bMouseHandled = (MouseHandler == null);
+			bool bNoMouseHandler = (MouseHandler == null);
 			base.OnMouseUp(winCanvas, e);
 
-			if( bMouseHandled )
+			if( bNoMouseHandler )
 			{
 				if( m_eBorderStyle != Border3DStyle.Flat )
 				{
