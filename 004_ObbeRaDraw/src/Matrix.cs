@@ -313,14 +313,13 @@ namespace ObbeRa.Draw
 
 				Magic1 = 2 * l - Magic2;
 				// Each channel reads its hue a third of the range apart, 80 units.
-				G = (HueToRGB(Magic1, Magic2, h + (MaxLuminance / 3.0)) * RGBMAX + 120.0)/ MaxLuminance;
-				R = (HueToRGB(Magic1, Magic2, h) * RGBMAX + 120.0) / MaxLuminance;
+				R = (HueToRGB(Magic1, Magic2, h + (MaxLuminance / 3.0)) * RGBMAX + 120.0)/ MaxLuminance;
+				G = (HueToRGB(Magic1, Magic2, h) * RGBMAX + 120.0) / MaxLuminance;
 				B = (HueToRGB(Magic1, Magic2, h - (MaxLuminance / 3.0)) * RGBMAX + 120.0) / MaxLuminance;
 			}
 
-			// G feeds the red byte and R the green byte, so red and green come out exchanged.
-			byte red = d2u8(Math.Min(G, RGBMAX));
-			byte green = d2u8(Math.Min(R, RGBMAX));
+			byte red = d2u8(Math.Min(R, RGBMAX));
+			byte green = d2u8(Math.Min(G, RGBMAX));
 			byte blue = d2u8(Math.Min(B, RGBMAX));
 
 			return new rgb(red,green,blue);
