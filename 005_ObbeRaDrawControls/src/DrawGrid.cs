@@ -16,8 +16,8 @@ namespace ObbeRa.DrawControls
     /// <summary>
     /// int.MaxValue means no cell has been entered yet, so no leave is sent on the first move.
     /// </summary>
-    private int m_uMouseRow = int.MaxValue;
-    private int m_uMouseColumn = int.MaxValue;
+    private int m_iMouseRow = int.MaxValue;
+    private int m_iMouseColumn = int.MaxValue;
     private CellColumnList m_aColumns = new CellColumnList();
 
     public DrawGrid( Control winCanvas ) : base( winCanvas ) { }
@@ -359,11 +359,11 @@ namespace ObbeRa.DrawControls
 
       // Leave is sent before the cursor change and enter, and the new position is stored last so
       // the leave gets the old cell.
-      if ( iRow != m_uMouseRow || iColumn != m_uMouseColumn )
+      if ( iRow != m_iMouseRow || iColumn != m_iMouseColumn )
       {
         // First: notify that mouse left previous cell
-        if ( m_uMouseRow != int.MaxValue && m_uMouseColumn != int.MaxValue )
-          OnCellMouseLeave( e, m_uMouseRow, m_uMouseColumn );
+        if ( m_iMouseRow != int.MaxValue && m_iMouseColumn != int.MaxValue )
+          OnCellMouseLeave( e, m_iMouseRow, m_iMouseColumn );
 
         // Second: set appropriate cursor
         SetCursor( iRow, iColumn );
@@ -372,8 +372,8 @@ namespace ObbeRa.DrawControls
         OnCellMouseEnter( e, iRow, iColumn );
 
         // Last: record position as most recent
-        m_uMouseRow = iRow;
-        m_uMouseColumn = iColumn;
+        m_iMouseRow = iRow;
+        m_iMouseColumn = iColumn;
       }
 
       OnCellMouseMove( e, iRow, iColumn );

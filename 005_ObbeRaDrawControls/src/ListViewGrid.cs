@@ -313,7 +313,7 @@ namespace ObbeRa.DrawControls
         }
 
         
-        public override int GetRowHeight(int uRow)
+        public override int GetRowHeight(int iRow)
         {
             return m_iRowHt;
         }

@@ -206,9 +206,9 @@ namespace ObbeRa.DrawControls {
         /// <summary>
         /// Gets the Row Height, in pixels.
         /// </summary>
-        /// <param name="uRow">The index of the desired row</param>
+        /// <param name="iRow">The index of the desired row</param>
         /// <returns>The row height, in pixels</returns>
-        public override int GetRowHeight(int uRow) {
+        public override int GetRowHeight(int iRow) {
             return m_iRowHt;
         }
 
@@ -223,10 +223,10 @@ namespace ObbeRa.DrawControls {
             IExplorable objSelected = SelectedItem;
             m_aItems.Clear();
             int iY = Top;
-            int uRow = 0;
-            int iHeight = GetRowHeight(uRow);
+            int iRow = 0;
+            int iHeight = GetRowHeight(iRow);
 
-            DrawNodeChildren(objContext, m_objSource, ref uRow, ref iY, iHeight);
+            DrawNodeChildren(objContext, m_objSource, ref iRow, ref iY, iHeight);
             Height = iY - Top;
             // The selection follows its node to its new row, and ends when the node is no longer
             // shown; the rows are painted again if it moved.
