@@ -404,11 +404,11 @@ namespace ObbeRa.DrawControls
     // Computes the height of a row based on the font in the given style, plus an expansion factor
     static public int ComputeFontBasedRowHeight( Graphics g, Draw.Style objStyle, double dExpandFactor )
     {
-      float nFontHeight = objStyle.Font.GetHeight();
+      float fFontHeight = objStyle.Font.GetHeight();
 
       // Adds a rounded fraction of the font height, 3% by default: a 20-pixel font gives 20 + 1 =
       // 21. Negative expansion is clamped to zero.
-      return (int) ( nFontHeight + Math.Max( 0, (float) Math.Round( nFontHeight * dExpandFactor ) ) );
+      return (int) ( fFontHeight + Math.Max( 0, (float) Math.Round( fFontHeight * dExpandFactor ) ) );
     }
 
     // Compute the width and starting distance of each grid column
