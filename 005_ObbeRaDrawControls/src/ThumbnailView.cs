@@ -296,7 +296,7 @@ namespace ObbeRa.DrawControls {
                 if(y + iHeight < Canvas.DisplayRectangle.Top) {
                     return;
                 }
-                GridCell rCell = new GridCell(iRow, 0, objData);
+                GridCell objCell = new GridCell(iRow, 0, objData);
                 int iColumn = iStartColumn;
                 // One column object is reused and moved across the row for each cell.
                 CellColumn objColumn = new CellColumn(0);
@@ -306,8 +306,8 @@ namespace ObbeRa.DrawControls {
 
                 while(iColumn < nColumns) {
                     objColumn.Start = iLeft;
-                    rCell.Column = objColumn.Index = iColumn++;
-                    DrawCell(objContext, rCell, objColumn, y, iHeight);
+                    objCell.Column = objColumn.Index = iColumn++;
+                    DrawCell(objContext, objCell, objColumn, y, iHeight);
                     iLeft += iColumnWidth;
                 }
             }

@@ -282,8 +282,8 @@ namespace ObbeRa.DrawControls {
             // paint.
             try {
                 // Draw just a single cell here, since there's no column model
-                GridCell rCell = new GridCell(iRow, 0, objData);
-                DrawCell(objContext, rCell, null, y, iHeight);
+                GridCell objCell = new GridCell(iRow, 0, objData);
+                DrawCell(objContext, objCell, null, y, iHeight);
             }
             catch(Exception) {
             }
