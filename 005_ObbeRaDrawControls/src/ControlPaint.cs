@@ -103,12 +103,12 @@ namespace ObbeRa.DrawControls
             // open to mimic a classic header.
             if (VisualStyleRenderer.IsElementDefined(element))
             {
-				VisualStyleRenderer winRenderer = new VisualStyleRenderer(element);
-                winRenderer.DrawBackground(g, r);
+				VisualStyleRenderer objRenderer = new VisualStyleRenderer(element);
+                objRenderer.DrawBackground(g, r);
                 // Only an exact empty string skips the text; a null reaches DrawText.
                 if (strText != "")
                 {
-                    winRenderer.DrawText(g, r, strText);
+                    objRenderer.DrawText(g, r, strText);
                 }
             }
             else

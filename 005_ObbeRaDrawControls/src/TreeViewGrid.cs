@@ -318,11 +318,11 @@ namespace ObbeRa.DrawControls {
 
             IList aImages = objSource.ImageList;
             int iImageIndex = objSource.ImageIndex;
-            System.Drawing.Image winImage = null;
+            System.Drawing.Image objImage = null;
             // An icon is drawn only when ImageIndex is not -1 and is within the list.
             if(aImages != null && iImageIndex != -1) {
                 if(aImages.Count > iImageIndex) {
-                    winImage = objSource.ImageList[iImageIndex] as System.Drawing.Image;
+                    objImage = objSource.ImageList[iImageIndex] as System.Drawing.Image;
                 }
             }
 
@@ -368,9 +368,9 @@ namespace ObbeRa.DrawControls {
             // Text begins after the triangle slot plus 8 pixels, and after the icon plus 4 pixels
             // when present.
             x += iTriWd + 8;
-            if(winImage != null) {
-                objContext.Graphics.DrawImage(winImage, Left + x, y, winImage.Width, winImage.Height);
-                x += winImage.Width + 4;
+            if(objImage != null) {
+                objContext.Graphics.DrawImage(objImage, Left + x, y, objImage.Width, objImage.Height);
+                x += objImage.Width + 4;
             }
 
             bool bSelected = m_iCurrentRow == objCell.Row;

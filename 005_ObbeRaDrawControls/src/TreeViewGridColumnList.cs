@@ -25,7 +25,7 @@ namespace ObbeRa.DrawControls {
             }
 
             int iColCount = this.Count;
-            CellColumn winGuide = null;
+            CellColumn objGuide = null;
             int iWild = 0;
             int iRemaining = iWd;
             if (iColCount == 0) {
@@ -36,7 +36,7 @@ namespace ObbeRa.DrawControls {
             for(int i = 0; i < iColCount; i++) {
 				CellColumn objCol = this[i];
 				if (objCol.Width < 0) {
-					winGuide = objCol;
+					objGuide = objCol;
 				} else if(objCol.Width == 0) {
                     ++iWild;
                 }
@@ -47,14 +47,14 @@ namespace ObbeRa.DrawControls {
 
             // We will find what the remainder column would be: If there's a remainder cell.
             if(iWild > 0) {
-				if(winGuide != null) {
+				if(objGuide != null) {
 					// The remainder column takes an equal share with the zero-width columns, e.g.
 					// 300 pixels, two wild and one guide give 100 each.
 					++iWild;
 				}
                 int iEven = iRemaining / iWild;
                 foreach(CellColumn objCol in this) {
-					if(objCol.Width == 0 && objCol != winGuide) {
+					if(objCol.Width == 0 && objCol != objGuide) {
                         objCol.ActualWidth = iEven;
                         // Each wild column's share is taken off, so the guide column receives the
                         // last share and the rounding remainder.
@@ -62,8 +62,8 @@ namespace ObbeRa.DrawControls {
                     } 
                 }
             }
-			if(winGuide != null) {
-				winGuide.ActualWidth = iRemaining;
+			if(objGuide != null) {
+				objGuide.ActualWidth = iRemaining;
 			}
 			
             // Now we will do the line breaks.
