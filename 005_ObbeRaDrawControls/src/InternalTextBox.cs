@@ -272,12 +272,12 @@ namespace ObbeRa.DrawControls
         {
             if (Enabled)
             {
-                int lStart = cString.FindPreviousWord(DisplayText, m_iCharIndex);
-                int lEnd = cString.FindEndOfWord(DisplayText, lStart);
-                m_objSelection.StartColumn = lStart;
-                m_objSelection.EndColumn = lEnd;
+                int iStart = cString.FindPreviousWord(DisplayText, m_iCharIndex);
+                int iEnd = cString.FindEndOfWord(DisplayText, iStart);
+                m_objSelection.StartColumn = iStart;
+                m_objSelection.EndColumn = iEnd;
                 Invalidate();
-                MoveCaretToChar(lEnd);
+                MoveCaretToChar(iEnd);
             }
         }
 
@@ -297,37 +297,37 @@ namespace ObbeRa.DrawControls
                 return 0;
             }
 
-            int rl = DisplayText.Length;
-            if (rl > 0)
+            int iLength = DisplayText.Length;
+            if (iLength > 0)
             {
                 int i = 0;
                 try
                 {
                     using (Graphics g = Canvas.CreateGraphics())
                     {
-                        float ilw = 0.0F;
-                        float plw = 0.0F;
+                        float fWidth = 0.0F;
+                        float fPrevWidth = 0.0F;
                         // Finds the first prefix whose width passes the click minus half of the
                         // last character width, so a click on a glyph's right half lands after it.
                         // Example: prefix widths 10 and 20, click at 14 gives index 1, click at 16
                         // gives index 2.
-                        for (; i <= rl; i++)
+                        for (; i <= iLength; i++)
                         {
-                            ilw = GetTextWidth(g, DisplayText.Substring(0, i));
-                            float fBuffer = (ilw - plw) / 2;
-                            float fMin = plw + fBuffer;
+                            fWidth = GetTextWidth(g, DisplayText.Substring(0, i));
+                            float fBuffer = (fWidth - fPrevWidth) / 2;
+                            float fMin = fPrevWidth + fBuffer;
                             if (px <= fMin)
                             {
-                                ilw = plw;
+                                fWidth = fPrevWidth;
                                 i--;
                                 break;
                             }
-                            plw = ilw;
+                            fPrevWidth = fWidth;
                         }
                     }
-                    // Running off the end returns rl + 1 from the loop, clamped here to the text
+                    // Running off the end returns iLength + 1 from the loop, clamped here to the text
                     // length.
-                    return Math.Min(i, rl);
+                    return Math.Min(i, iLength);
                 }
                 catch
                 {
@@ -446,21 +446,21 @@ namespace ObbeRa.DrawControls
                     int iStart = 0, iEnd = 0;
                     m_objSelection.GetOrderedBounds(ref iStart, ref iEnd);
                     int iLength = iEnd - iStart;
-                    RectangleF bsel = GetTextBounds(objContext.Graphics, DisplayText, iStart, iLength);
+                    RectangleF rSel = GetTextBounds(objContext.Graphics, DisplayText, iStart, iLength);
                     string strSelText = DisplayText.Substring(iStart, iLength);
 
                     //This is to give a bit of padding around the edge of selection
-                    bsel.Inflate(0,-1);
-                    bsel.Offset(-1,0);
-                    bsel.Width += 1;
+                    rSel.Inflate(0,-1);
+                    rSel.Offset(-1,0);
+                    rSel.Width += 1;
 
-                    objContext.Graphics.FillRectangle(m_objStyle.HiliteBrush, bsel);
+                    objContext.Graphics.FillRectangle(m_objStyle.HiliteBrush, rSel);
                  
                     //This is to fix the clipping of text output, slightly inflate it.
-                    bsel.Offset(-1,0);
-                    bsel.Width += 8;
+                    rSel.Offset(-1,0);
+                    rSel.Width += 8;
 
-                    objContext.Graphics.DrawString(strSelText, m_objStyle.Font, m_objStyle.TextHiliteBrush, bsel, Style.LeftTextFormat);
+                    objContext.Graphics.DrawString(strSelText, m_objStyle.Font, m_objStyle.TextHiliteBrush, rSel, Style.LeftTextFormat);
                 }
             }
         }
