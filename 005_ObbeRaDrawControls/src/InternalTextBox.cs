@@ -528,7 +528,7 @@ namespace ObbeRa.DrawControls
         /// <param name="iLength">Length of substring.</param>
         protected RectangleF GetTextBounds(Graphics g, string strText, int iStart, int iLength)
         {
-            byte lLeftPad = (byte)1;
+            byte lLeftPad = 1;
             RectangleF r = GetTextRegion(g, strText, iStart, iLength).GetBounds(g);
             // Shifted one pixel right and grown one pixel upward to frame the glyphs.
             return new RectangleF(r.Left + lLeftPad, r.Top - 1, r.Width, r.Height + 1);
@@ -586,8 +586,8 @@ namespace ObbeRa.DrawControls
         {
             // Modifier state is read from the keyboard when the key arrives, not from the event
             // arguments.
-            bool bCTRLDown = Flag.Test((uint)Control.ModifierKeys, (uint)(int)Keys.Control);
-            bool bSelect = Flag.Test((uint)Control.ModifierKeys, (uint)(int)Keys.Shift);
+            bool bCTRLDown = Flag.Test((uint)Control.ModifierKeys, (uint)Keys.Control);
+            bool bSelect = Flag.Test((uint)Control.ModifierKeys, (uint)Keys.Shift);
             bool bInSel = !m_objSelection.IsEmpty;
 
             switch (e.KeyCode)

@@ -189,7 +189,7 @@ namespace ObbeRa.DrawControls
                 // line.
                 for (int iColumn = 0; iColumn < iNumColumns - 1; iColumn++)
                 {
-                    CellColumn objColumn = Columns[iColumn] as CellColumn;
+                    CellColumn objColumn = Columns[iColumn];
                     x += objColumn.ActualWidth;
                     objContext.Graphics.DrawLine(m_objLinePen, x, base.Top, x, y2);
                 }
@@ -223,11 +223,11 @@ namespace ObbeRa.DrawControls
             objContext.Graphics.FillRectangle(m_objHeaderBrush, r);
             if (m_iCurrentCell == objColumn.Index)
             {
-                System.Windows.Forms.ControlPaint.DrawBorder3D(objContext.Graphics, (int)objColumn.Start, y, (int)objColumn.ActualWidth, iHeight, Border3DStyle.Sunken);
+                System.Windows.Forms.ControlPaint.DrawBorder3D(objContext.Graphics, objColumn.Start, y, objColumn.ActualWidth, iHeight, Border3DStyle.Sunken);
             }
             else
             {
-                System.Windows.Forms.ControlPaint.DrawBorder3D(objContext.Graphics, (int)objColumn.Start, y, (int)objColumn.ActualWidth, iHeight);
+                System.Windows.Forms.ControlPaint.DrawBorder3D(objContext.Graphics, objColumn.Start, y, objColumn.ActualWidth, iHeight);
             }
 
             // Insets the caption by fOffset on both sides, then gives back fOffset-1 on the right;

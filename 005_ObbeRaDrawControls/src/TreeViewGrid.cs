@@ -378,12 +378,12 @@ namespace ObbeRa.DrawControls {
             if(bSelected) {
                 // The highlight is sized to the measured name plus 3 pixels padding each side, not
                 // the full row.
-                SizeF objSize = objContext.Graphics.MeasureString(((IViewable)objSource).Name, m_objStyle.Font, (int)rText.Width, Style.LeftTextFormat);
+                SizeF objSize = objContext.Graphics.MeasureString(objSource.Name, m_objStyle.Font, (int)rText.Width, Style.LeftTextFormat);
                 RectangleF rHilite = new RectangleF(rText.Left - 3, rText.Top, objSize.Width + 6, rText.Height);
                 objContext.Graphics.FillRectangle(m_objStyle.HiliteBrush, rHilite);
             }
             objContext.Graphics.DrawString(
-                ((IViewable)objSource).Name,
+                objSource.Name,
                 m_objStyle.Font,
                 bSelected ? m_objStyle.TextHiliteBrush : m_objStyle.TextBrush,
                 rText,
