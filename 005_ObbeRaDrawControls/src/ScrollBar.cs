@@ -205,14 +205,14 @@ namespace ObbeRa.DrawControls
         m_objTimer.Tick += delegate { OnTimer(e); };
         m_objTimer.Start();
       } // StartTimer function
-      private void OnTimer(object state)
+      private void OnTimer(MouseEventArgs e)
       {
         // Each tick replaces itself, so pressing keeps repeating until a step stops moving
         // anything or the mouse is released.
         StopTimer();
         // Repeats pass false so a held press never starts a thumb drag when the thumb moves under
         // the pointer.
-        _OnMouseDown(state as MouseEventArgs, false);
+        _OnMouseDown(e, false);
       } // OnTimer method
       private void _OnMouseDown(MouseEventArgs e, bool bAllowTracking)
       {
