@@ -34,8 +34,7 @@ namespace ObbeRa.DrawControls
       if ( Canvas is ScrollableControl )
       {
         Point ptTranslated = TranslateMouse( Canvas as ScrollableControl, e );
-        MouseEventArgs tr = new MouseEventArgs( e.Button, e.Clicks, ptTranslated.X, ptTranslated.Y, e.Delta );
-        return tr;
+        return new MouseEventArgs( e.Button, e.Clicks, ptTranslated.X, ptTranslated.Y, e.Delta );
       }
 
       return e;
@@ -90,9 +89,8 @@ namespace ObbeRa.DrawControls
         for ( int i = iStartColumn; i < nColumns; i++ )
         {
           CellColumn objColumn = Columns[i];
-          int iColumn = i;
 
-          objCell.Column = objColumn.Index = iColumn;
+          objCell.Column = objColumn.Index = i;
 
           DrawCell( objContext, objCell, objColumn, y, iHeight );
         }

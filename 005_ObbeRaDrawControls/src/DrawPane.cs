@@ -340,8 +340,7 @@ namespace ObbeRa.DrawControls
 		public MouseEventArgs TranslateEventArgs(MouseEventArgs e)
 		{
 			Point pLog = TranslateMouse(e);
-			MouseEventArgs eReturn = new MouseEventArgs(e.Button, e.Clicks, pLog.X, pLog.Y, e.Delta);
-			return eReturn;
+			return new MouseEventArgs(e.Button, e.Clicks, pLog.X, pLog.Y, e.Delta);
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)

@@ -263,8 +263,7 @@ namespace ObbeRa.DrawControls
                 {
                     return Text;
                 }
-                string strPassword = "";
-                return strPassword.PadRight(Text.Length, m_chPassword);
+                return "".PadRight(Text.Length, m_chPassword);
             }
         }
 
@@ -393,8 +392,7 @@ namespace ObbeRa.DrawControls
                     Invalidate();
                 }
 
-                int iChar = GetCharIndexFromMouse(e.X, e.Y);
-                MoveCaretToChar(iChar);
+                MoveCaretToChar(GetCharIndexFromMouse(e.X, e.Y));
             }
         }
 
@@ -846,8 +844,7 @@ namespace ObbeRa.DrawControls
             // Nothing is copied from a password box, so masked text never reaches the clipboard.
             if (!m_objSelection.IsEmpty && (m_chPassword == 0))
             {
-                string strCopy = SelectedText;
-                Clipboard.SetData(DataFormats.Text, strCopy);
+                Clipboard.SetData(DataFormats.Text, SelectedText);
             }
         }
 

@@ -134,13 +134,11 @@ namespace ObbeRa.DrawControls
       {
         // Insets are relative to this object's own position, so with all four at 5 a 200x100 area
         // gives a 190x90 client.
-        Rectangle rectClient = new Rectangle
+        return new Rectangle
             ( Left + LeftInset,
               Top + TopInset,
               Width - LeftInset - RightInset,
               Height - TopInset - BottomInset );
-
-        return rectClient;
       }
     }
 

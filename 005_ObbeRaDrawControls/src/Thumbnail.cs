@@ -50,8 +50,7 @@ namespace ObbeRa.DrawControls
                         case "exif":
                             try
                             {
-                                Thumbnail objThumb = new Thumbnail(null, strFile, iMaxWidth, iMaxHeight);
-                                this.Add(objThumb);
+                                this.Add(new Thumbnail(null, strFile, iMaxWidth, iMaxHeight));
                             }
                             catch (System.Exception)
                             {

@@ -18,8 +18,7 @@ namespace ObbeRa.DrawControls
 
 		internal static void Run(XslCompiledTransform objTransform, IXPathNavigable xmlDoc, XsltArgumentList objArgs, TextWriter objWriter)
 		{
-			string strResult = Run(objTransform, xmlDoc, objArgs);
-			objWriter.Write(strResult);
+			objWriter.Write(Run(objTransform, xmlDoc, objArgs));
 		}
 
 		/// <summary>

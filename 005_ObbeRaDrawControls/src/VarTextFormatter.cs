@@ -71,8 +71,7 @@ namespace ObbeRa.DrawControls {
 		/// <param name="rDraw">The Rectangle object in which to draw the text.</param>
 		/// <param name="objToFormat">The object to format</param>
 		public void DrawText(Graphics g, Rectangle rDraw, object objToFormat) {
-            string strText = FormatText(g, rDraw, objToFormat);
-			g.DrawString(strText, m_objStyle.Font, m_objStyle.TextBrush, rDraw, m_objStyle.TextFormat);
+			g.DrawString(FormatText(g, rDraw, objToFormat), m_objStyle.Font, m_objStyle.TextBrush, rDraw, m_objStyle.TextFormat);
 		}
 		
 		/// <summary>
