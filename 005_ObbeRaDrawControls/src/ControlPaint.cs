@@ -150,7 +150,7 @@ namespace ObbeRa.DrawControls
             if (IsAppThemed())
             {
                 // This draws the text-box theme part 1, state 1, the same call as DrawTextBox.
-                DrawThemePart(winControl, g, r, TextBoxTheme, 1, 1);
+                DrawThemePart(winControl, g, r, TextBoxTheme, 1, (int)TextBoxState.Normal);
             }
             else
             {
@@ -162,7 +162,7 @@ namespace ObbeRa.DrawControls
         {
             if (IsAppThemed())
             {
-                DrawThemePart(winControl, g, r, TextBoxTheme, 1, 1);
+                DrawThemePart(winControl, g, r, TextBoxTheme, 1, (int)TextBoxState.Normal);
             }
             else
             {
@@ -175,19 +175,19 @@ namespace ObbeRa.DrawControls
             if (IsAppThemed())
             {
                 // Part 3 is the check box; state 5 draws it checked, state 1 unchecked.
-                DrawThemePart(winControl, g, r, CheckBoxTheme, 3, bChecked ? 5 : 1);
+                DrawThemePart(winControl, g, r, CheckBoxTheme, 3, bChecked ? (int)CheckBoxState.CheckedNormal : (int)CheckBoxState.UncheckedNormal);
             }
             else
             {
                 g.FillRectangle(SystemBrushes.Window, r);
-                System.Windows.Forms.ControlPaint.DrawCheckBox(g, r, bChecked ? ButtonState.Checked : 0);
+                System.Windows.Forms.ControlPaint.DrawCheckBox(g, r, bChecked ? ButtonState.Checked : ButtonState.Normal);
             }
         }
         public static void DrawPushButton(Control winControl, Graphics g, Rectangle r)
         {
             if (IsAppThemed())
             {
-                DrawThemePart(winControl, g, r, PushButtonTheme, 1, 1);
+                DrawThemePart(winControl, g, r, PushButtonTheme, 1, (int)PushButtonState.Normal);
             }
             else
             {
@@ -243,7 +243,7 @@ namespace ObbeRa.DrawControls
         {
             // Part 1 is the combo drop-down button, and the DropDownState value is passed through
             // unchanged as the theme state id.
-            DrawThemePart(winControl, g, rButton, ComboBoxTheme, 1, (int)eState);
+            DrawThemePart(winControl, g, rButton, ComboBoxTheme, (int)ComboBoxPart.DropDownButton, (int)eState);
         }
         /// <summary>
         /// DrawThemePart draws through a raw HDC taken from the Graphics; it is clipped to the

@@ -487,7 +487,7 @@ namespace ObbeRa.DrawControls
 				&& keyData != (Keys.ShiftKey | Keys.Shift)) // sometimes, WinForms blows this code off when the mouse button is down.
 			{
 				// Bit 65536 is Keys.Shift, so shifted arrow keys match the cases as well.
-				switch (Flag.Clear((uint)keyData, 65536))
+				switch (Flag.Clear((uint)keyData, (uint)Keys.Shift))
 				{
 					case (uint)Keys.Left:
 					case (uint)Keys.Right:
