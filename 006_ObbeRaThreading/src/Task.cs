@@ -127,7 +127,7 @@ namespace ObbeRa.Threading
                 try
                 {
                     // The try keeps an exception from Change from skipping the Dispose below.
-                    objTimer.Change(-1, -1);
+                    objTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                 }
                 catch
                 {}

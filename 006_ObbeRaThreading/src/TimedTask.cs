@@ -39,8 +39,8 @@ namespace ObbeRa.Threading
         {
             base.Start();
             TimerCallback objCallback = new TimerCallback(OnTimer);
-            // An interval of 0 becomes -1, so the task runs only once after the start delay.
-            m_objTimer = new Timer(objCallback, this, m_iStart, ((m_iInterval == 0) ? (-1) : (m_iInterval)));
+            // An interval of 0 becomes Timeout.Infinite, so the task runs only once after the start delay.
+            m_objTimer = new Timer(objCallback, this, m_iStart, ((m_iInterval == 0) ? (System.Threading.Timeout.Infinite) : (m_iInterval)));
         }
 
         private void OnTimer(Object state)
@@ -63,8 +63,8 @@ namespace ObbeRa.Threading
             Timer objTimer = Interlocked.Exchange(ref m_objTimer, null);
             if (objTimer != null)
             {
-                // Change(-1, -1) stops further callbacks before the timer is disposed.
-                objTimer.Change(-1, -1);
+                // Change(Timeout.Infinite, Timeout.Infinite) stops further callbacks before the timer is disposed.
+                objTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                 objTimer.Dispose();
             }
         }
