@@ -125,10 +125,10 @@ namespace ObbeRa.Threading
         public void CopyTo(Array array, int index)
         {
             // The cast reaches the non-generic CopyTo. The array must have room from index onward.
-            ICollection aCopy = m_aInternal;
+            ICollection aCollection = m_aInternal;
 
             using (m_objLock.Read.Acquire)
-                aCopy.CopyTo(array, index);
+                aCollection.CopyTo(array, index);
         }
 
         public bool IsSynchronized
@@ -144,10 +144,10 @@ namespace ObbeRa.Threading
         public void Add(KeyValuePair<K, V> item)
         {
             // The cast reaches the KeyValuePair overload. A duplicate key throws.
-            ICollection<KeyValuePair<K, V>> aCopy = m_aInternal;
+            ICollection<KeyValuePair<K, V>> aCollection = m_aInternal;
 
             using (m_objLock.Write.Acquire)
-                aCopy.Add(item);
+                aCollection.Add(item);
         }
 
         public void Clear()
@@ -158,19 +158,19 @@ namespace ObbeRa.Threading
 
         public bool Contains(KeyValuePair<K, V> item)
         {
-            ICollection<KeyValuePair<K, V>> aCopy = m_aInternal;
+            ICollection<KeyValuePair<K, V>> aCollection = m_aInternal;
 
             // Matches only when both the key and the value are equal.
             using (m_objLock.Read.Acquire)
-                return aCopy.Contains(item);
+                return aCollection.Contains(item);
         }
 
         public void CopyTo(KeyValuePair<K, V>[] array, int arrayIndex)
         {
-            ICollection<KeyValuePair<K, V>> aCopy = m_aInternal;
+            ICollection<KeyValuePair<K, V>> aCollection = m_aInternal;
 
             using (m_objLock.Read.Acquire)
-                aCopy.CopyTo(array, arrayIndex);
+                aCollection.CopyTo(array, arrayIndex);
         }
 
         public bool IsReadOnly
@@ -180,11 +180,11 @@ namespace ObbeRa.Threading
 
         public bool Remove(KeyValuePair<K, V> item)
         {
-            ICollection<KeyValuePair<K, V>> aCopy = m_aInternal;
+            ICollection<KeyValuePair<K, V>> aCollection = m_aInternal;
 
             // Removes the entry only when both the key and the value match.
             using (m_objLock.Write.Acquire)
-                return aCopy.Remove(item);
+                return aCollection.Remove(item);
         }
 
 
