@@ -73,8 +73,8 @@ namespace ObbeRa.Threading
                 // enqueue or dequeue.
                 IList<ThreadEntry> objList = m_aWaitList.ToList();
                 IList<Task> objReturnList = new List<Task>();
-                foreach (ThreadEntry task in objList)
-                    objReturnList.Add(task.Task);
+                foreach (ThreadEntry objEntry in objList)
+                    objReturnList.Add(objEntry.Task);
                 return objReturnList;
             }
         }
