@@ -109,11 +109,9 @@ namespace ObbeRa.Threading
             // A Timeout of zero or less means no timer is started.
             if (m_iTimeout > 0)
             {
-                System.Threading.TimerCallback objCallback = new TimerCallback(OnTimeout);
-
                 // Timeout is in seconds. A period of 0 makes the timer fire once. For example,
                 // Timeout 30 gives 30100 ms.
-                m_objTimeoutTimer = new Timer(objCallback, this, ((int)m_iTimeout) * 1000 + 100, 0);
+                m_objTimeoutTimer = new Timer(new TimerCallback(OnTimeout), this, ((int)m_iTimeout) * 1000 + 100, 0);
             }
         }
 

@@ -38,9 +38,8 @@ namespace ObbeRa.Threading
         public override void Start()
         {
             base.Start();
-            TimerCallback objCallback = new TimerCallback(OnTimer);
             // An interval of 0 becomes Timeout.Infinite, so the task runs only once after the start delay.
-            m_objTimer = new Timer(objCallback, this, m_iStart, ((m_iInterval == 0) ? (System.Threading.Timeout.Infinite) : (m_iInterval)));
+            m_objTimer = new Timer(new TimerCallback(OnTimer), this, m_iStart, ((m_iInterval == 0) ? (System.Threading.Timeout.Infinite) : (m_iInterval)));
         }
 
         private void OnTimer(Object state)
