@@ -119,7 +119,7 @@ namespace ObbeRa.WinForms
 			try
 			{
 				using (RegistryKey objKey = GetApplicationRegKey())
-					objKey.SetValue(strValueName as string, strValue);
+					objKey.SetValue(strValueName, strValue);
 			}
 			catch (System.Security.SecurityException)
 			{
@@ -179,7 +179,7 @@ namespace ObbeRa.WinForms
 				// default.
 				object objValue;
 				using (RegistryKey objKey = GetApplicationRegKey())
-					objValue = objKey.GetValue(strValueName as string);
+					objValue = objKey.GetValue(strValueName);
 				if (objValue != null)
 				{
 					string strValue = objValue.ToString();
