@@ -43,7 +43,7 @@ namespace ObbeRa.WinForms
 			return false;
 		}
 		public IEnumerator< IExplorable >  GetEnumerator()  { return GetArrayEnumerator() as IEnumerator< IExplorable >; }
-		int  IList<IExplorable>.IndexOf( IExplorable a )  { return IndexOf( a ); }
+		int  IList<IExplorable>.IndexOf( IExplorable item )  { return IndexOf( item ); }
 
 		#endregion
 	}
