@@ -95,8 +95,7 @@ namespace ObbeRa.WinForms
 			// If there is a selection, return the choice's value.
 			if ( winControl.SelectedIndex >= 0 )
 			{
-				object  objValue = winControl.Items[ winControl.SelectedIndex ];
-				return Choice.GetId( objValue );
+				return Choice.GetId( winControl.Items[ winControl.SelectedIndex ] );
 			}
 
 			return "";

@@ -277,8 +277,7 @@ namespace ObbeRa.WinForms
         /// </summary>
         public int  GetInt( string strColumnName, int iDefaultValue )
         {
-            string  strValue = GetString( strColumnName ).ToLower();
-            return Utility.ToInt( strValue, iDefaultValue );
+            return Utility.ToInt( GetString( strColumnName ).ToLower(), iDefaultValue );
         }
         public int  GetInt( string strColumnName )
         {
@@ -286,28 +285,23 @@ namespace ObbeRa.WinForms
         }
         public float  GetFloat( string strColumnName )
         {
-            string  strValue = GetString( strColumnName );
-            return Utility.ToFloat( strValue );
+            return Utility.ToFloat( GetString( strColumnName ) );
         }
         public long  GetLong( string strColumnName )
         {
-            string  strValue = GetString( strColumnName );
-            return Utility.ToLong( strValue );
+            return Utility.ToLong( GetString( strColumnName ) );
         }
         public decimal  GetDecimal( string strColumnName )
         {
-            string  strValue = GetString( strColumnName );
-            return Utility.ToDecimal( strValue );
+            return Utility.ToDecimal( GetString( strColumnName ) );
         }
         public bool  GetBool( string strColumnName )
         {
-            string  strValue = GetString( strColumnName );
-            return Utility.IsTrue( strValue );
+            return Utility.IsTrue( GetString( strColumnName ) );
         }
         public Guid  GetGuid( string strColumnName )  
         {
-            string  strValue = GetString( strColumnName );
-            return Utility.ToGuid( strValue );
+            return Utility.ToGuid( GetString( strColumnName ) );
         }
         public string  GetGuidString( string strColumnName )
         {
@@ -315,8 +309,7 @@ namespace ObbeRa.WinForms
         }
         public DateTime  GetDateTime( string strColumnName )
         {
-            string  strValue = GetString( strColumnName );
-            return Utility.ToDateTime( strValue );
+            return Utility.ToDateTime( GetString( strColumnName ) );
         }
 
 		#endregion

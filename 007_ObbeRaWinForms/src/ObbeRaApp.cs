@@ -128,8 +128,7 @@ namespace ObbeRa.WinForms
 
 		public static string GetName(RegistryKey objKey)
 		{
-			string strName = objKey.Name;
-			return Common.cString.StripUpToLast(strName, "\\");
+			return Common.cString.StripUpToLast(objKey.Name, "\\");
 		}
 
 		public static RegistryKey OpenRegKey(string strName, bool bWritable)
