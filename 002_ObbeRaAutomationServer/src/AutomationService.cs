@@ -137,11 +137,11 @@ namespace ObbeRa.AutomationServer
         #region Class: CreateThread
         internal class CreateThread : ObbeRa.Threading.Thread
         {
-            private AutomationService m_objDispatch;
+            private AutomationService m_objService;
 
-            internal CreateThread(AutomationService objDispatch)
+            internal CreateThread(AutomationService objService)
             {
-                m_objDispatch = objDispatch;
+                m_objService = objService;
             }
 
             #region RunOnce property
@@ -160,23 +160,23 @@ namespace ObbeRa.AutomationServer
                 {
                     bool blnOK = true;
 
-                    Dispatcher objDispatcher = new Dispatcher(new ObbeRa.Common.EventLog(m_objDispatch.EventLog));
+                    Dispatcher objDispatcher = new Dispatcher(new ObbeRa.Common.EventLog(m_objService.EventLog));
                     // Published before Load so OnStop can reach the dispatcher even while loading
                     // is still in progress.
-                    m_objDispatch.m_objDispatcher = objDispatcher;
+                    m_objService.m_objDispatcher = objDispatcher;
                     
                     if (blnOK)
                     {
                         objDispatcher.Load();
-                        lock (m_objDispatch.m_objStartStop)
+                        lock (m_objService.m_objStartStop)
                         {
                             // A stop during Load has cleared the field: the service is ending.
-                            if (m_objDispatch.m_objDispatcher != objDispatcher)
+                            if (m_objService.m_objDispatcher != objDispatcher)
                                 return;
                             objDispatcher.OnStart();
                         }
 
-                        m_objDispatch.StartRemoting();
+                        m_objService.StartRemoting();
                         // Returning here is the only path that keeps the service running.
                         return;
                     }
