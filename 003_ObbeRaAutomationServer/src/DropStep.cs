@@ -58,9 +58,9 @@ namespace ObbeRa.AutomationServer
 			if (objContent is FileSpec)
 				(objContent as FileSpec).CopyTo(objDestination, bOverwrite);
 			else if (objContent is System.Xml.XmlNode)
-				objDestination.DropData(objDestination.FileName, (object)(objContent as XmlNode).OuterXml, bOverwrite);
+				objDestination.DropData(objDestination.FileName, (objContent as XmlNode).OuterXml, bOverwrite);
 			else if (objContent is System.Data.DataSet)
-				objDestination.DropData(objDestination.FileName, (object)(objContent as DataSet).GetXml(), bOverwrite);
+				objDestination.DropData(objDestination.FileName, (objContent as DataSet).GetXml(), bOverwrite);
 			else
 				objDestination.DropData(objDestination.FileName, objContent, bOverwrite);
 		}

@@ -107,7 +107,7 @@ namespace ObbeRa.AutomationServer
                     int iDispatcher = 0;
                     while (iDispatcher < iNumberOfIterations)
                     {
-                        if (objContext.RunningThread != null && ((Task)objContext.RunningThread).Stopped)
+                        if (objContext.RunningThread != null && objContext.RunningThread.Stopped)
                         {
                             throw new Step.Stopped();
                         }

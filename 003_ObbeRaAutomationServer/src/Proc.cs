@@ -1214,7 +1214,7 @@ namespace ObbeRa.AutomationServer
 			s_objDispatcher = this;
 			m_objEventLog = objEventLog;
 
-			(m_bRunning as ObbeRa.Threading.ThreadVar<bool>).Value = false;
+			m_bRunning.Value = false;
 		}
 
 		public Dispatcher(XmlDocument xmlConfig)
@@ -1222,7 +1222,7 @@ namespace ObbeRa.AutomationServer
 			s_objDispatcher = this;
 			m_objEventLog = null;
 
-			(m_bRunning as ObbeRa.Threading.ThreadVar<bool>).Value = false;
+			m_bRunning.Value = false;
 
 			new DispatchLoader(xmlConfig);
 		}
@@ -1290,7 +1290,7 @@ namespace ObbeRa.AutomationServer
 
 		public void OnStart()
 		{
-			(m_bRunning as ObbeRa.Threading.ThreadVar<bool>).Value = true;
+			m_bRunning.Value = true;
 			m_aFirstTierTasks.StartAll();
 		}
 
@@ -1372,7 +1372,7 @@ namespace ObbeRa.AutomationServer
 				WriteEventError("{0} third tier tasks ({1} in wait list) could not be stopped normally and were aborted. \r\n\r\n{2}", 
 					nWaiting + nActive, nWaiting, sb.ToString());
 			}
-			(m_bRunning as ObbeRa.Threading.ThreadVar<bool>).Value = false;
+			m_bRunning.Value = false;
 		}
 
 		public void AddFirstTierTask(Task objTask)
