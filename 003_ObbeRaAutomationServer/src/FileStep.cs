@@ -86,17 +86,17 @@ namespace ObbeRa.AutomationServer
 
             if (PickupLocations.Count > 0)
             {
-                Dictionary<string, string> aTheShit = new Dictionary<string, string>(317);
+                Dictionary<string, string> aSeen = new Dictionary<string, string>(317);
                 System.Collections.ICollection aFilesFound;
                 foreach (FileSpec objInclude in PickupLocations)
                 {
                     aFilesFound = objInclude.GetFiles(bSubFolders);
                     foreach (string strFile in aFilesFound)
                     {
-                        if (!aTheShit.ContainsKey(strFile) && CanProcess(strFile))
+                        if (!aSeen.ContainsKey(strFile) && CanProcess(strFile))
                         {
                             aFiles.Add(strFile);
-                            aTheShit.Add(strFile, strFile);
+                            aSeen.Add(strFile, strFile);
                         }
                     }
                 }
