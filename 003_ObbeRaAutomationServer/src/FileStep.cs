@@ -105,8 +105,8 @@ namespace ObbeRa.AutomationServer
                 // oldest first.
                 if (m_iOlder > 0 || m_iKeepNewest > 0)
                 {
-                    FileSpec objInclude0 = PickupLocations[0];
-                    aFiles.Sort(objInclude0.ModificationDateComparer);
+                    FileSpec objFirstLocation = PickupLocations[0];
+                    aFiles.Sort(objFirstLocation.ModificationDateComparer);
 
                     if (m_iKeepNewest > 0)
                     {
@@ -136,7 +136,7 @@ namespace ObbeRa.AutomationServer
                         // Cuts the list at the first file modified after the cutoff, which holds
                         // only while the list is in ascending date order.
                         for (int i = 0; i < iCount; i++)
-                            if (objInclude0.GetModifiedDate(aFiles[i]) > oCheck)
+                            if (objFirstLocation.GetModifiedDate(aFiles[i]) > oCheck)
                             {
                                 aFiles.RemoveRange(i, iCount - i);
                                 break; // there is no way there are any other valid entries
