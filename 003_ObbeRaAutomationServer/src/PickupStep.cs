@@ -104,8 +104,8 @@ namespace ObbeRa.AutomationServer
                 {
                     int iNumberOfIterations = aFiles.Count;
 
-                    int iDispatcher = 0;
-                    while (iDispatcher < iNumberOfIterations)
+                    int iFile = 0;
+                    while (iFile < iNumberOfIterations)
                     {
                         if (objContext.RunningThread != null && objContext.RunningThread.Stopped)
                         {
@@ -118,25 +118,25 @@ namespace ObbeRa.AutomationServer
                         if (m_iBadHits > 20)
                         {
                             if (objContext.ThreadIndex > 0)
-                                iDispatcher += iNumberOfIterations / (objContext.ThreadIndex + 1);
+                                iFile += iNumberOfIterations / (objContext.ThreadIndex + 1);
                             else
-                                iDispatcher += 20;
+                                iFile += 20;
 
                             m_iBadHits = 0;
                         }
                         else
                         {
-                            string strFile = aFiles[iDispatcher];
+                            string strFile = aFiles[iFile];
 
-                            // True means the file is finished and removed, so iDispatcher already
+                            // True means the file is finished and removed, so iFile already
                             // points at the next file.
                             if (ProcessFile(objContext, strFile, ref m_bMoreWork))
                             {
                                 iNumberOfIterations--;
-                                aFiles.RemoveAt(iDispatcher);
+                                aFiles.RemoveAt(iFile);
                             }
                             else
-                                iDispatcher++;
+                                iFile++;
                         }
                     }
 
