@@ -246,8 +246,8 @@ namespace ObbeRa.AutomationServer
             /// </summary>
             private static bool HasExpired(FileSpec objSemaphore)
             {
-                DateTime iStart = objSemaphore.FileDate;
-                return iStart.AddMinutes(kExpirationLength).CompareTo(DateTime.Now) <= 0;
+                DateTime dtStart = objSemaphore.FileDate;
+                return dtStart.AddMinutes(kExpirationLength).CompareTo(DateTime.Now) <= 0;
             }
         }
 
