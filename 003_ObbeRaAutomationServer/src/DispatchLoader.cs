@@ -233,9 +233,9 @@ namespace ObbeRa.AutomationServer
 					{
 						try
 						{
-							Job job1 = new Job(jobNode);
-							jobs.Add(jobId, job1);
-							return job1;
+							Job job = new Job(jobNode);
+							jobs.Add(jobId, job);
+							return job;
 						}
 						catch(Exception ex)
 						{
