@@ -33,7 +33,7 @@ namespace ObbeRa.AutomationServer
 
 			try
 			{
-				Process ex = new Process();
+				Process objProcess = new Process();
 
 				// Build command line arguments
 				FunctionParamList objParams = new FunctionParamList(m_aParams);
@@ -78,18 +78,18 @@ namespace ObbeRa.AutomationServer
 
 				string strArgs = aArgs.Pack(" ");
 
-				ex.StartInfo.CreateNoWindow = true;
-				ex.StartInfo.FileName = m_strPath;
-				ex.StartInfo.Arguments = strArgs;
-				ex.StartInfo.UseShellExecute = false;
-				ex.StartInfo.RedirectStandardOutput = false;
-				ex.StartInfo.RedirectStandardError = true;
-				ex.Start();
+				objProcess.StartInfo.CreateNoWindow = true;
+				objProcess.StartInfo.FileName = m_strPath;
+				objProcess.StartInfo.Arguments = strArgs;
+				objProcess.StartInfo.UseShellExecute = false;
+				objProcess.StartInfo.RedirectStandardOutput = false;
+				objProcess.StartInfo.RedirectStandardError = true;
+				objProcess.Start();
 				// stderr is read to the end before waiting, so a child that fills the stderr pipe
 				// cannot block on it.
-				String strOutput = ex.StandardError.ReadToEnd();
-				ex.WaitForExit(5000);
-				if(ex.ExitCode != 0)
+				String strOutput = objProcess.StandardError.ReadToEnd();
+				objProcess.WaitForExit(5000);
+				if(objProcess.ExitCode != 0)
 				{
 					throw new InvalidOperationException(strOutput);
 				}
