@@ -240,17 +240,17 @@ namespace ObbeRa.AutomationServer
 			}
 			return strValue;
 		}
-		public string TrimAfter(string strValue, string strBefore)
+		public string TrimAfter(string strValue, string strAfter)
 		{
 			if(strValue==null)
 			{
 				return "";
 			}
-			int iPos = strValue.IndexOf(strBefore);
+			int iPos = strValue.IndexOf(strAfter);
 			if(iPos != -1)
 			{
 				// Also keeps the marker: TrimAfter("ab-cd", "-") gives "ab-".
-				strValue = strValue.Substring(0, iPos + strBefore.Length );
+				strValue = strValue.Substring(0, iPos + strAfter.Length );
 			}
 			return strValue;
 		}
