@@ -123,8 +123,7 @@ namespace ObbeRa.AutomationServer
 		private void ConvertHtml(JobContext objContext)
 		{
 			HtmlToXml htx = new HtmlToXml();
-			string strOutput = htx.Process(objContext.StringContent);
-			objContext.AddNewContent(strOutput);
+			objContext.AddNewContent(htx.Process(objContext.StringContent));
 		}
 		
 		private void ConvertText(JobContext objContext)
@@ -139,8 +138,7 @@ namespace ObbeRa.AutomationServer
 				case "xls":
 					break;
 				case "xlsxml":
-					string strXml = TransformDoc(docConverted, "ConvertTo_xlsxml");
-					objContext.AddNewContent(strXml);
+					objContext.AddNewContent(TransformDoc(docConverted, "ConvertTo_xlsxml"));
 					break;
 				case "xlsx":
 					objContext.AddNewContent(TransformDoc(docConverted, "ConvertTo_" + To ));

@@ -36,8 +36,7 @@ namespace ObbeRa.AutomationServer
 					// skipped one by one.
 					throw new Exception("Missing Automation.config file!");
 				}
-				XmlDocument xmlConfig = XmlDoc.LoadFile(path);
-				return xmlConfig;
+				return XmlDoc.LoadFile(path);
 			}
 		}
 

@@ -46,8 +46,7 @@ namespace ObbeRa.AutomationServer
 				}
 				case "xpath":
 				{
-					XmlNode xml = objContext.XmlContent;
-					return Common.Xml.cXmlElement.GetChildText( xml, m_strValue );
+					return Common.Xml.cXmlElement.GetChildText( objContext.XmlContent, m_strValue );
 				}
 			}
 			// Any other type, including no type, returns the text as a literal.

@@ -95,9 +95,7 @@ namespace ObbeRa.AutomationServer
 				DateTime dt = (DateTime) objContent;
 				// Sortable ISO form, e.g. 2024-03-05T14:07:09, with no fractional seconds or time
 				// zone.
-				string strContent = dt.ToString("yyyy-MM-ddTHH:mm:ss");
-
-				return strContent;
+				return dt.ToString("yyyy-MM-ddTHH:mm:ss");
 			}
 
 			return cString.Normalize(objContent);
@@ -1409,8 +1407,7 @@ namespace ObbeRa.AutomationServer
 
 		public static void HandleException(Exception ex)
 		{
-			string strMessage = ExceptionEventLogStep.CreateMessage(ex);
-			Instance.WriteEventError(strMessage);
+			Instance.WriteEventError(ExceptionEventLogStep.CreateMessage(ex));
 		}
 
 		internal static void ThrowNewException(string strNewMessage, Exception ex)

@@ -97,9 +97,7 @@ namespace ObbeRa.AutomationServer
 				}
 				// INPUT passes the raw input text as a string, alongside the parsed document.
 				objArgs.AddParam( "INPUT", "", strInputXml );				
-				string strResultXml = Common.Xsl.Transform.Run( objTransform, objInputXPathDoc, objArgs );
-
-				objContext.AddNewContent( strResultXml );
+				objContext.AddNewContent( Common.Xsl.Transform.Run( objTransform, objInputXPathDoc, objArgs ) );
 
 			}
 			catch (Job.StopProcessing)
